@@ -1,0 +1,151 @@
+using System;
+using System.Text;
+
+namespace Obrobex.Function
+{
+    /// <summary>
+    ///  通过汉字生成汉字拼音首字母(支持简体 繁体)
+    /// </summary>
+    public partial class ChsToPingYing
+    {
+        /// <summary>
+        ///静态对象
+        /// </summary>
+        public static ChsToPingYing Default { get; } = new ChsToPingYing();
+
+        /// <summary>
+        /// 拼音数据
+        /// </summary>
+        private string[] pys = null;
+        /// <summary>
+        /// 获取汉字的GB2312Bit
+        /// </summary>
+        /// <param name="char1">汉字</param>
+        /// <param name="fromBig5">true:传入的是Big5字 false:传入的是GB2312字</param>
+        private byte[] GetGBCode(string char1,bool fromBig5)
+        {
+            // Code page 950 is the system default here, so Big5 input converts directly and GB2312
+            // input needs the GB18030 encoder to get GB bytes.
+            if (Encoding.Default == Encoding.GetEncoding(950))
+            {
+                if (fromBig5) return Encoding.GetEncoding(54936).GetBytes(char1);
+                return Encoding.Default.GetBytes(char1);
+            }
+
+            // On any other default code page, Big5 text is encoded with the default and then
+            // converted from 950 to 54936 so the index math gets GB bytes.
+            if (fromBig5)
+            {
+                byte[] bs = Encoding.Default.GetBytes(char1);
+                return Encoding.Convert(Encoding.GetEncoding(950), Encoding.GetEncoding(54936), bs);
+            }
+            
+            return Encoding.Default.GetBytes(char1);
+        }
+
+        /// <summary>
+        /// 获取汉字索引
+        /// </summary>
+        private int GetIdxInPys(byte[] bits)
+        {
+            if (bits == null) return -1;
+            if (bits.Length < 2) return -1;
+            // Single-byte or ASCII lead bytes have no pinyin entry, so they return -1.
+            if (bits[0] <= (byte)128) return -1;
+            // Maps a two-byte GB code to a table slot: 192 * lead + trail - 24832. For example,
+            // lead 0xB0 (176) and trail 0xA1 (161) give 33792 + 161 - 24832 = 9121.
+            int ret = 192 * bits[0] + bits[1] - 24832;
+            if (ret < 0) return -1;
+            return ret;
+        }
+
+        public enum PyContentType
+        {
+            FirstLetter=0,
+            PinYin=1,
+            PinYinAndTone=2
+        }
+
+        public enum PyStyle
+        {
+            FirstCapital = 0,
+            Upper=1,
+            Lower=2
+        }
+
+        /// <summary>
+        /// 获取汉字的拼音
+        /// </summary>
+        /// <param name="idx">汉字索引</param>
+        /// <param name="contentType">拼音内容</param>
+        /// <param name="style">拼音风格</param>
+        private string GetCharPy(int idx, PyContentType contentType, PyStyle style)
+        {
+            // The table is filled lazily on first use. Two threads arriving together can both run
+            // InitPys.
+            if (pys == null) InitPys();
+            // Out-of-range or negative indexes give an empty string instead of throwing.
+            if (idx < 0 || idx >= pys.Length) return "";
+            if (pys[idx] == "") return "";
+            string outs;
+            switch(contentType)
+            {
+                case PyContentType.PinYinAndTone:
+                    outs = pys[idx];
+                    break;
+                case PyContentType.PinYin:
+                    // Entries end in a one-character tone mark, so dropping the last character
+                    // leaves bare pinyin.
+                    outs = StrHelper.SubLeft(pys[idx], pys[idx].Length - 1);
+                    break;
+                default:
+                    // Takes one character from the right end of the entry.
+                    outs = StrHelper.SubRight(pys[idx], 1);
+                    break;
+            }
+            switch (style)
+            {
+                case PyStyle.Lower:
+                    return outs;
+                case PyStyle.Upper:
+                    return outs.ToUpper();
+                default:
+                    // FirstCapital upper-cases only the first character and leaves the rest as
+                    // stored.
+                    return StrHelper.SubLeft(outs, 1).ToUpper() + StrHelper.SubRight(outs, outs.Length - 1);
+            }
+        }
+
+
+        /// <summary>
+        /// Substring helpers that clamp bad start and length values to an empty or shorter result
+        /// instead of throwing.
+        /// </summary>
+        private class StrHelper
+        {
+            public static string Mid(string str, int start, int length)
+            {
+                if (str == "") return "";
+                if (start < 0) start = 0;
+                if (length < 0) length = 0;
+                // A start past the end yields an empty string rather than an exception.
+                if (start >= str.Length)
+                {
+                    start = 0;
+                    length = 0;
+                }
+                if ((start + length) > str.Length) length = str.Length - start;
+                return str.Substring(start, length);
+            }
+            public static string SubLeft(string str, int length)
+            {
+                return Mid(str, 0, length);
+            }
+            public static string SubRight(string str, int length)
+            {
+                return Mid(str, str.Length - length, length);
+            }
+        }
+
+    }
+}

@@ -1,0 +1,44 @@
+using System;
+using System.Collections.Specialized;
+using System.Data;
+using System.Data.Common;
+using System.Collections;
+
+namespace ObneBex.SYS.DAL.Cruise
+{
+	/// <summary>
+	///邮轮航线数据访问类
+	/// </summary>
+	public class RouteDAL:BaseDAL
+	{
+        public DataTable List(string lineID)
+        {
+            string strSql = @"SELECT * FROM [C_Route] where lineID=@lineID order by OrderID,[RouteID]";
+
+            return DA.GetDataTable(strSql, new DbParameter[] { DA.CreateParameter("@lineID", "", lineID) });
+        }
+        public string Save(string lineID, NameValueCollection values)
+        {
+            string[] days = values["Days"].Replace("'", "''").Split(',');
+            string[] RouteNames = values["RouteName"].Replace("'", "''").Split(',');
+            string[] Arrives = values["Arrive"].Replace("'", "''").Split(',');
+            string[] Sails = values["Sail"].Replace("'", "''").Split(',');
+            string[] TagIDs = values["tagID"].Replace("'", "''").Split(',');
+            string[] Descriptions = values["Description"].Replace("'", "''").Split(',');
+            if (days.Length == RouteNames.Length && days.Length == Arrives.Length && days.Length == Sails.Length && days.Length == Descriptions.Length && days.Length == TagIDs.Length)
+            {
+                string safeLineID = (lineID ?? string.Empty).Replace("'", "''");
+                ArrayList sqlLists = new ArrayList();
+                sqlLists.Add("delete from C_Route where lineID='" + safeLineID + "'");
+                for (int i = 0; i < days.Length; i++)
+                {
+                    sqlLists.Add(string.Format("INSERT INTO [C_Route](RouteName,TagID,LineID,Days,Arrive,Sail,Description,OrderID)VALUES('{0}','{1}','{2}','{3}','{4}','{5}','{6}','{7}')", RouteNames[i], TagIDs[i], safeLineID, days[i], Arrives[i], Sails[i], Descriptions[i], i));
+                }
+                DA.ExecuteCommand(sqlLists);
+                return "True";
+            }
+
+            return "行程数据丢失";
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace ObneBex.SYS.DAL
+{
+    public abstract class ReadTableField:Obrobex.DBUtility.ReadTableField
+    {
+        protected ReadTableField()
+        {
+        }
+    }
+}
