@@ -193,7 +193,7 @@ namespace OAService
             return client.BusinesstList(header, clientID);
         }
 
-        public string UpdateUser(string ClientID, DataTable infoData, string FromID, string InterfaceID, string GroupID)
+        public string UpdateUser(string ClientID, DataTable infoData, string FromID, string InterfaceID, string GroupID = null)
         {
             return client.UpdateUser(header, ClientID, infoData, FromID, InterfaceID, GroupID);
         }

@@ -9,15 +9,6 @@ namespace Obrobex.Function
     public partial class ChsToPingYing
     {
         /// <summary>
-        ///静态对象
-        /// </summary>
-        public static ChsToPingYing Default { get; } = new ChsToPingYing();
-
-        /// <summary>
-        /// 拼音数据
-        /// </summary>
-        private string[] pys = null;
-        /// <summary>
         /// 获取汉字的GB2312Bit
         /// </summary>
         /// <param name="char1">汉字</param>

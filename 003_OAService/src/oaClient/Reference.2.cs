@@ -2,6 +2,19 @@ namespace OAService.oaClient {
     using System.Data;
     
     
+    [System.ServiceModel.MessageContractAttribute(WrapperName="ContactList", WrapperNamespace="http://office.example/", IsWrapped=true)]
+    public class ContactListRequest {
+        
+        [System.ServiceModel.MessageHeaderAttribute(Namespace="http://office.example/")]
+        public SecuritySoapHeader SecuritySoapHeader;
+        
+        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://office.example/", Order=0)]
+        public string ClientID;
+        
+        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://office.example/", Order=1)]
+        public string TopNum;
+    }
+    
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
     [System.ServiceModel.MessageContractAttribute(WrapperName="ContactListResponse", WrapperNamespace="http://office.example/", IsWrapped=true)]
     [System.Diagnostics.DebuggerStepThroughAttribute()]

@@ -482,4 +482,32 @@ namespace OAService.oaClient {
             this.Flag = Flag;
         }
     }
+    
+    [System.ServiceModel.MessageContractAttribute(WrapperName="EditSummaryResponse", WrapperNamespace="http://oa.service.example/", IsWrapped=true)]
+    public class EditSummaryResponse {
+        
+        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://oa.service.example/", Order=0)]
+        public bool EditSummaryResult;
+    }
+    
+    [System.ServiceModel.MessageContractAttribute(WrapperName="CFSummary", WrapperNamespace="http://oa.service.example/", IsWrapped=true)]
+    public class CFSummaryRequest {
+        
+        [System.ServiceModel.MessageHeaderAttribute(Namespace="http://oa.service.example/")]
+        public OAService.oaClient.SecuritySoapHeader SecuritySoapHeader;
+        
+        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://oa.service.example/", Order=0)]
+        public string CallNo;
+    }
+    
+    [System.ServiceModel.MessageContractAttribute(WrapperName="CFSummaryResponse", WrapperNamespace="http://oa.service.example/", IsWrapped=true)]
+    public class CFSummaryResponse {
+        
+        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://oa.service.example/", Order=0)]
+        public bool CFSummaryResult;
+    }
+    
+    // 报头与 oaBusiness 的 SecuritySoapHeader 相同（InvokeUserName/InvokeUserPwd），沿用那一份
+    public class SecuritySoapHeader : OAService.oaBusiness.SecuritySoapHeader {
+    }
 }

@@ -1,6 +1,10 @@
 namespace OAService.oaUser {
     
     
+    // 报头与 oaBusiness 的 SecuritySoapHeader 相同（InvokeUserName/InvokeUserPwd），沿用那一份
+    public class SecuritySoapHeader : OAService.oaBusiness.SecuritySoapHeader {
+    }
+    
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
     [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
@@ -54,6 +58,13 @@ namespace OAService.oaUser {
         public ListGroupRequest(OAService.oaUser.SecuritySoapHeader SecuritySoapHeader) {
             this.SecuritySoapHeader = SecuritySoapHeader;
         }
+    }
+    
+    [System.ServiceModel.MessageContractAttribute(WrapperName="ListGroupResponse", WrapperNamespace="http://oa.example/", IsWrapped=true)]
+    public partial class ListGroupResponse {
+        
+        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://oa.example/", Order=0)]
+        public System.Data.DataTable ListGroupResult;
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -151,6 +162,13 @@ namespace OAService.oaUser {
         public ListUserRequest(OAService.oaUser.SecuritySoapHeader SecuritySoapHeader) {
             this.SecuritySoapHeader = SecuritySoapHeader;
         }
+    }
+    
+    [System.ServiceModel.MessageContractAttribute(WrapperName="ListUserResponse", WrapperNamespace="http://oa.example/", IsWrapped=true)]
+    public partial class ListUserResponse {
+        
+        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://oa.example/", Order=0)]
+        public System.Data.DataTable ListUserResult;
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -333,6 +351,13 @@ namespace OAService.oaUser {
         }
     }
     
+    [System.ServiceModel.MessageContractAttribute(WrapperName="ListRToG", WrapperNamespace="http://oa.example/", IsWrapped=true)]
+    public partial class ListRToGRequest {
+        
+        [System.ServiceModel.MessageHeaderAttribute(Namespace="http://oa.example/")]
+        public OAService.oaUser.SecuritySoapHeader SecuritySoapHeader;
+    }
+    
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
     [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
@@ -348,6 +373,13 @@ namespace OAService.oaUser {
         public ListRToGResponse(System.Data.DataTable ListRToGResult) {
             this.ListRToGResult = ListRToGResult;
         }
+    }
+    
+    [System.ServiceModel.MessageContractAttribute(WrapperName="ListRToU", WrapperNamespace="http://oa.example/", IsWrapped=true)]
+    public partial class ListRToURequest {
+        
+        [System.ServiceModel.MessageHeaderAttribute(Namespace="http://oa.example/")]
+        public OAService.oaUser.SecuritySoapHeader SecuritySoapHeader;
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]

@@ -1,0 +1,1 @@
+<%@ Application Inherits="ObneBex.Front.Web.MvcApplication" Language="C#" %>
