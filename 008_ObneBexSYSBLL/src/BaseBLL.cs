@@ -6,6 +6,7 @@ using ObneBex.SYS.BLL;
 using ObneBex.SYS.Config;
 using Obrobex.Function;
 using Obrobex.DBUtility;
+using ReadTableField = Obrobex.DBUtility.ReadTableField;
 using System.Text;
 using System.Data;
 

@@ -7,6 +7,7 @@ using ObneBex.SYS.DAL.Tag;
 using ObneBex.SYS.DAL.Article;
 using ObneBex.SYS.DAL.Visa;
 using ObneBex.SYS.DAL.Pic;
+using PicDAL = ObneBex.SYS.DAL.Pic.PicDAL;
 using ObneBex.SYS.DAL.Line;
 using ObneBex.SYS.DAL.GuestBook;
 using ObneBex.SYS.DAL.Map;

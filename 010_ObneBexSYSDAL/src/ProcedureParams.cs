@@ -36,7 +36,7 @@ namespace ObneBex.SYS.DAL
             return parms;
         }
         
-        public static System.Data.Common.DbParameter[] GetPaginationParams(Obrobex.DBUtility.DataAccess da, Obrobex.DBUtility.PaginationSqlParameterModel pspm)
+        public static System.Data.Common.DbParameter[] GetPaginationParams(Obrobex.DBUtility.DataAccess da, PaginationSqlParameterModel pspm)
         {
             System.Data.Common.DbParameter[] parms = new System.Data.Common.DbParameter[]{
 				da.CreateParameter("@TableName", "",pspm.TableName),

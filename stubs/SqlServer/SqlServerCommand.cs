@@ -186,7 +186,7 @@ namespace SqlServerStandIn
                 for (int i = 0; i < t.Count; i++)
                 {
                     var x = t[i];
-                    if (x.K != K.Param && x.K != K.Str) { o.Add(x); continue; }
+                    if (x.K != K.Param && (x.K != K.Str || x.T.Length < 2 || !x.T.EndsWith("'"))) { o.Add(x); continue; }
                     string decl;
                     if (!ins.TryGetValue(x, out decl))
                     {

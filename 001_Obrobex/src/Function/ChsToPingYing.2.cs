@@ -1,5 +1,6 @@
 using System;
 using System.Text;
+using System.Runtime.InteropServices;
 
 namespace Obrobex.Function
 {
@@ -31,7 +32,7 @@ namespace Obrobex.Function
                 return Encoding.Convert(Encoding.GetEncoding(950), Encoding.GetEncoding(54936), bs);
             }
             
-            return Encoding.Default.GetBytes(char1);
+            return Encoding.GetEncoding(936).GetBytes(char1);
         }
 
         /// <summary>
@@ -90,8 +91,8 @@ namespace Obrobex.Function
                     outs = StrHelper.SubLeft(pys[idx], pys[idx].Length - 1);
                     break;
                 default:
-                    // Takes one character from the right end of the entry.
-                    outs = StrHelper.SubRight(pys[idx], 1);
+                    // Takes the first character of the entry (the right end is the tone mark).
+                    outs = StrHelper.SubLeft(pys[idx], 1);
                     break;
             }
             switch (style)
@@ -105,6 +106,38 @@ namespace Obrobex.Function
                     // stored.
                     return StrHelper.SubLeft(outs, 1).ToUpper() + StrHelper.SubRight(outs, outs.Length - 1);
             }
+        }
+
+        [DllImport("libicui18n.so.72", EntryPoint = "utrans_openU_72", CharSet = CharSet.Unicode)]
+        private static extern IntPtr utrans_openU(string id, int idLength, int dir, IntPtr rules, int rulesLength, IntPtr parseError, ref int status);
+
+        [DllImport("libicui18n.so.72", EntryPoint = "utrans_transUChars_72", CharSet = CharSet.Unicode)]
+        private static extern void utrans_transUChars(IntPtr trans, StringBuilder text, ref int textLength, int textCapacity, int start, ref int limit, ref int status);
+
+        /// <summary>
+        /// 生成拼音数据：下标即 GetIdxInPys 的GBK编码位置（首字节0x81起，每首字节192格），
+        /// 每个汉字用 ICU 的 Han-Latin 转写，声调写成末尾数字（轻声为5，ü 写作 v），如 "zhong1"；非汉字为空串
+        /// </summary>
+        private void InitPys()
+        {
+            Encoding gbk = Encoding.GetEncoding(936);
+            string[] table = new string[126 * 192];
+            int status = 0;
+            IntPtr trans = utrans_openU("Han-Latin", -1, 0, IntPtr.Zero, 0, IntPtr.Zero, ref status);
+            for (int i = 0; i < table.Length; i++)
+            {
+                string c = gbk.GetString(new byte[] { (byte)(0x81 + i / 192), (byte)(0x40 + i % 192) });
+                StringBuilder sb = new StringBuilder(c, 32);
+                int length = c.Length, limit = c.Length;
+                status = 0;
+                utrans_transUChars(trans, sb, ref length, 32, 0, ref limit, ref status);
+                string py = sb.ToString(0, length).Normalize(NormalizationForm.FormD);
+                string tone = py.Contains("\u0304") ? "1" : py.Contains("\u0301") ? "2" : py.Contains("\u030C") ? "3" : py.Contains("\u0300") ? "4" : "5";
+                py = py.Replace("u\u0308", "v");
+                py = System.Text.RegularExpressions.Regex.Replace(py, "[\u0300-\u036F]", "");
+                table[i] = System.Text.RegularExpressions.Regex.IsMatch(py, "^[a-z]+$") ? py + tone : "";
+            }
+            pys = table;
         }
 
 

@@ -5,8 +5,6 @@ using System.Data;
 using System.Globalization;
 using Obrobex;
 using Obrobex.DBUtility;
-using ObneBex.Front.DAL.MySql.Article;
-using ObneBex.Front.Model.Article;
 
 namespace ObneBex.Front.BLL.Article
 {
@@ -61,7 +59,7 @@ namespace ObneBex.Front.BLL.Article
         /// 按关键词，固定模块，固定排序，分页列表
         /// </summary>
         /// <returns></returns>
-        public DataSet ListPage(string pageSize, string pageIndex, string classID, string keyWord, string tagID, string orderBy)
+        public DataSet ListPage(string pageSize, string pageIndex, string classID, string keyWord, string tagID = null, string orderBy = null)
         {
             //查询该栏目及其下所有子栏目
             if (ShopID == "1" && !string.IsNullOrEmpty(classID))

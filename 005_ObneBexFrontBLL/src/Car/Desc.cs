@@ -1,4 +1,4 @@
-using Obrobex.DBUtility.SqlDBHelp;
+using Obrobex.DBUtility;
 using ObneBex.Front.COM;
 using System;
 using System.Collections.Generic;

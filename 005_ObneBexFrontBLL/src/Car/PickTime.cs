@@ -1,4 +1,4 @@
-using Obrobex.DBUtility.SqlDBHelp;
+using Obrobex.DBUtility;
 using System;
 using System.Text;
 using System.Net.Json;

@@ -6,7 +6,6 @@ using Obrobex.DBUtility;
 
 using ObneBex.Front.DAL;
 using ObneBex.Front.DAL.Hotel;
-using ObneBex.Front.DAL.Common;
 
 namespace ObneBex.Front.BLL.Cruise
 {

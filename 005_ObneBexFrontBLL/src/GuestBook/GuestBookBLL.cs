@@ -2,7 +2,7 @@ using System;
 using System.Collections.Specialized;
 using System.Data;
 using System.Data.SqlClient;
-using Obrobex.DBUtility.SqlDBHelp;
+using Obrobex.DBUtility;
 
 using ObneBex.Front.DAL;
 using ObneBex.Front.COM;
@@ -24,7 +24,7 @@ namespace ObneBex.Front.BLL.GuestBook
 
         }
 
-        public DataSet ListPage(string pageSize, string pageIndex, string stateID, string keyWord, string tagID)
+        public DataSet ListPage(string pageSize, string pageIndex, string stateID, string keyWord = "", string tagID = "")
         {
             return serviceDAL.GuestBookDAL.ListPage(pageSize, pageIndex, stateID, keyWord, tagID, this.ShopID);
         }

@@ -1,6 +1,6 @@
 using System.Data;
 using System.Data.SqlClient;
-using Obrobex.DBUtility.SqlDBHelp;
+using Obrobex.DBUtility;
 
 using ObneBex.Front.DAL;
 using ObneBex.Front.COM;

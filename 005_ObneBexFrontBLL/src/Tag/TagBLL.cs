@@ -1,7 +1,7 @@
 using System;
 using System.Data;
 using System.Data.SqlClient;
-using Obrobex.DBUtility.SqlDBHelp;
+using Obrobex.DBUtility;
 
 using ObneBex.Front.DAL;
 using ObneBex.Front.COM;

@@ -40,7 +40,7 @@ namespace ObneBex.Front.DAL.Article
         /// <param name="tagID"></param>
         /// <param name="orderBy"></param>
         /// <returns></returns>
-        public DataSet ListPage(string pageSize, string pageIndex, string classID, string keyWord, string tagID, string orderBy)
+        public DataSet ListPage(string pageSize, string pageIndex, string classID, string keyWord = null, string tagID = null, string orderBy = null)
         {
             PaginationParameter param = new PaginationParameter();
             param.TableName = "A_Article a,A_Class c";

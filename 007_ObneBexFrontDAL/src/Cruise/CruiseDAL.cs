@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Text;
 using ObneBex.Front.DAL;
+using ObneBex.SYS.DAL.Cruise;
 
 namespace ObneBex.Front.DAL.Cruise
 {

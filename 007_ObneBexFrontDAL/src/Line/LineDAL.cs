@@ -6,6 +6,7 @@ using System.Data.Common;
 using System.Globalization;
 using System.Text.RegularExpressions;
 using Obrobex.DBUtility;
+using ObneBex.SYS.DAL.Line;
 
 namespace ObneBex.Front.DAL.Line
 {

@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using Obrobex.Function;
+using ObneBex.SYS.DAL.Yacht;
 
 namespace ObneBex.Front.DAL.Yacht
 {
@@ -410,7 +411,7 @@ namespace ObneBex.Front.DAL.Yacht
         /// <param name="topNum">取指定条数</param>
         /// <param name="catenaID">品牌ID(为空时取所有品牌)</param>
         /// <returns></returns>
-        public DataTable ListTop(string shopID, string topNum, string catenaID)
+        public DataTable ListTop(string shopID, string topNum, string catenaID = "")
         {
             int top;
             // A topNum that does not parse leaves top at 0, and "select Top 0" returns no rows.

@@ -6,7 +6,6 @@ using ObneBex.SYS.BLL;
 using ObneBex.SYS.Config;
 using ObneBex.SYS.DAL;
 using ObneBex.SYS.DAL.Cruise;
-using ObneBex.SYS.Entity;
 
 namespace ObneBex.SYS.BLL.Cruise {
     public class RouteBLL : BaseBLL {

@@ -5,6 +5,7 @@ using System.Data;
 using System;
 using Obrobex.Function;
 using Obrobex.DBUtility;
+using ReadTableField = Obrobex.DBUtility.ReadTableField;
 
 namespace ObneBex.SYS.BLL.Flight
 {

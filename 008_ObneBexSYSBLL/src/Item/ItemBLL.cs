@@ -2,6 +2,7 @@ using ObneBex.SYS.BLL.Item;
 using ObneBex.SYS.DAL;
 using ObneBex.SYS.DAL.Item;
 using Obrobex.DBUtility;
+using ReadTableField = Obrobex.DBUtility.ReadTableField;
 using Obrobex.Function;
 using System.Collections.Generic;
 using System.Linq;

@@ -6,14 +6,13 @@ using System.Data;
 using System.Collections.Specialized;
 using System.Text.RegularExpressions;
 using Obrobex.DBUtility;
+using ReadTableField = Obrobex.DBUtility.ReadTableField;
 using Obrobex.Function;
 using ObneBex.SYS.DAL;
 using ObneBex.SYS.DAL.Line;
 using ObneBex.SYS.DAL.Tag;
 using ObneBex.SYS.Config;
 using System.Threading;
-using ObneBex.SYS.DAL.User;
-using ObneBex.SYS.DAL.ModelVo;
 
 namespace ObneBex.SYS.BLL.Line
 {

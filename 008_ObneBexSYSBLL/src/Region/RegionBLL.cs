@@ -3,6 +3,7 @@ using System.Data;
 using ObneBex.SYS.DAL;
 using ObneBex.SYS.DAL.Region;
 using Obrobex.DBUtility;
+using ReadTableField = Obrobex.DBUtility.ReadTableField;
 using Obrobex.Function;
 
 namespace ObneBex.SYS.BLL.Region

@@ -3,6 +3,7 @@ using System.Text;
 using System.Data;
 using System.Collections.Specialized;
 using Obrobex.DBUtility;
+using ReadTableField = Obrobex.DBUtility.ReadTableField;
 using Obrobex.Function;
 using ObneBex.SYS.DAL.Tag;
 using ObneBex.SYS.DAL;

@@ -5,6 +5,7 @@ using ObneBex.SYS.DAL;
 using ObneBex.SYS.DAL.Visa;
 using Obrobex.Function;
 using Obrobex.DBUtility;
+using ReadTableField = Obrobex.DBUtility.ReadTableField;
 using System.Text;
 
 namespace ObneBex.SYS.BLL.Visa

@@ -8,6 +8,7 @@ using ObneBex.SYS.DAL;
 using ObneBex.SYS.DAL.Weather;
 using Obrobex.Function;
 using Obrobex.DBUtility;
+using ReadTableField = Obrobex.DBUtility.ReadTableField;
 
 namespace ObneBex.SYS.BLL.Weather
 {

@@ -5,6 +5,7 @@ using System.Text;
 using System.Data;
 using System.Collections.Specialized;
 using Obrobex.DBUtility;
+using ReadTableField = Obrobex.DBUtility.ReadTableField;
 using Obrobex.Function;
 using ObneBex.SYS.DAL;
 using ObneBex.SYS.DAL.Yacht;

@@ -5,7 +5,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.Globalization;
-using ObneBex.SYS.Config.Advertisement;
 
 namespace ObneBex.SYS.DAL.Advertisement
 {

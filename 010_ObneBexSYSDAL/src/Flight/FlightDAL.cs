@@ -4,7 +4,6 @@ using System.Data;
 using System.Collections.Specialized;
 using Obrobex.DBUtility;
 
-using Obrobex.StaticTable;
 using ObneBex.SYS.Config;
 namespace ObneBex.SYS.DAL.Flight
 {

@@ -3,7 +3,6 @@ using System.Text;
 using System.Data;
 using System.Collections.Specialized;
 using Obrobex.DBUtility;
-using Obrobex.StaticTable;
 using ObneBex.SYS.Config;
 using System.Data.Common;
 using Obrobex;

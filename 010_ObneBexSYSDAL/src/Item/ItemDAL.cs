@@ -3,7 +3,6 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Text;
 using Obrobex.DBUtility;
-using Obrobex.DBUtility.StringTable;
 using Obrobex.Function;
 
 namespace ObneBex.SYS.DAL.Item

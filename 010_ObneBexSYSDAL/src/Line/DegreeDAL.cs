@@ -2,7 +2,6 @@ using System.Data;
 using System.Collections;
 using System.Collections.Specialized;
 using Obrobex.DBUtility;
-using Obrobex.StaticTable;
 using ObneBex.SYS.Config;
 using System.Data.Common;
 using Obrobex;

@@ -6,7 +6,6 @@ using System.Data.SqlClient;
 using System.Globalization;
 using System.Text;
 using Obrobex.DBUtility;
-using Obrobex.DBUtility.StringTable;
 
 namespace ObneBex.SYS.DAL.Pic
 {

@@ -1,6 +1,5 @@
 using System.Data;
 using System.Collections.Specialized;
-using ObneBex.SYS.Config.Shop;
 
 namespace ObneBex.SYS.DAL.Shop
 {

@@ -1,6 +1,5 @@
 using System.Data;
 using Obrobex.DBUtility;
-using Obrobex.StaticTable;
 using ObneBex.SYS.Config;
 
 namespace ObneBex.SYS.DAL.Tag

@@ -1,6 +1,5 @@
 using System.Data;
 using Obrobex.DBUtility;
-using Obrobex.StaticTable;
 using ObneBex.SYS.Config;
 using System.Data.Common;
 using Obrobex;

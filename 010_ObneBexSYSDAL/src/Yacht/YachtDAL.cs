@@ -3,7 +3,6 @@ using System.Data;
 using System.Collections.Specialized;
 using System.Collections;
 using System.Globalization;
-using ObneBex.SYS.Config.Yacht;
 
 namespace ObneBex.SYS.DAL.Yacht
 {

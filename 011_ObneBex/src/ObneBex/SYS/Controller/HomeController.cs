@@ -219,7 +219,7 @@ namespace ObneBex.SYS.Controller
             if (a == "save")
             {
                 string msg = "";
-                if (vM.ItemBLL.OneRecord(table, vM.Data2, out msg))
+                if (vM.ItemBLL.OneRecord(table, vM.Data2, ref msg))
                 {
                     Response.Write("true");
                     vM.ItemBLL.AddUserLog("修改保存数据", table, "", "", vM.WebSafe.UserLoginCookes.UserID, vM.WebSafe.UserLoginCookes.UserName);

@@ -113,7 +113,7 @@ namespace ObneBex.SYS.Controller
 			{
 				string filePath = RequestParameter.Form("filePath");
 				string contents = RequestParameter.Form("Content");
-				File.WriteAllText(filePath, contents, Encoding.UTF8);
+				System.IO.File.WriteAllText(filePath, contents, Encoding.UTF8);
 				base.Response.Write("True");
 				return null;
 			}
