@@ -2,7 +2,6 @@ using System;
 using System.Collections.Specialized;
 using System.Data;
 using System.Data.SqlClient;
-using Obrobex.DBUtility;
 
 using ObneBex.Front.DAL;
 using ObneBex.Front.COM;

@@ -9,7 +9,6 @@ using Obrobex.Function;
 using ObneBex.SYS.ViewModel;
 using ObneBex.SYS.BLL;
 using ObneBex.SYS.COM;
-using Obrobex.Safe.ValidChar;
 using System.Data.SqlClient;
 using ObneBex.Front.COM;
 using ObneBex.SYS.DALFactory;

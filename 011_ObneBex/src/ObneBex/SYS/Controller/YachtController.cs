@@ -1,7 +1,6 @@
 using System.Data;
 using Obrobex.DBUtility;
 using Obrobex.Function;
-using Obrobex.Safe.ValidChar;
 using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;

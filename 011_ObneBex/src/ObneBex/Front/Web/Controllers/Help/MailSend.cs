@@ -5,7 +5,6 @@ using System.Net.Mail;
 using Obrobex.Function;
 using ObneBex.Front.COM;
 using ObneBex.Front.BLL;
-using Obrobex.Safe.ValidChar;
 using System.IO.Compression;
 namespace ObneBex.Front.Web.Controllers.Help
 {
