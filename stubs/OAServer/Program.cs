@@ -214,6 +214,7 @@ namespace OAServer
                 }
                 dt.Rows.Add(dr);
             }
+            dt.AcceptChanges();
             return dt;
         }
 

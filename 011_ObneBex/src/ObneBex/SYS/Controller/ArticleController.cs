@@ -5,8 +5,6 @@ using Obrobex.Function;
 using Obrobex.DBUtility;
 using System.Data;
 using ObneBex.SYS.Config;
-using ObneBex.SYS.Model.table;
-using ObneBex.Front.BLL.AppCode;
 using System.Text;
 
 namespace ObneBex.SYS.Controller

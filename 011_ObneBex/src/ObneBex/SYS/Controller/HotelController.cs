@@ -6,7 +6,6 @@ using System.Web.Mvc;
 using Obrobex.Function;
 using ObneBex.SYS.BLL;
 using ObneBex.SYS.ViewModel;
-using ObneBex.SYS.DataFactory;
 
 namespace ObneBex.SYS.Controller
 {

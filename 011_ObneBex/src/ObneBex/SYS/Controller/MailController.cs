@@ -6,9 +6,7 @@ using Obrobex.DBUtility;
 using Obrobex.Function;
 using Obrobex.Mail;
 using ObneBex.SYS.BLL;
-using ObneBex.SYS.COM;
 using ObneBex.SYS.ViewModel;
-using ObneBex.Web.Help;
 
 namespace ObneBex.SYS.Controller
 {

@@ -8,10 +8,8 @@ using Obrobex.DBUtility;
 using Obrobex.Function;
 using ObneBex.SYS.ViewModel;
 using ObneBex.SYS.BLL;
-using ObneBex.SYS.COM;
 using System.Data.SqlClient;
 using ObneBex.Front.COM;
-using ObneBex.SYS.DALFactory;
 using System.IO;
 using System.IO.Compression;
 namespace ObneBex.SYS.Controller

@@ -8,7 +8,6 @@ using System.Web.Mvc;
 using Obrobex.Function;
 using Obrobex.DBUtility;
 using ObneBex.SYS.ViewModel;
-using ObneBex.SYS.Model;
 
 namespace ObneBex.SYS.Controller
 {

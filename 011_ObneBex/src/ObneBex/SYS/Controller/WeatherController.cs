@@ -3,10 +3,7 @@ using System.Collections.Generic;
 using System.Web;
 using System.Web.Mvc;
 using ObneBex.SYS.BLL;
-using ObneBex.SYS.COM;
-using ObneBex.SYS.DALFactory;
 using ObneBex.SYS.ViewModel;
-using ObneBex.SYS.Model;
 using Obrobex.DBUtility;
 using Obrobex.Function;
 using System.Data.SqlClient;
@@ -14,7 +11,6 @@ using System.Data;
 using System.Web.Services;
 using System.Net.Json;
 using Obrobex;
-using com.yeepay.icc;
 using System.Web.Routing;
 using System.IO.Compression;
 namespace ObneBex.SYS.Controller

@@ -7,10 +7,7 @@ using System.Data.SqlClient;
 using System.Web;
 using System.Web.Mvc;
 using ObneBex.SYS.BLL;
-using ObneBex.SYS.COM;
-using ObneBex.SYS.DALFactory;
 using ObneBex.SYS.ViewModel;
-using ObneBex.SYS.Model;
 using ObneBex.Front.COM;
 using System.IO.Compression;
 namespace ObneBex.SYS.Controller

@@ -7,7 +7,6 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using Obrobex.DBUtility;
 using Obrobex.Function;
-using Encode;
 using ObneBex.SYS.BLL;
 
 namespace ObneBex.Web.Extend

@@ -7,7 +7,6 @@ using System.Web.Routing;
 using System.IO;
 using System.Security.Principal;
 using System.Drawing.Imaging;
-using Encode;
 using ObneBex.Front.COM;
 
 namespace ObneBex.Front.Web.Controllers

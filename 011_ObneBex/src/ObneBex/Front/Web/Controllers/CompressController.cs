@@ -9,7 +9,6 @@ using ObneBex.Front.DAL;
 using ObneBex.SYS.BLL;
 using ObneBex.Front.COM;
 using Obrobex.Extension;
-using ObneBex.SYS.FilterAndAttribute.Filter;
 
 namespace ObneBex.Front.Web.Controllers
 {

@@ -7,6 +7,7 @@ using Obrobex.DBUtility;
 using Obrobex.Function;
 using ObneBex.Front.COM;
 using ObneBex.Front.Web.Controllers.Help;
+using WebUI = ObneBex.Front.Web.Controllers.Help.WebUI;
 
 namespace ObneBex.Front.Web.Controllers
 {

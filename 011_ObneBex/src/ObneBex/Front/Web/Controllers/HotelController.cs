@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Web;
 using System.Web.Mvc;
-using TorraNia.Xml;
-using ObteTix.Front.BLL;
 using ObneBex.Front.COM;
 using Obrobex.Function;
 using System.Data;

@@ -9,9 +9,9 @@ using Obrobex.DBUtility;
 using Obrobex.Function;
 using Obrobex.Safe;
 using ObneBex.SYS.BLL;
-using ObneBex.SYS.Singleton;
 using ObneBex.Front.COM;
 using ObneBex.Front.Web.Controllers.Help;
+using WebUI = ObneBex.Front.Web.Controllers.Help.WebUI;
 
 namespace ObneBex.Front.Web.Controllers
 {

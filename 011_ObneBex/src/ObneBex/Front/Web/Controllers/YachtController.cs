@@ -7,7 +7,6 @@ using System.Text.RegularExpressions;
 using Obrobex;
 using Obrobex.Function;
 using Obrobex.DBUtility;
-using ObneBex.Front.Model.NameValue;
 using ObneBex.Front.Web.Controllers.Help;
 
 namespace ObneBex.Front.Web.Controllers

@@ -6,7 +6,6 @@ using System.Web.SessionState;
 using System.Data;
 using Obrobex.DBUtility;
 using Obrobex.Function;
-using ObneBex.SYS.BLL.BLL.FG;
 using ObneBex.SYS.Config;
 using System.Text;
 using System.Text.RegularExpressions;

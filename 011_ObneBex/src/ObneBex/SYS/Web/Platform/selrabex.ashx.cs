@@ -6,7 +6,6 @@ using Obrobex.DBUtility;
 using System.Data;
 using ObneBex.SYS.ViewModel;
 using ObneBex.SYS.Config;
-using TorraNia.Xml;
 
 //线路价格变动后产生通知
 namespace ObneBex.SYS.Web.Platform

@@ -4,7 +4,6 @@ using System.Text;
 using System.Data;
 using System.Text.RegularExpressions;
 using ObneBex.SYS.BLL;
-using ObneBex.SYS.Model;
 using System.Collections;
 
 namespace ObneBex.Front.Web.Controllers.Help
