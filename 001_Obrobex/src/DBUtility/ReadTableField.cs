@@ -29,14 +29,14 @@ namespace Obrobex.DBUtility
         }
 
         /// <summary>
-        /// 数字、枚举、布尔和数字字符串（含小数，舍去小数部分）转为整数，否则返回 defaultValue
+        /// 数字、枚举、布尔和数字字符串（含小数，四舍五入）转为整数，否则返回 defaultValue
         /// </summary>
         public static int GetInt(object o, int defaultValue)
         {
             decimal d;
             try
             {
-                if (o is string) return decimal.TryParse((string)o, out d) ? (int)d : defaultValue;
+                if (o is string) return decimal.TryParse((string)o, out d) ? Convert.ToInt32(d) : defaultValue;
                 return o == null || o == DBNull.Value ? defaultValue : Convert.ToInt32(o);
             }
             catch { return defaultValue; }

@@ -9,6 +9,7 @@ using Obrobex.Function;
 using Com.Alipay;
 using ObneBex.Front.COM;
 using ObneBex.Front.Web.Controllers.Help;
+using WebUI = ObneBex.Front.Web.Controllers.Help.WebUI;
 
 namespace Com.AliPayCyberBank
 {

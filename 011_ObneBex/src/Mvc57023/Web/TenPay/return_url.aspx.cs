@@ -4,6 +4,7 @@ using Obrobex.DBUtility;
 using Obrobex.Function;
 using ObneBex.Front.COM;
 using ObneBex.Front.Web.Controllers.Help;
+using WebUI = ObneBex.Front.Web.Controllers.Help.WebUI;
 
 namespace Mvc57023.Web.TenPay
 {
