@@ -114,6 +114,9 @@ namespace Obrobex.Function
         [DllImport("libicui18n.so.72", EntryPoint = "utrans_transUChars_72", CharSet = CharSet.Unicode)]
         private static extern void utrans_transUChars(IntPtr trans, StringBuilder text, ref int textLength, int textCapacity, int start, ref int limit, ref int status);
 
+        [DllImport("libicui18n.so.72", EntryPoint = "utrans_close_72")]
+        private static extern void utrans_close(IntPtr trans);
+
         /// <summary>
         /// 生成拼音数据：下标即 GetIdxInPys 的GBK编码位置（首字节0x81起，每首字节192格），
         /// 每个汉字用 ICU 的 Han-Latin 转写，声调写成末尾数字（轻声为5，ü 写作 v），如 "zhong1"；非汉字为空串
@@ -137,6 +140,7 @@ namespace Obrobex.Function
                 py = System.Text.RegularExpressions.Regex.Replace(py, "[\u0300-\u036F]", "");
                 table[i] = System.Text.RegularExpressions.Regex.IsMatch(py, "^[a-z]+$") ? py + tone : "";
             }
+            utrans_close(trans);
             pys = table;
         }
 
