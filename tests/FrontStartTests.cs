@@ -1,28 +1,94 @@
+using System;
+using System.IO;
+using System.Net.Http;
 using Xunit;
 
 namespace ObneBex.Tests
 {
     /// <summary>
-    /// F1/F3/F4/F5/F25：首页、模板页、404、图标、访问统计、压缩 js/css、启动任务
+    /// F1/F3/F4/F5/F25：首页与模板页、404、图标、访问统计、压缩 js/css、启动任务
     /// </summary>
     public class FrontStartTests
     {
         [Fact]
-        public void HomePageShowsTheShop()
+        public void HomeAndTemplatePages()
         {
-            var r = new Site().Get("/");
-            Assert.Equal(200, r.Status);
-            Assert.Contains("<h1>旅游网</h1>", r.Body);
+            var site = new Site();
+            var home = site.Get("/");
+            Assert.Equal(200, home.Status);
+            Assert.Contains("<h1>旅游网</h1>", home.Body);
+            var seller = site.Get("/seller");
+            Assert.Equal(200, seller.Status);
+            Assert.Contains("旅游网 seller", seller.Body);
         }
 
         [Fact]
-        public void UnknownHostSaysTheDomainDoesNotExist()
+        public void MissingPagesGiveThe404Page()
         {
             var site = new Site();
-            var req = new System.Net.Http.HttpRequestMessage(System.Net.Http.HttpMethod.Get, "http://127.0.0.1:8080/");
-            var resp = site.Send(req);
+            var line = site.Get("/xianlu/987654");
+            Assert.Equal(404, line.Status);
+            Assert.Contains("404 页面不存在", line.Body);
+            Assert.Equal(404, site.Get("/nosuchtemplate").Status);
+            var resp = site.Send(new HttpRequestMessage(HttpMethod.Get, "http://127.0.0.1:8080/"));
             Assert.Equal(404, (int)resp.StatusCode);
             Assert.Contains("您访问的域名不存在！127.0.0.1", resp.Content.ReadAsStringAsync().Result);
+        }
+
+        [Fact]
+        public void FaviconIsTheShopsIcon()
+        {
+            var resp = new Site().Send(new HttpRequestMessage(HttpMethod.Get, Site.Root + "/favicon.ico"));
+            Assert.Equal("image/x-icon", resp.Content.Headers.ContentType.MediaType);
+            Assert.Equal(File.ReadAllBytes(Path.Combine(TestDb.WebRoot, "favicon.ico")), resp.Content.ReadAsByteArrayAsync().Result);
+        }
+
+        [Fact]
+        public void TongJiCountsAVisitOncePerVisitor()
+        {
+            string category = "c" + Guid.NewGuid().ToString("n").Substring(0, 8);
+            var site = new Site();
+            site.Get("/tongji?typeCode=line&categoryCode=" + category + "&id=7");
+            site.Get("/tongji?typeCode=line&categoryCode=" + category + "&id=7");
+            Assert.Equal("1", SiteDb.Sql("select Num from AS_Analysis where TypeCode='line' and CategoryCode='" + category + "';"));
+            new Site().Get("/tongji?typeCode=line&categoryCode=" + category + "&id=7");
+            Assert.Equal("2", SiteDb.Sql("select Num from AS_Analysis where TypeCode='line' and CategoryCode='" + category + "';"));
+        }
+
+        [Fact]
+        public void CssBundleIsConcatenatedCompressedAndAnswers304()
+        {
+            string a = "t" + Guid.NewGuid().ToString("n").Substring(0, 8), b = a + "b";
+            File.WriteAllText(Path.Combine(TestDb.WebRoot, a + ".css"), "body{color:red}");
+            File.WriteAllText(Path.Combine(TestDb.WebRoot, b + ".css"), "p{margin:0}");
+            File.SetLastWriteTime(Path.Combine(TestDb.WebRoot, a + ".css"), DateTime.Now.AddHours(-2));
+            File.SetLastWriteTime(Path.Combine(TestDb.WebRoot, b + ".css"), DateTime.Now.AddHours(-1));
+            try
+            {
+                var site = new Site();
+                var req = new HttpRequestMessage(HttpMethod.Get, Site.Root + "/" + a + ".css,/" + b + ".css.aspx");
+                req.Headers.TryAddWithoutValidation("Accept-Encoding", "gzip");
+                var resp = site.Send(req);
+                Assert.Equal(200, (int)resp.StatusCode);
+                Assert.Equal("text/css", resp.Content.Headers.ContentType.MediaType);
+                Assert.Equal("body{color:red}\r\np{margin:0}\r\n", resp.Content.ReadAsStringAsync().Result);
+                var again = new HttpRequestMessage(HttpMethod.Get, Site.Root + "/" + a + ".css,/" + b + ".css.aspx");
+                again.Headers.TryAddWithoutValidation("If-Modified-Since", resp.Content.Headers.LastModified.Value.ToLocalTime().ToString("r"));
+                Assert.Equal(304, (int)site.Send(again).StatusCode);
+                Assert.Equal(404, site.Get("/" + a + ".css,/nofile.css.aspx").Status);
+            }
+            finally
+            {
+                File.Delete(Path.Combine(TestDb.WebRoot, a + ".css"));
+                File.Delete(Path.Combine(TestDb.WebRoot, b + ".css"));
+            }
+        }
+
+        [Fact]
+        public void StartUpWritesSitemapAndRunsTheDailyTask()
+        {
+            Assert.True(File.Exists(Path.Combine(TestDb.WebRoot, "sitemap", "index.xml")));
+            Assert.Equal("1", SiteDb.Sql("select count(*)>0 from D_TaskLog where TaskKey='SetAllLinePrice';"));
         }
     }
 }

@@ -19,7 +19,7 @@ namespace ObneBex.Tests
 
         public Site()
         {
-            client = new HttpClient(new HttpClientHandler { CookieContainer = Cookies, AllowAutoRedirect = false, AutomaticDecompression = DecompressionMethods.GZip | DecompressionMethods.Deflate });
+            client = new HttpClient(new CookieHandler(Cookies) { InnerHandler = new HttpClientHandler { UseCookies = false, AllowAutoRedirect = false, AutomaticDecompression = DecompressionMethods.GZip | DecompressionMethods.Deflate } });
             client.Timeout = TimeSpan.FromSeconds(120);
         }
 
@@ -65,6 +65,34 @@ namespace ObneBex.Tests
     }
 
     /// <summary>
+    /// 浏览器式的 cookie 处理：Mono 的 HttpClientHandler 丢弃 expires 为 9999 年的 cookie（网站的 clientID 即如此），
+    /// 故自行收发；已过期的 cookie 即删除
+    /// </summary>
+    class CookieHandler : DelegatingHandler
+    {
+        readonly CookieContainer jar;
+        public CookieHandler(CookieContainer jar) { this.jar = jar; }
+
+        protected override System.Threading.Tasks.Task<HttpResponseMessage> SendAsync(HttpRequestMessage request, System.Threading.CancellationToken cancellationToken)
+        {
+            string header = jar.GetCookieHeader(request.RequestUri);
+            if (header != "") request.Headers.Add("Cookie", header);
+            var response = base.SendAsync(request, cancellationToken).Result;
+            if (response.Headers.TryGetValues("Set-Cookie", out var values))
+                foreach (var v in values)
+                {
+                    string[] parts = v.Split(';');
+                    int eq = parts[0].IndexOf('=');
+                    var cookie = new Cookie(parts[0].Substring(0, eq).Trim(), parts[0].Substring(eq + 1).Trim().Replace(",", "%2C"), "/", request.RequestUri.Host);
+                    var expires = Regex.Match(v, @"expires=([^;]*)", RegexOptions.IgnoreCase);
+                    if (expires.Success && DateTime.TryParse(expires.Groups[1].Value, out var when) && when < DateTime.Now) cookie.Expired = true;
+                    jar.Add(cookie);
+                }
+            return System.Threading.Tasks.Task.FromResult(response);
+        }
+    }
+
+    /// <summary>
     /// 规则测试用的新数据库：由 App_Data/schema.sql 与 seed.sql 建立，经 SQL Server 替代提供程序访问
     /// </summary>
     public static class TestDb
@@ -100,8 +128,34 @@ namespace ObneBex.Tests
                     p.WaitForExit();
                 }
                 AppDomain.CurrentDomain.SetData("DataDirectory", dir);
+                // Mono 在 System.Web 初始化(如 HttpRuntime.Cache)时把配置系统换成读 Web.config 的，测试的 App.config
+                // (SQLConnStr、appSettings) 便读不到：先让它初始化，再换回读 App.config 的配置系统
+                var cache = System.Web.HttpRuntime.Cache;
+                var client = Activator.CreateInstance(typeof(System.Configuration.ConfigurationManager).Assembly.GetType("System.Configuration.ClientConfigurationSystem"), true);
+                typeof(System.Configuration.ConfigurationManager).GetMethod("ChangeConfigurationSystem", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).Invoke(null, new[] { client });
                 made = true;
             }
+        }
+    }
+}
+
+namespace ObneBex.Tests
+{
+    /// <summary>
+    /// 读写正在运行的网站的数据库（App_Data/ObneBex.db），经 sqlite3 命令行
+    /// </summary>
+    public static class SiteDb
+    {
+        public static string Sql(string sql)
+        {
+            var p = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("sqlite3", System.IO.Path.Combine(TestDb.WebRoot, "App_Data", "ObneBex.db"))
+            { RedirectStandardInput = true, RedirectStandardOutput = true, UseShellExecute = false });
+            p.StandardInput.WriteLine(".timeout 30000");
+            p.StandardInput.Write(sql);
+            p.StandardInput.Close();
+            string output = p.StandardOutput.ReadToEnd();
+            p.WaitForExit();
+            return output.Trim();
         }
     }
 }

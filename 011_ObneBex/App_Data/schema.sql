@@ -85,7 +85,7 @@ CREATE TABLE AD_Place(
  PlaceName nvarchar(100) COLLATE NOCASE,
  TypeID int);
 CREATE TABLE AS_Analysis(
- ADate nvarchar(10) COLLATE NOCASE,
+ ADate date,
  CategoryCode nvarchar(10) COLLATE NOCASE,
  Num int DEFAULT 0,
  SiteID int,
@@ -361,6 +361,7 @@ CREATE TABLE H_Hotel(
  EName nvarchar(100) COLLATE NOCASE,
  Facility ntext COLLATE NOCASE,
  HotelName nvarchar(100) COLLATE NOCASE,
+ Hits int DEFAULT 0,
  IsHangUp bit,
  keywords nvarchar(500) COLLATE NOCASE,
  Longitude float,

@@ -1,7 +1,7 @@
 INSERT INTO S_View(ViewID,ViewName,ViewDir,AdViewID,ViewTypeID,Remark) VALUES(1,'电脑版','Default',NULL,1,NULL);
 INSERT INTO S_View(ViewID,ViewName,ViewDir,AdViewID,ViewTypeID,Remark) VALUES(2,'手机版','Mobile',NULL,2,NULL);
-INSERT INTO S_Shop(ShopID,ShopName,ShopDomain,ViewID,MobileDomain,MobileViewID,GroupID,TitleName,Mobile,Mail,CityID,UrlTypeID,TopShopID,BrandName,DefaultPhone,CJPhone,VisaPhone,FullName,HotelPageSize,ArticlePageSize,LinePageSize,UrlCityTypeID,LineSiteMap,YachtSiteMap,HotelSiteMap,ArticleSiteMap,VisaSiteMap,FlightSiteMap,OrderID)
- VALUES(1,'旅游网','localhost',1,'m.localhost',2,1,'旅游网','','site@localhost',0,1,0,'旅游网','400-000-0000','400-000-0000','400-000-0000','旅游网',10,10,10,0,0,0,0,0,0,0,0);
+INSERT INTO S_Shop(ShopID,ShopName,ShopDomain,ViewID,MobileDomain,MobileViewID,GroupID,TitleName,Mobile,Mail,CityID,UrlTypeID,TopShopID,BrandName,DefaultPhone,CJPhone,VisaPhone,FullName,HotelPageSize,ArticlePageSize,LinePageSize,UrlCityTypeID,LineSiteMap,YachtSiteMap,HotelSiteMap,ArticleSiteMap,VisaSiteMap,FlightSiteMap,OrderID,ICOUrl)
+ VALUES(1,'旅游网','localhost',1,'m.localhost',2,1,'旅游网','','site@localhost',0,1,0,'旅游网','400-000-0000','400-000-0000','400-000-0000','旅游网',10,10,10,0,0,0,0,0,0,0,0,'favicon.ico');
 INSERT INTO D_Config(SiteUrl,WebName,Version,SmtpServer,senderMail,senderUser,SenderPassword) VALUES('http://localhost:8080/','旅游网','1','127.0.0.1:2525','site@localhost','site@localhost','password');
 INSERT INTO D_TagFlag(TFID,TFName,OrderID) VALUES(1,'目的地',1),(6,'景点',6),(7,'主题',7),(8,'景区',8),(12,'专题',12);
 INSERT INTO D_Tag(TagID,PinYin,TagName,TopTagID,OrderID,Depth,TFID,ABCIndex,ChildCount) VALUES

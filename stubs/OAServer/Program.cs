@@ -1,6 +1,8 @@
 // Stand-in for the company's OA SOAP server (the UserService the back-office login library DorroDex talks to),
-// written from its callers in this project. SOAP 1.1 over HttpListener on 127.0.0.1; users, groups and
-// resources are kept in a JSON file.
+// and the BusinessService, ClientService and PublicService the front site and back office talk to),
+// written from its callers in this project. SOAP 1.1 over HttpListener on 127.0.0.1; users, groups,
+// resources, clients, orders, payments, contracts, visitor names, prepaid cards and the SMS and WeChat
+// messages asked for are kept in a JSON file.
 // Usage: mono OAServer.exe [port=8091] [seed=stubs/OAServer/oa-data.json] [data=oa-data.run.json]
 // The seed is copied to the data file at start; every change is written to the data file, never to the seed.
 using System;
@@ -20,7 +22,8 @@ namespace OAServer
         const string SoapNs = "http://schemas.xmlsoap.org/soap/envelope/";
 
         /// <summary>SOAPAction -> handler. A handler gets the request's wrapper element and returns the
-        /// Result value (string, bool, int, DataTable) or null to leave the Result element out.</summary>
+        /// Result value (string, bool, int, decimal, DataTable, DataSet) or null to leave the Result element out;
+        /// an array of name/value pairs gives the Result and further out elements by name.</summary>
         static readonly Dictionary<string, Func<XmlElement, object>> Ops = new Dictionary<string, Func<XmlElement, object>>();
 
         static JObject store;
@@ -35,6 +38,10 @@ namespace OAServer
             store = JObject.Parse(File.ReadAllText(dataPath));
 
             AddUserService();
+            AddBusinessService();
+            AddClientService();
+            AddPublicService();
+            AddSuppliers(port, seed);
 
             var listener = new HttpListener();
             listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
@@ -82,10 +89,12 @@ namespace OAServer
             Reply(ctx, 200, "text/xml; charset=utf-8", Envelope(w =>
             {
                 w.WriteStartElement(wrapper.LocalName + "Response", wrapper.NamespaceURI);
-                if (result != null)
+                var outs = result as KeyValuePair<string, object>[] ?? (result == null ? new KeyValuePair<string, object>[0]
+                    : new[] { new KeyValuePair<string, object>(wrapper.LocalName + "Result", result) });
+                foreach (var o in outs)
                 {
-                    w.WriteStartElement(wrapper.LocalName + "Result", wrapper.NamespaceURI);
-                    WriteValue(w, result);
+                    w.WriteStartElement(o.Key, wrapper.NamespaceURI);
+                    WriteValue(w, o.Value);
                     w.WriteEndElement();
                 }
                 w.WriteEndElement();
@@ -131,13 +140,13 @@ namespace OAServer
 
         static void WriteValue(XmlWriter w, object value)
         {
-            if (value is DataTable)
+            if (value is DataTable || value is DataSet)
             {
                 // xs:schema then diffgr:diffgram; the data root inside the diffgram gets xmlns="".
                 var doc = new XmlDocument();
                 using (var sw = new StringWriter())
                 {
-                    new XmlSerializer(typeof(DataTable)).Serialize(sw, (DataTable)value);
+                    new XmlSerializer(value.GetType()).Serialize(sw, value);
                     doc.LoadXml(sw.ToString());
                 }
                 foreach (XmlNode n in doc.DocumentElement.ChildNodes)
@@ -147,7 +156,7 @@ namespace OAServer
                 foreach (XmlNode n in doc.DocumentElement.ChildNodes) n.WriteTo(w);
             }
             else if (value is bool) w.WriteString((bool)value ? "true" : "false");
-            else w.WriteString(Convert.ToString(value));
+            else w.WriteString(Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture));
         }
 
         static void Fault(HttpListenerContext ctx, string code, string text)
@@ -198,19 +207,20 @@ namespace OAServer
             return (JArray)(store[name] ?? (store[name] = new JArray()));
         }
 
-        /// <summary>Rows of the store as a DataTable; a column spec "Name:int" gives an int column, else string.</summary>
+        /// <summary>Rows of the store as a DataTable; a column spec "Name:int" gives an int column, "Name:dec" a
+        /// decimal one, else string.</summary>
         static DataTable ToTable(string tableName, IEnumerable<JToken> rows, params string[] cols)
         {
             var dt = new DataTable(tableName);
             foreach (string c in cols)
-                dt.Columns.Add(c.Split(':')[0], c.EndsWith(":int") ? typeof(int) : typeof(string));
+                dt.Columns.Add(c.Split(':')[0], c.EndsWith(":int") ? typeof(int) : c.EndsWith(":dec") ? typeof(decimal) : typeof(string));
             foreach (JToken r in rows)
             {
                 DataRow dr = dt.NewRow();
                 foreach (DataColumn c in dt.Columns)
                 {
                     JToken v = r[c.ColumnName];
-                    if (v != null && v.Type != JTokenType.Null) dr[c] = c.DataType == typeof(int) ? (object)(int)v : (string)v;
+                    if (v != null && v.Type != JTokenType.Null) dr[c] = v.ToObject(c.DataType);
                 }
                 dt.Rows.Add(dr);
             }

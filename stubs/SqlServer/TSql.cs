@@ -121,7 +121,8 @@ namespace SqlServerStandIn
             return r;
         }
 
-        // Recursive walks for the table-valued functions; {0} = starting id, {1} = levels.
+        // Recursive walks for the table-valued functions over the parent column (D_Tag.TopTagID, A_Class.mainClassID);
+        // {0} = starting id, {1} = levels.
         const string Down = "with recursive s__(id__, lv__) as (select {0}, 0 union select x__.{3}, s__.lv__ + 1 from {2} x__ join s__ on x__.{4} = s__.id__ where s__.lv__ < {1}) ";
         const string Up = Down + "select {5}.* from {5} join (select id__, max(lv__) lv__ from s__ group by id__) p__ on {5}.{6} = p__.id__ order by p__.lv__ desc";
         const string Coming = "date('now','localtime')";
@@ -163,15 +164,15 @@ namespace SqlServerStandIn
                     return "ifnull((select group_concat(x_.v__, ',') from (select distinct substr(GoOffDate,3,2)||'.'||substr(GoOffDate,6,2)||'.'||substr(GoOffDate,9,2) v__, LineID k__ from L_DatePrice where GoOffDate >= "
                         + Coming + " order by 1) x_ where x_.k__ = " + A(0) + "),'')";
                 case "f_d_tagcids":
-                    return "(" + string.Format(Down, A(0), A(1), "D_TToT", "SubTagID", "TagID") + "select * from D_Tag where TagID in (select id__ from s__))";
+                    return "(" + string.Format(Down, A(0), A(1), "D_Tag", "TagID", "TopTagID") + "select * from D_Tag where TagID in (select id__ from s__))";
                 case "f_d_tagcidsandid":
-                    return "(select a__.TagID TagID, a__.ArticleID ID from A_AToT a__ where a__.TagID in (" + string.Format(Down, A(0), A(1), "D_TToT", "SubTagID", "TagID") + "select id__ from s__))";
+                    return "(select a__.TagID TagID, a__.ArticleID ID from A_AToT a__ where a__.TagID in (" + string.Format(Down, A(0), A(1), "D_Tag", "TagID", "TopTagID") + "select id__ from s__))";
                 case "f_a_classcids":
                     return "(" + string.Format(Down, A(0), A(1), "A_Class", "ClassID", "mainClassID") + "select * from A_Class where ClassID in (select id__ from s__))";
                 case "f_a_classfather":
                     return "(" + string.Format(Up, A(0), A(1), "A_Class", "mainClassID", "ClassID", "A_Class", "ClassID") + ")";
                 case "f_d_tagfather":
-                    return "(" + string.Format(Up, A(0), A(1), "D_TToT", "TagID", "SubTagID", "D_Tag", "TagID") + ")";
+                    return "(" + string.Format(Up, A(0), A(1), "D_Tag", "TopTagID", "TagID", "D_Tag", "TagID") + ")";
                 case "f_listplatformline":
                     return "(select * from L_Line where ShopID = " + A(0) + " and StateID = 1)";
             }

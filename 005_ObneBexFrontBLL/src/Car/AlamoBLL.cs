@@ -26,7 +26,7 @@ namespace ObneBex.Front.BLL.Car
             tbName = "";
             pk = "";
         }
-        private const string Domain = "http://www.chinaholidaytours.com";
+        private static readonly string Domain = System.Configuration.ConfigurationManager.AppSettings["AlamoDomain"] ?? "http://www.chinaholidaytours.com";
 
         private const string account = "api-user@mail.example";
 
@@ -116,7 +116,7 @@ namespace ObneBex.Front.BLL.Car
             GetPostParameter.Add("dropoff_address", dropoff_address);
 
             parameter.GetParameter = GetPostParameter;
-            parameter.URL = "http://www.chinaholidaytours.com/mob/car/chooseCar.htm";
+            parameter.URL = GetDomain() + "/mob/car/chooseCar.htm";
             HttpResult response = http.GetHtml(parameter);
 
             return response.Html;
@@ -145,7 +145,7 @@ namespace ObneBex.Front.BLL.Car
             GetPostParameter.Add("oper", values["oper"]);
             parameter.GetParameter = GetPostParameter;
 
-            parameter.URL = "http://www.chinaholidaytours.com/mob/car/orderCar.htm";
+            parameter.URL = GetDomain() + "/mob/car/orderCar.htm";
             HttpResult response = http.GetHtml(parameter);
 
             return response.Html;

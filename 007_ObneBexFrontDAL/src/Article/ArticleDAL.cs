@@ -11,7 +11,7 @@ namespace ObneBex.Front.DAL.Article
 
     public class ArticleDAL : BaseDAL
     {
-        private const string IdListPattern = @"\A\s*-?\d+\s*(,\s*-?\d+\s*)*\z";
+        private const string IdListPattern = @"\A\s*(-?\d+\s*(,\s*-?\d+\s*)*|select classID from a_class where (mainClassID=\d+ or classID=\d+|ShopID=\d+ and (PinYin='([^']|'')*' and )?OrderID>=0)\s*)\z";
         private const string NumberPattern = @"\A\s*\d+\s*\z";
         private const string OrderByPattern = @"\A[\w\.\[\]\s,]+\z";
         private ClassDAL _class = null;

@@ -536,7 +536,7 @@ namespace ObneBex.Front.DAL.Line
             string sqlstr = "SELECT GoOffDate, Price, L_Line.LineID,UrlTypeID ";
             sqlstr += "FROM L_DatePrice,L_Line ";
             sqlstr = sqlstr + "WHERE L_DatePrice.lineID=L_Line.lineID and (DegreeID NOT IN (SELECT degreeID FROM L_degree WHERE dname LIKE '%小孩%')) and shopID=@ShopID";
-            sqlstr = sqlstr + "AND (L_DatePrice.LineID IN(SELECT LineID FROM l_ltot WHERE tagid = @TagID))";
+            sqlstr = sqlstr + " AND (L_DatePrice.LineID IN(SELECT LineID FROM l_ltot WHERE tagid = @TagID))";
             sqlstr += "AND (GoOffDate >= @StartDate) AND (GoOffDate < @EndDate) and  L_Line.StateID=1";
             sqlstr += " ORDER BY GoOffDate,price ";
             DbParameter[] parameters = {

@@ -207,7 +207,7 @@ namespace ObneBex.SYS.BLL.Weather
 
             try
             {
-                string url = "http://www.weather.com.cn/html/weather/{0}.shtml";
+                string url = System.Configuration.ConfigurationManager.AppSettings["WeatherCentralUrl"] ?? "http://www.weather.com.cn/html/weather/{0}.shtml";
                 url = string.Format(url, id.Trim());
 
                 string html = NetOP.AubOrgCnGetUrltoHtml(url,Encoding.UTF8);

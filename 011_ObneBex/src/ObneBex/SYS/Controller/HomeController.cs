@@ -393,7 +393,7 @@ namespace ObneBex.SYS.Controller
                                 vM.PicBLL.DelPicByUrl(newfilepath.Substring(1));
                             }
                             string path = MapUpfilesPath(newfilepath);
-                            fileFolder = path.Substring(0, path.LastIndexOf('\\') + 1);
+                            fileFolder = path.Substring(0, path.LastIndexOf(System.IO.Path.DirectorySeparatorChar) + 1);
                             if (!System.IO.Directory.Exists(fileFolder))
                             {
                                 System.IO.Directory.CreateDirectory(fileFolder); //建立文件夹
@@ -424,7 +424,7 @@ namespace ObneBex.SYS.Controller
         /// </summary>
         private string MapUpfilesPath(string virtualPath)
         {
-            string root = System.IO.Path.GetFullPath(Server.MapPath("~/upfiles/")).TrimEnd('\\') + "\\";
+            string root = System.IO.Path.GetFullPath(Server.MapPath("~/upfiles/")).TrimEnd(System.IO.Path.DirectorySeparatorChar) + System.IO.Path.DirectorySeparatorChar;
             string path = System.IO.Path.GetFullPath(Server.MapPath(virtualPath));
             if (!path.StartsWith(root, StringComparison.OrdinalIgnoreCase))
             {

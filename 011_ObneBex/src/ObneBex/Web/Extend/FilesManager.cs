@@ -144,7 +144,7 @@ namespace ObneBex.Web.Extend
         /// <returns></returns>
         private string ShowOneFile(string file)
         {
-            int df = file.LastIndexOf("\\");
+            int df = file.LastIndexOf(System.IO.Path.DirectorySeparatorChar);
             df++;
             file = file.Substring(df, file.Length - df);
 
@@ -162,7 +162,7 @@ namespace ObneBex.Web.Extend
         /// <returns></returns>
         private string ShowOneDir(string dir)
         {
-            int df = dir.LastIndexOf("\\");
+            int df = dir.LastIndexOf(System.IO.Path.DirectorySeparatorChar);
             df++;
             dir = dir.Substring(df, dir.Length - df);
 

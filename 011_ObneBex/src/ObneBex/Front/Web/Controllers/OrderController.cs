@@ -258,7 +258,7 @@ namespace ObneBex.Front.Web.Controllers
                         {
                             FilesOP.WriteErrLog(ex.ToString(), Server.MapPath(WebConfig.installDir + WebConfig.logsDir));
                         }
-                        MemberController memberCtl = new MemberController();
+                        MemberController memberCtl = new MemberController { ControllerContext = ControllerContext };
                         if (memberCtl.LoginState) //登录状态
                         {
                             viewModel.BusinessService.BusinessSave(memberCtl.GetIdentifier(), BsnID);

@@ -171,21 +171,21 @@ namespace ObneBex.Front.Web.Controllers
             if (!StringOP.ExecuteRegIsMatch(isDown, "^\\d$"))
             {
                 Response.StatusCode = 404;
-                return View("404");
+                return View404("");
             }
             //离开地点(港口)，默认成功一
             string port1 = RequestParameter.QueryString("port0id", "1");
             if (!StringOP.ExecuteRegIsMatch(port1, "^\\d$"))
             {
                 Response.StatusCode = 404;
-                return View("404");
+                return View404("");
             }
             //返回地点(港口)，默认成功二
             string port2 = RequestParameter.QueryString("port1id", "2");
             if (!StringOP.ExecuteRegIsMatch(port2, "^\\d$"))
             {
                 Response.StatusCode = 404;
-                return View("404");
+                return View404("");
             }
             var action = RequestParameter.QueryString("action");
             if (action == "readtimetable")

@@ -18,7 +18,7 @@ namespace ObneBex.SYS.Web.Platform
 {
     public class ConvertTobject : IHttpHandler
     {
-        const string url = @"http://oa.company.example/TObject/ListAPI.aspx?a=&p=1&s=2000&keyWord=";
+        static readonly string url = System.Configuration.ConfigurationManager.AppSettings["TObjectListUrl"] ?? @"http://oa.company.example/TObject/ListAPI.aspx?a=&p=1&s=2000&keyWord=";
         static JsonArrayCollection Jsons = new JsonArrayCollection();
 
         public void ProcessRequest(HttpContext context)

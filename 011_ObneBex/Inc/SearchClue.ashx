@@ -1,0 +1,1 @@
+<%@ WebHandler Language="C#" Class="ObneBex.Front.Web.Inc.SearchClue" %>

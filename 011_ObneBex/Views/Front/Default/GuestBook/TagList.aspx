@@ -1,0 +1,14 @@
+<%@ Page Language="C#" Inherits="System.Web.Mvc.ViewPage<ObneBex.Front.Web.Controllers.ViewModel<System.Data.DataTable>>" %>
+<!DOCTYPE html>
+<html>
+<head><meta charset="utf-8" /><title>留言_<%= Model.ShopEntity.TitleName %></title></head>
+<body>
+<h1><%= ViewData["tagPinYin"] %>留言</h1>
+<ul>
+<% foreach (DataRow dr in Model.Data.Rows) { %>
+<li><a href="<%= Model.ShopUrl.GuestBookShow(dr["GBID"]) %>"><%= Html.Encode(dr["Content"]) %></a> <%= dr["Name"] %> <%= dr["BookDate"] %><br /><%= dr["ReContent"] %></li>
+<% } %>
+</ul>
+<div><%= ViewData["pagestr2"] %></div>
+</body>
+</html>

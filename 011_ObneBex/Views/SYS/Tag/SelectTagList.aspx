@@ -1,0 +1,16 @@
+<%@ Page Language="C#" Inherits="System.Web.Mvc.ViewPage<ObneBex.SYS.ViewModel.ViewPageModel<System.Data.DataTable,object,object>>" %>
+<!DOCTYPE html>
+<html>
+<head><meta charset="utf-8" /><title>选择Tag</title></head>
+<body>
+<h1>选择Tag <%= ViewData["TopTagID"] %></h1>
+<table>
+<tr><th>ID</th><th>名称</th><th>拼音</th><th>子类</th></tr>
+<% foreach (DataRow r in Model.Data1.Rows) { %>
+<tr><td><%= r["TagID"] %></td><td><%= Html.Encode(r["TagName"]) %></td><td><%= Html.Encode(r["PinYin"]) %></td><td><a href="List.aspx?a=selecttaglist&amp;TopTagID=<%= r["TagID"] %>"><%= r["childcount"] %></a></td></tr>
+<% } %>
+</table>
+<%= ViewData["showpage"] %>
+<script>var tag = { List: function (t, p, a, c, f, k, o) { location = '?TopTagID=' + t + '&p=' + p + '&a=' + a + '&contentid=' + c + '&tfID=' + f + '&keyWord=' + encodeURIComponent(k) + '&Order=' + o; } };</script>
+</body>
+</html>
