@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.IO.Compression;
 using System.Linq;
 using System.Net;
 using System.Text;
@@ -171,7 +172,7 @@ namespace ObneBex.Tests
             Assert.Equal("True", Get200(site, "/xianlu/" + id + "?action=SendMain&title=Trip" + t + "&email=" + to));
             string mail = Directory.GetFiles(Path.Combine(TestDb.WebRoot, "..", ".run", "mailpush", "mail"), "*.eml").Select(File.ReadAllText).Single(m => m.Contains("To: " + to));
             Assert.Contains("Subject: Trip" + t, mail);
-            string body = Encoding.UTF8.GetString(Convert.FromBase64String(Regex.Replace(mail.Substring(mail.IndexOf("\r\n\r\n")), "\\s", "")));
+            string body = Encoding.UTF8.GetString(Convert.FromBase64String(Regex.Replace(Regex.Split(mail, "\r?\n\r?\n")[1], "\\s", "")));
             Assert.Contains("<h1>寄" + t + "</h1>", body);
             Assert.DoesNotContain("<body>", body);
         }
@@ -210,7 +211,7 @@ namespace ObneBex.Tests
             string t = Uid(); DateTime d = Day();
             string id = Line("评" + t, 2, 300, 458, d);
             string list = Get200(site, "/xianlu/getjson?action=linelist&tagID=458&goGoOffDate=" + d.ToString("yyyy-MM-dd") + "&toGoOffDate=" + d.ToString("yyyy-MM-dd"));
-            Assert.Equal(1, Regex.Matches(list, "<li>").Count);
+            Assert.Single(Regex.Matches(list, "<li>"));
             Assert.Contains("<div class=\"name\">评" + t + "</div>", list);
             string url = "/xianlu/getjson?action=comment&LineID=" + id;
             string commentID = site.Post(url + "&IsPraise=1").Body;
@@ -226,9 +227,13 @@ namespace ObneBex.Tests
         public void IncHandlersAnswerAtTheirUrls()
         {
             var site = new Site();
-            var clue = site.Send(new System.Net.Http.HttpRequestMessage(System.Net.Http.HttpMethod.Get, Site.Root + "/Inc/SearchClue.ashx?keyword=zhou"));
-            Assert.Contains("gzip", clue.Content.Headers.ContentEncoding);
-            Assert.Equal("[{\"pinyin\":\"zhoubian\",\"tagname\":\"周边\",\"TFID\":1}]", clue.Content.ReadAsStringAsync().Result);
+            var clue = (HttpWebRequest)WebRequest.Create(Site.Root + "/Inc/SearchClue.ashx?keyword=zhou");
+            clue.Headers["Accept-Encoding"] = "gzip";
+            using (var resp = clue.GetResponse())
+            {
+                Assert.Equal("gzip", resp.Headers["Content-Encoding"]);
+                Assert.Contains("{\"pinyin\":\"zhoubian\",\"tagname\":\"周边\",\"TFID\":1}", new StreamReader(new GZipStream(resp.GetResponseStream(), CompressionMode.Decompress)).ReadToEnd());
+            }
             string t = Uid();
             SiteDb.Sql("insert into H_Hotel(HotelName,ShopID,OrderID,TagID,Price,StateID) values('店" + t + "',1,2000000000,434,321,1);");
             string hotels = Get200(site, "/Inc/GetHotelTopList.ashx?t=yazhou");

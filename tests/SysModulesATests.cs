@@ -124,6 +124,66 @@ namespace ObneBex.Tests
             Assert.Equal("a", bll.Read(tb, "ID", id).Rows[0]["Name"]);
         }
 
+        static string Num() { return new Random().Next(100000000, 999999999).ToString(); }
+
+        [Fact]
+        public void AdGroupsPlacesAndAdsAreEditedAndTheAdShowsOnTheSightsList()
+        {
+            var site = Login();
+            string g = Num(), c = "广告" + U(), ad = "AD_Advertisement.ShopID1PlaceID68tagID718";
+            string adLogs = Logged(ad);
+            try
+            {
+                Assert.Contains("name=\"oldGroupID\" value=\"0\"", site.Get("/sys/Advertisement/Group.aspx?a=showgroup&GroupID=0").Body);
+                Assert.Equal("True", site.Post("/sys/Advertisement/Group.aspx?a=savegroup&GroupID=0", "oldGroupID", "0", "GroupID", g, "GroupName", "组" + g, "viewID", "1").Body);
+                Assert.Equal("广告组编号已经存在,请重新输入值", site.Post("/sys/Advertisement/Group.aspx?a=savegroup", "oldGroupID", "0", "GroupID", g, "GroupName", "x", "viewID", "1").Body);
+                Assert.Contains("组" + g, site.Get("/sys/Advertisement/Group.aspx?a=listgroup").Body);
+                Assert.Contains("组" + g, site.Get("/sys/Advertisement/ListGroup.aspx").Body);
+                Assert.Equal("True", site.Post("/sys/Advertisement/Place.aspx?a=saveplace&PlaceID=0", "oldPlaceID", "0", "GroupID", g, "PlaceID", "68", "PlaceName", "景点" + g, "IsTagID", "1", "TypeID", "1").Body);
+                Assert.Contains("景点" + g, site.Get("/sys/Advertisement/Place.aspx?a=listplace&GroupID=" + g).Body);
+                Assert.Contains("value=\"景点" + g + "\"", site.Get("/sys/Advertisement/Place.aspx?a=showplace&PlaceID=68").Body);
+                Assert.Contains("EditAd.aspx?placeID=68", site.Get("/sys/Advertisement/ListPlace.aspx?groupID=" + g).Body);
+                Assert.Equal("True", site.Post("/sys/Advertisement/SaveAd.aspx", "shopID", "1", "placeID", "68", "tagID", "718", "Content", c, "OrderID", "0", "ItemName", "a,b", "URL", "/a,/b", "PicUrl", ",").Body);
+                Assert.Contains(c, new Site().Get("/jingdian").Body);
+                Assert.Equal("True", site.Post("/sys/Advertisement/SaveAd.aspx", "shopID", "1", "placeID", "68", "tagID", "718", "Content", c + "改", "OrderID", "0", "ItemName", "b", "URL", "/b", "PicUrl", "/b.jpg").Body);
+                string edit = site.Get("/sys/Advertisement/EditAd.aspx?placeID=68&tagID=718").Body;
+                Assert.Contains(c + "改", edit);
+                Assert.Contains("name=\"ItemName\" value=\"b\"", edit);
+                Assert.Equal("请先删除groupID=" + g + "广告位", site.Get("/sys/Advertisement/Group.aspx?a=delgroup&GroupID=" + g).Body);
+                Assert.Equal("True", site.Get("/sys/Advertisement/DelAd.aspx?placeID=68&shopID=1&tagID=718").Body);
+                Assert.DoesNotContain(c, new Site().Get("/jingdian").Body);
+                Assert.Equal("True", site.Get("/sys/Advertisement/Place.aspx?a=delgroup&PlaceID=68").Body);
+                Assert.Equal("True", site.Get("/sys/Advertisement/Group.aspx?a=delgroup&GroupID=" + g).Body);
+                Assert.Equal("2", Logged("AD_Group.GroupID" + g));
+                Assert.Equal(int.Parse(adLogs) + 3, int.Parse(Logged(ad)));
+            }
+            finally { SiteDb.Sql("delete from AD_Advertisement where ShopID=1 and PlaceID=68 and TagID=718; delete from AD_Place where GroupID=" + g + "; delete from AD_Group where GroupID=" + g + ";"); }
+        }
+
+        [Fact]
+        public void SearchCountsAreListedRedirectedAndDeletedAndVisitsAreSummed()
+        {
+            var site = Login();
+            string kw = "kw" + U(), type = "t" + U();
+            Assert.Equal("True", new Site().Get("/xianlu?a=tongji&kw=" + kw).Body);
+            string num = site.Get("/sys/Analysis/SearchAnalysis.aspx?a=searchnum&kw=" + kw + "&StartDate=2099-01-01&EndDate=2000-01-01").Body;
+            Assert.Contains("日期：2000-01-01至2099-01-01", num);
+            Assert.Contains(">" + kw + "</a></td><td>1</td>", num);
+            Assert.Contains("127.0.0.1", site.Get("/sys/Analysis/SearchAnalysis.aspx?a=search&SearchKey=" + kw).Body);
+            string id = SiteDb.Sql("select SearchKeyID from AS_SearchNum where SearchKey='" + kw + "';");
+            Assert.Equal("1", site.Post("/sys/Analysis/SearchAnalysis.aspx?a=gotourl", "SearchKeyID", id, "GoToUrl", "/xianlu/" + kw).Body);
+            var resp = new Site().Send(new HttpRequestMessage(HttpMethod.Get, Site.Root + "/xianlu?kw=" + kw));
+            Assert.Equal(301, (int)resp.StatusCode);
+            Assert.EndsWith("/xianlu/" + kw, resp.Headers.Location.ToString());
+            Assert.Equal("True", site.Get("/sys/Analysis/SearchAnalysis.aspx?a=delsearchnum&SearchKeyID=" + id).Body);
+            Assert.Equal("统计SearchKeyID不存在", site.Get("/sys/Analysis/SearchAnalysis.aspx?a=delsearchnum&SearchKeyID=" + id).Body);
+            Assert.Equal("0", SiteDb.Sql("select count(*) from AS_Search where SearchKey='" + kw + "';"));
+            new Site().Get("/tongji?typeCode=" + type + "&categoryCode=c&id=");
+            new Site().Get("/tongji?typeCode=" + type + "&categoryCode=c&id=");
+            string today = DateTime.Now.ToString("yyyy-MM-dd");
+            Assert.Contains("<td>" + type + "</td><td>c</td><td>2</td>", site.Get("/sys/Analysis/List.aspx?startDate=" + today + "&endDate=" + today).Body);
+        }
+
         static void SiteDbAt(string db, string sql)
         {
             var p = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("sqlite3", db) { RedirectStandardInput = true, UseShellExecute = false });

@@ -10,20 +10,31 @@ namespace ObneBex.Tests
     /// 后台登录库的规则：密码强度、验证码只用一次、登录Cookie（篡改、有效期）、权限
     /// （在测试进程中调用 DorroDex.WebSafeCache，用户与权限来自运行中的OA用户服务替代）
     /// </summary>
-    public class WebSafeRuleTests
+    public class WebSafeRuleTests : IDisposable
     {
+        public WebSafeRuleTests()
+        {
+            // TestDb.Ensure 让 System.Web 先初始化并换回读 App.config（OA 端点）；Mono 的 HttpCookie 在有请求上下文时要网站根路径
+            TestDb.Ensure();
+            AppDomain.CurrentDomain.SetData(".appPath", AppDomain.CurrentDomain.BaseDirectory);
+            AppDomain.CurrentDomain.SetData(".appVPath", "/");
+        }
+
+        public void Dispose()
+        {
+            HttpContext.Current = null;
+        }
+
         static WebSafeCache Safe()
         {
             return new WebSafeCache("web", "web", TimeSpan.Zero, true, false);
         }
 
-        /// <summary>新的请求上下文，带上给定的Cookie；网站根指向 011_ObneBex（Mono 由此读 Web.config：Cookie 设置、OA 端点）</summary>
+        /// <summary>新的请求上下文，带上给定的Cookie</summary>
         static HttpContext Request(params HttpCookie[] cookies)
         {
-            AppDomain.CurrentDomain.SetData(".appPath", TestDb.WebRoot + "/");
-            AppDomain.CurrentDomain.SetData(".appVPath", "/");
             var ctx = new HttpContext(new HttpRequest("", "http://localhost/sys/", ""), new HttpResponse(TextWriter.Null));
-            foreach (var c in cookies) ctx.Request.Cookies.Add(new HttpCookie(c.Name, c.Value));
+            foreach (var c in cookies) ctx.Request.Cookies.Add(c);
             HttpContext.Current = ctx;
             return ctx;
         }

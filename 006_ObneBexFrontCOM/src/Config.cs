@@ -108,7 +108,7 @@ namespace ObneBex.Front.COM
                 DataRow[] tagArray = TagDT.Select("TopTagID=432");//找到一级目的地ID
                 foreach (DataRow dataRow in tagArray)
                 {
-                    string allChildTagID = "";
+                    string allChildTagID = "-1,";//无下级时 IN 列表不为空
                     foreach (var item in tagEntityArray[ReadTableField.GetInt(dataRow["TagID"])].ChildTagIDArray)
                     {
                         allChildTagID += item + ",";

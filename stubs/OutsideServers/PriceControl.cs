@@ -27,13 +27,14 @@ namespace OutsideServers
             if (ctx.Request.HttpMethod != "POST") { Reply(ctx, 200, "text/plain; charset=utf-8", "PriceControl stand-in"); return; }
             var doc = new XmlDocument();
             doc.Load(ctx.Request.InputStream);
-            Console.WriteLine(doc.OuterXml); // DEBUG
             var ns = new XmlNamespaceManager(doc.NameTable);
             ns.AddNamespace("s", SoapNs);
             ns.AddNamespace("p", PriceNs);
             var req = (XmlElement)doc.SelectSingleNode("/s:Envelope/s:Body/*", ns);
             JObject data = JObject.Parse(File.ReadAllText(PriceDataPath));
-            string id = Text(doc.SelectSingleNode("//p:SecuritySoapHeader/p:WebsiteID", ns)), pwd = Text(doc.SelectSingleNode("//p:SecuritySoapHeader/p:InvokeUserPwd", ns));
+            // Header fields by name, any namespace; Mono's client writes them as websiteIDField / invokeUserPwdField.
+            string id = Text(doc.SelectSingleNode("//p:SecuritySoapHeader/*[local-name()='WebsiteID' or local-name()='websiteIDField']", ns));
+            string pwd = Text(doc.SelectSingleNode("//p:SecuritySoapHeader/*[local-name()='InvokeUserPwd' or local-name()='invokeUserPwdField']", ns));
             if (!data["invokers"].Any(i => (string)i["WebsiteID"] == id && (string)i["InvokeUserPwd"] == pwd))
             {
                 Soap(ctx, 500, w => { w.WriteStartElement("soap", "Fault", SoapNs); w.WriteElementString("faultcode", "soap:Client"); w.WriteElementString("faultstring", "调用者身份验证失败"); w.WriteEndElement(); });

@@ -33,7 +33,11 @@ namespace OutsideServers
         {
             var listener = new HttpListener();
             listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
-            listener.Start();
+            for (int i = 0; ; i++) // a stopped instance may hold the port a little longer
+            {
+                try { listener.Start(); break; }
+                catch (Exception) when (i < 20) { Thread.Sleep(500); listener = new HttpListener(); listener.Prefixes.Add("http://127.0.0.1:" + port + "/"); }
+            }
             Console.WriteLine("listening on http://127.0.0.1:" + port + "/");
             new Thread(() =>
             {

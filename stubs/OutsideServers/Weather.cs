@@ -37,8 +37,9 @@ namespace OutsideServers
                     rows[1] += "<td><img src=\"/image/" + city["icon"][i] + ".gif\" /><br/>" + city["weather"][i] + "</td>";
                     rows[2] += "<td>" + city["high"][i] + "℃～" + city["low"][i] + "℃</td>";
                 }
-                sb.Append("<p align=\"center\"><table width=\"600\" border=\"1\">\r\n<tr class=\"bg5\"><th>日期</th>" + rows[0] + "</tr>\r\n<tr><th>天气</th>" + rows[1]
-                    + "</tr>\r\n<tr><th>气温</th>" + rows[2] + "</tr>\r\n</table></p>\r\n");
+                // the row heads close with </td>, as on the site's page (WeatherBLL mends them to </th>)
+                sb.Append("<p align=\"center\"><table width=\"600\" border=\"1\">\r\n<tr class=\"bg5\"><th>日期</td>" + rows[0] + "</tr>\r\n<tr><th>天气</td>" + rows[1]
+                    + "</tr>\r\n<tr><th>气温</td>" + rows[2] + "</tr>\r\n</table></p>\r\n");
             }
             else
             {

@@ -473,7 +473,7 @@ namespace ObneBex.SYS.Controller
 
                         string filePath = Server.MapPath(url);
 
-                        string tempdir = filePath.Substring(0, filePath.LastIndexOf('\\') + 1);
+                        string tempdir = filePath.Substring(0, filePath.LastIndexOf(System.IO.Path.DirectorySeparatorChar) + 1);
                         if (!System.IO.Directory.Exists(tempdir)) System.IO.Directory.CreateDirectory(tempdir);
 
 
@@ -544,7 +544,7 @@ namespace ObneBex.SYS.Controller
                     }
 
 
-                    dir = filePath.Substring(0, filePath.LastIndexOf('\\') + 1);
+                    dir = filePath.Substring(0, filePath.LastIndexOf(System.IO.Path.DirectorySeparatorChar) + 1);
                     if (!System.IO.Directory.Exists(dir)) System.IO.Directory.CreateDirectory(dir);
                     #endregion
 

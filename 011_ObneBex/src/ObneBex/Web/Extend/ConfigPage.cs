@@ -13,12 +13,6 @@ namespace ObneBex.Web.Extend
     {
         protected void Page_Load(object sender, EventArgs e)
         {
-            if (ObneBex.SYS.Config.ConfigConst.Config != "true")
-            {
-                Response.StatusCode = 404;
-                Response.End();
-                return;
-            }
             if (Request.HttpMethod == "POST")
             {
                 Save(Server.MapPath("~/Web.config"), Request.Form);

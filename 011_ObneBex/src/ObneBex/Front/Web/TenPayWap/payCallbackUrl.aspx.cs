@@ -15,7 +15,7 @@ namespace ObneBex.Front.Web.TenPayWap
 
 		protected void Page_Load(object sender, EventArgs e)
 		{
-			string key = "YOUR_TENPAY_KEY";//财付通密钥
+			string key = ObneBex.Front.COM.WebConfig.tenPayBargainorKey;//财付通密钥
 			WapPayPageResponseHandler  resHandler = new WapPayPageResponseHandler (Context);
 			resHandler.setKey(key);
 

@@ -12,7 +12,7 @@ namespace ObneBex.Front.Web.TenPayWap
     {
         protected void Page_Load(object sender, EventArgs e)
         {
-            string key = "YOUR_TENPAY_KEY";
+            string key = ObneBex.Front.COM.WebConfig.tenPayBargainorKey;
             /* 创建支付应答对象 */
             tenpayWap.ResponseHandler resHandler = new tenpayWap.ResponseHandler(Context);
             resHandler.setKey(key);

@@ -20,8 +20,8 @@ namespace ObneBex.Front.Web.TenPayWap
         protected void Page_Load(object sender, EventArgs e)
         {
             //商基本参数
-            string PartnerID = "YOUR_PARTNER_ID"; //--财付通商户号
-            string Key = "YOUR_PARTNER_KEY";    //--商户密钥
+            string PartnerID = ObneBex.Front.COM.WebConfig.tenPayBargainorID; //--财付通商户号
+            string Key = ObneBex.Front.COM.WebConfig.tenPayBargainorKey;    //--商户密钥
 
             //============================交易请求=============================
             //创建RequestHandler实例
@@ -55,7 +55,7 @@ namespace ObneBex.Front.Web.TenPayWap
                 reqHandler.setKey(Key);
 
                 //请求URL
-                reqHandler.setGateUrl("https://wap.tenpay.com/cgi-bin/wappayv2.0/wappay_init.cgi");
+                reqHandler.setGateUrl(System.Configuration.ConfigurationManager.AppSettings["tenPayWapInitUrl"] ?? "https://wap.tenpay.com/cgi-bin/wappayv2.0/wappay_init.cgi");
 
                 //-----------------------------
                 //设置支付请求参数
@@ -75,7 +75,7 @@ namespace ObneBex.Front.Web.TenPayWap
                 reqHandler.setParameter("bargainor_id", PartnerID);
 
                 //商家订单号
-                reqHandler.setParameter("sp_billno", strTime);
+                reqHandler.setParameter("sp_billno", bsnID);
 
                 //交易金额，以分为单位
                 reqHandler.setParameter("total_fee", Convert.ToInt32(total * 100).ToString()); //分为单位
@@ -112,7 +112,7 @@ namespace ObneBex.Front.Web.TenPayWap
                     //获取token_id成功
                     if (token_id != "")
                     {
-                        string payUrl = "https://wap.tenpay.com/cgi-bin/wappayv2.0/wappay_gate.cgi?token_id="
+                        string payUrl = (System.Configuration.ConfigurationManager.AppSettings["tenPayWapGateUrl"] ?? "https://wap.tenpay.com/cgi-bin/wappayv2.0/wappay_gate.cgi") + "?token_id="
                                         + tenpayWap.TenpayUtil.UrlEncode(token_id, Request.ContentEncoding.BodyName) + "&bank_type=" + bank;
                         a_link = "<a target=\"_blank\" href=\"" + payUrl + "\">财付通手机支付</a><br>";
 

@@ -1,0 +1,1 @@
+<%@ Page Language="C#" Inherits="Com.AliPayCyberBank.notify_url" %>

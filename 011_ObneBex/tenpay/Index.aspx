@@ -1,0 +1,8 @@
+<%@ Page Language="C#" Inherits="Mvc57023.Web.TenPay.Index" %>
+<!DOCTYPE html>
+<html>
+<head><meta charset="utf-8" /><title>财付通付款</title></head>
+<body>
+<%= a_link %>
+</body>
+</html>

@@ -1,0 +1,8 @@
+<%@ Page Language="C#" Inherits="Mvc57023.Web.TenPay.show" %>
+<!DOCTYPE html>
+<html>
+<head><meta charset="utf-8" /><title>财付通付款</title></head>
+<body>
+<p>财付通付款</p>
+</body>
+</html>
