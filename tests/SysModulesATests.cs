@@ -131,7 +131,7 @@ namespace ObneBex.Tests
         {
             var site = Login();
             string g = Num(), c = "广告" + U(), ad = "AD_Advertisement.ShopID1PlaceID68tagID718";
-            string adLogs = Logged(ad);
+            string adLogs = Logged(ad), groupLogs = SiteDb.Sql("select count(*) from U_Logs where classid like 'AD_Group.GroupID%';");
             try
             {
                 Assert.Contains("name=\"oldGroupID\" value=\"0\"", site.Get("/sys/Advertisement/Group.aspx?a=showgroup&GroupID=0").Body);
@@ -154,7 +154,8 @@ namespace ObneBex.Tests
                 Assert.DoesNotContain(c, new Site().Get("/jingdian").Body);
                 Assert.Equal("True", site.Get("/sys/Advertisement/Place.aspx?a=delgroup&PlaceID=68").Body);
                 Assert.Equal("True", site.Get("/sys/Advertisement/Group.aspx?a=delgroup&GroupID=" + g).Body);
-                Assert.Equal("2", Logged("AD_Group.GroupID" + g));
+                Assert.Equal("1", Logged("AD_Group.GroupID" + g));
+                Assert.Equal(int.Parse(groupLogs) + 2, int.Parse(SiteDb.Sql("select count(*) from U_Logs where classid like 'AD_Group.GroupID%';")));
                 Assert.Equal(int.Parse(adLogs) + 3, int.Parse(Logged(ad)));
             }
             finally { SiteDb.Sql("delete from AD_Advertisement where ShopID=1 and PlaceID=68 and TagID=718; delete from AD_Place where GroupID=" + g + "; delete from AD_Group where GroupID=" + g + ";"); }
@@ -182,6 +183,107 @@ namespace ObneBex.Tests
             new Site().Get("/tongji?typeCode=" + type + "&categoryCode=c&id=");
             string today = DateTime.Now.ToString("yyyy-MM-dd");
             Assert.Contains("<td>" + type + "</td><td>c</td><td>2</td>", site.Get("/sys/Analysis/List.aspx?startDate=" + today + "&endDate=" + today).Body);
+        }
+
+        [Fact]
+        public void ArticlesAndClassesAreEditedCommentedAndShownOnTheFront()
+        {
+            var site = Login();
+            string t = U();
+            Assert.Contains("name=\"CName\"", site.Get("/sys/Article/ClassShow.aspx?a=show&classID=0").Body);
+            Assert.Equal("True", site.Post("/sys/Article/ClassShow.aspx?a=save", "ClassID", "0", "CName", "栏目" + t, "PinYin", "lm" + t, "TopClassID", "0", "OrderID", "").Body);
+            string cid = SiteDb.Sql("select ClassID from A_Class where PinYin='lm" + t + "';");
+            Assert.Contains("栏目" + t, site.Get("/sys/Article/ClassList.aspx").Body);
+            Assert.Contains("value=\"lm" + t + "\"", site.Get("/sys/Article/ClassShow.aspx?a=show&classID=" + cid).Body);
+            Assert.Contains("<option value=\"" + cid + "\" selected=\"selected\">", site.Get("/sys/Article/Show.aspx?a=show&ArticleID=0&ClassID=" + cid).Body);
+            Assert.Equal("ArticleID/ClassID/ATitle参数不能为空", site.Post("/sys/Article/Show.aspx?a=save", "ArticleID", "0", "ClassID", cid, "ATitle", "").Body);
+            Assert.Equal("True", site.Post("/sys/Article/Show.aspx?a=save", "ArticleID", "0", "ClassID", cid, "ATitle", "文章" + t, "Content", "游记正文" + t, "StateID", "1", "TagID", "0").Body);
+            string id = SiteDb.Sql("select ArticleID from A_Article where ATitle='文章" + t + "';");
+            Assert.Contains("文章" + t, site.Get("/sys/Article/List.aspx?keyWord=" + Uri.EscapeDataString("文章" + t)).Body);
+            Assert.Contains("栏目" + t, site.Get("/sys/Article/List.aspx?classID=" + cid).Body);
+            Assert.Contains("value=\"文章" + t + "\"", site.Get("/sys/Article/Show.aspx?a=show&ArticleID=" + id).Body);
+            Assert.Equal("True", site.Post("/sys/Article/Show.aspx?a=save", "ArticleID", id, "ClassID", cid, "ATitle", "文章" + t + "改", "Content", "游记正文" + t, "StateID", "1", "TagID", "0").Body);
+            Assert.Contains("<h1>文章" + t + "改</h1>", new Site().Get("/info/" + id).Body);
+            Assert.NotEqual("", site.Get("/sys/Article/Show.aspx?a=articlescore&ArticleID=" + id).Body);
+            new Site().Post("/info/getjson?action=comment&ArticleID=" + id + "&IsPraise=1", "remark", "好评" + t);
+            Assert.Contains("好评" + t, site.Get("/sys/Article/Comment.aspx?ArticleID=" + id).Body);
+            Assert.Contains("<td>admin</td>", site.Get("/sys/Article/Comment.aspx?a=statistics").Body);
+            Assert.Contains("文章" + t + "改", site.Get("/sys/Article/Comment.aspx?a=statisticsinfo&editor=admin&IsPraise=1").Body);
+            string comment = SiteDb.Sql("select CommentID from A_Comment where ArticleID=" + id + ";");
+            Assert.Equal("True", site.Get("/sys/Article/Comment.aspx?a=del&CommentID=" + comment).Body);
+            Assert.Equal("True", site.Get("/sys/Article/Show.aspx?a=del&ArticleID=" + id).Body);
+            Assert.Equal("删除0条记录", site.Get("/sys/Article/Show.aspx?a=del&ArticleID=" + id).Body);
+            Assert.Equal(404, new Site().Get("/info/" + id).Status);
+            Assert.Equal("True", site.Get("/sys/Article/ClassShow.aspx?a=del&classID=" + cid).Body);
+            Assert.Equal("3", Logged("A_Article.ArticleID" + id));
+            Assert.Equal("2", Logged("A_Class.ClassID" + cid));
+        }
+
+        [Fact]
+        public void CruisesAndTheirPartsAreEditedAndTheCruiseShowsOnTheFront()
+        {
+            var site = Login();
+            string t = U();
+            Assert.Equal("True", site.Post("/sys/Cruise/Brand.aspx?a=save", "brandID", "0", "BrandName", "品牌" + t, "OrderID", "").Body);
+            string brand = SiteDb.Sql("select BrandID from C_Brand where BrandName='品牌" + t + "';");
+            Assert.Contains("品牌" + t, site.Get("/sys/Cruise/Brand.aspx?a=list").Body);
+            Assert.Contains("value=\"品牌" + t + "\"", site.Get("/sys/Cruise/Brand.aspx?a=show&brandID=" + brand).Body);
+            Assert.Contains("<option value=\"" + brand + "\">品牌" + t, site.Get("/sys/Cruise/Show.aspx?a=show&cruiseID=0").Body);
+            Assert.Equal("True", site.Post("/sys/Cruise/Show.aspx?a=save", "cruiseID", "0", "CruiseName", "邮轮" + t, "BrandID", brand, "OrderID", "0").Body);
+            string id = SiteDb.Sql("select CruiseID from C_Cruise where CruiseName='邮轮" + t + "';");
+            Assert.Contains("邮轮" + t, site.Get("/sys/Cruise/List.aspx?brandID=" + brand).Body);
+            Assert.Equal("True", site.Post("/sys/Cruise/Show.aspx?a=save", "cruiseID", id, "CruiseName", "邮轮" + t + "改", "BrandID", brand, "OrderID", "0").Body);
+            Assert.Contains("value=\"邮轮" + t + "改\"", site.Get("/sys/Cruise/Show.aspx?a=show&cruiseID=" + id).Body);
+            Assert.Contains("<h1>邮轮" + t + "改", new Site().Get("/cruise/" + id).Body);
+            string[][] parts = {
+                new[] { "Room", "roomID", "RoomName", "C_Room" }, new[] { "Line", "LineID", "LineName", "C_Line" },
+                new[] { "Extended", "extendedID", "ExtendedName", "C_Extended" }, new[] { "Pic", "picID", "PicName", "C_Pic" } };
+            var ids = new string[parts.Length];
+            for (int i = 0; i < parts.Length; i++)
+            {
+                string[] p = parts[i];
+                Assert.Contains("name=\"" + p[2] + "\"", site.Get("/sys/Cruise/" + p[0] + ".aspx?a=show&" + p[1] + "=0&cruiseID=" + id).Body);
+                Assert.Equal("True", site.Post("/sys/Cruise/" + p[0] + ".aspx?a=save", p[1], "0", "CruiseID", id, p[2], p[0] + t).Body);
+                ids[i] = SiteDb.Sql("select max(" + p[1] + ") from " + p[3] + " where CruiseID=" + id + ";");
+                Assert.Contains(p[0] + t, site.Get("/sys/Cruise/" + p[0] + ".aspx?a=list&cruiseID=" + id).Body);
+            }
+            Assert.Equal("True", site.Post("/sys/Cruise/Route.aspx?a=save", "lineID", ids[1], "Days", "1,2", "RouteName", "上海,福冈" + t, "Arrive", ",8:00", "Sail", "17:00,18:00", "tagID", "0,0", "Description", "a,b").Body);
+            Assert.Contains("value=\"福冈" + t + "\"", site.Get("/sys/Cruise/Route.aspx?a=list&lineID=" + ids[1]).Body);
+            Assert.Contains("name=\"Price_" + ids[0] + "\"", site.Get("/sys/Cruise/Price.aspx?a=listprice&cruiseID=" + id + "&lineID=" + ids[1]).Body);
+            for (int i = parts.Length - 1; i >= 0; i--)
+                Assert.Equal("True", site.Get("/sys/Cruise/" + parts[i][0] + ".aspx?a=del&" + parts[i][1] + "=" + ids[i]).Body);
+            Assert.Equal("True", site.Get("/sys/Cruise/Show.aspx?a=del&cruiseID=" + id).Body);
+            Assert.Equal(404, new Site().Get("/cruise/" + id).Status);
+            Assert.Equal("True", site.Get("/sys/Cruise/Brand.aspx?a=del&brandID=" + brand).Body);
+            Assert.Equal("3", Logged("C_Cruise.cruiseID" + id));
+            Assert.Equal("2", Logged("C_Room.roomID" + ids[0]));
+        }
+
+        [Fact]
+        public void CruisePricesAreSavedForEachDateAndRoomAndReplacedByDate()
+        {
+            var site = Login();
+            string line = SiteDb.Sql("insert into C_Line(LineName) values('价" + U() + "'); select last_insert_rowid();");
+            string r1 = SiteDb.Sql("insert into C_Room(RoomName) values('r'); select last_insert_rowid();");
+            string r2 = SiteDb.Sql("insert into C_Room(RoomName) values('r'); select last_insert_rowid();");
+            Func<string> count = () => SiteDb.Sql("select count(*) from C_DatePrice where LineID=" + line + ";");
+            Assert.Equal("True", site.Post("/sys/Cruise/Price.aspx?a=saveprice", "LineID", line, "date", "2031-3-30,2031-3-31,2031-4-1", "RoomIDs", r1 + "," + r2,
+                "Price_" + r1, "100", "RemainNum_" + r1, "5", "Price_" + r2, "200", "RemainNum_" + r2, "3", "IsSpecials_" + r2, "1").Body);
+            Assert.Equal("6", count());
+            string march = site.Get("/sys/Cruise/Price.aspx?a=listdateprice&lineID=" + line + "&month=2031-3").Body;
+            Assert.Contains("<li class=\"selectitem have\" date=\"2031-3-31\" data=\"[{'RoomID':'" + r1 + "','Price':'100", march);
+            Assert.Contains("<li class=\"selectitem\" date=\"2031-3-29\" data=\"\">29</li>", march);
+            Assert.Contains("'RoomID':'" + r2 + "','Price':'200", march);
+            Assert.Contains("date=\"2031-4-1\" data=\"[", site.Get("/sys/Cruise/Price.aspx?a=listdateprice&lineID=" + line + "&month=2031-4").Body);
+            Assert.Equal("True", site.Post("/sys/Cruise/Price.aspx?a=saveprice", "LineID", line, "date", "2031-3-31", "RoomIDs", r1, "Price_" + r1, "150", "RemainNum_" + r1, "1").Body);
+            Assert.Equal("5", count());
+            Assert.Equal("price/remainNum/isSpecials参数为空", site.Post("/sys/Cruise/Price.aspx?a=saveprice", "LineID", line, "date", "2031-3-30", "RoomIDs", r1 + "," + r2, "Price_" + r1, "9", "RemainNum_" + r1, "1").Body);
+            Assert.Equal("LineID/date/RoomIDs参数为空", site.Post("/sys/Cruise/Price.aspx?a=saveprice", "LineID", line, "date", "", "RoomIDs", r1).Body);
+            Assert.Equal("5", count());
+            Assert.Equal("True", site.Post("/sys/Cruise/Price.aspx?a=delprice", "LineID", line, "date", "2031-3-30,2031-4-1").Body);
+            Assert.Equal("1", count());
+            Assert.StartsWith("month格式错误", site.Get("/sys/Cruise/Price.aspx?a=listdateprice&lineID=" + line + "&month=2031-03-01").Body);
+            Assert.Equal("3", Logged("C_Line.LineID" + line));
         }
 
         static void SiteDbAt(string db, string sql)
