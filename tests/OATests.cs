@@ -153,7 +153,7 @@ namespace ObneBex.Tests
             var cc = WithCaptcha(guest, "/member/Reg?a=checkcode", 14, "ccerr", c => guest.Post("/member/login", "loginName", m.Mobile, "loginPW", "x", "CC", c).Body);
             Assert.Equal("True", guest.Post("/member/login", "loginName", m.Mobile, "loginPW", "pw1", "CC", cc.Code).Body);
             Assert.Equal(m.ClientID, (string)Order(bsnID)["ClientID"]);
-            var dbg = guest.Get("/member/orderList"); Assert.True(dbg.Body.Contains(bsnID), dbg.Status + dbg.Body + guest.Cookies.GetCookieHeader(new Uri(Site.Root)));
+            Assert.Contains(bsnID, guest.Get("/member/orderList").Body);
         }
 
         [Fact]

@@ -33,7 +33,7 @@ namespace ObneBex.Tests
         {
             var site = Login();
             string[] cols = { "senderMail", "SenderPassword", "senderUser", "SiteUrl", "SmtpServer", "Version", "WebName" };
-            string[] old = SiteDb.Sql("select " + string.Join("||char(9)||", cols) + " from D_Config;").Split('\t');
+            string[] old = SiteDb.Sql("select " + string.Join("||char(9)||", Array.ConvertAll(cols, c => "ifnull(" + c + ",'')")) + " from D_Config;").Split('\t');
             Assert.Contains("name=\"Version\" value=\"" + old[5] + "\"", site.Get("/sys/Home/OneRecord.aspx?tb=D_Config").Body);
             string logs = Logged("D_Config.");
             Func<string, string> save = version =>
@@ -72,12 +72,19 @@ namespace ObneBex.Tests
         }
 
         [Fact]
-        public void JsErrorsAreWrittenToTheJsLog()
+        public void HomeHelpersAnswerRegionsUsersPrintPagesAndJsErrors()
         {
-            string msg = "err" + U();
-            new Site().Post("/sys/Home/JsErrorLog.aspx", "msg", msg, "url", "/x", "line", "7");
+            var site = Login();
+            string t = U();
+            string id = SiteDb.Sql("insert into C_Province(province) values('省" + t + "'); select last_insert_rowid();");
+            Assert.Contains("{\"provinceID\":" + id + ",\"province\":\"省" + t + "\"}", site.Get("/sys/Home/Region.aspx").Body);
+            SiteDb.Sql("delete from C_Province where provinceID=" + id + ";");
+            Assert.Contains("\"admin\"", site.Get("/sys/Home/SearchUser.aspx?term=admi").Body);
+            Assert.Contains("<title>打印" + t + "</title>", site.Get("/sys/Home/Print.aspx?print_title=" + Uri.EscapeDataString("打印" + t)).Body);
+            Assert.Contains("没有权限", new Site().Get("/sys/Home/LogsList.aspx").Body);
+            new Site().Post("/sys/Home/JsErrorLog.aspx", "msg", "err" + t, "url", "/x", "line", "7");
             string dir = Path.Combine(TestDb.WebRoot, "App_Data", "jslogs");
-            Assert.Contains(Directory.GetFiles(dir, "*", SearchOption.AllDirectories), f => File.ReadAllText(f).Contains("错误:" + msg + "\r\nURL:/x  行号:7"));
+            Assert.Contains(Directory.GetFiles(dir, "*", SearchOption.AllDirectories), f => File.ReadAllText(f).Contains("错误:err" + t + "\r\nURL:/x  行号:7"));
         }
 
         [Fact]

@@ -1,4 +1,4 @@
-// Stand-in for the company's OA SOAP server (the UserService the back-office login library DorroDex talks to),
+// Stand-in for the company's OA SOAP server (the UserService the back-office login library DorroDex talks to,
 // and the BusinessService, ClientService and PublicService the front site and back office talk to),
 // written from its callers in this project. SOAP 1.1 over HttpListener on 127.0.0.1; users, groups,
 // resources, clients, orders, payments, contracts, visitor names, prepaid cards and the SMS and WeChat

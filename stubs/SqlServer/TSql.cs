@@ -179,9 +179,19 @@ namespace SqlServerStandIn
             return null;
         }
 
-        /// <summary>dbo., @@IDENTITY, functions, DELETE without FROM, '+' next to a string literal.</summary>
+        /// <summary>dbo., @@IDENTITY, functions, DELETE without FROM, '+' next to a string literal,
+        /// ORDER BY d.x where d is a derived table and x a select-list alias (taken as x, as SQL Server's level 80 does).</summary>
         public static List<Tok> Rewrite(List<Tok> t)
         {
+            var alias = new HashSet<string>(Enumerable.Range(1, Math.Max(0, t.Count - 1)).Where(i => Is(t[i - 1], "as")).Select(i => Name(t[i])), StringComparer.OrdinalIgnoreCase);
+            var derived = new HashSet<string>(Enumerable.Range(1, Math.Max(0, t.Count - 1)).Where(i => t[i - 1].T == ")" && t[i].K == K.Word && !IsAny(t[i], "as", "where", "order", "group", "on", "and", "or", "union", "limit", "from", "join", "left", "inner", "having", "then", "else", "end", "desc", "asc")).Select(i => t[i].T), StringComparer.OrdinalIgnoreCase);
+            for (int i = 0; i + 4 < t.Count; i++)
+                if (Is(t[i], "order") && Is(t[i + 1], "by"))
+                    for (int j = i + 2, d = 0; j + 2 < t.Count && d >= 0; j++)
+                    {
+                        if (t[j].K == K.Op) d += t[j].T == "(" ? 1 : t[j].T == ")" ? -1 : 0;
+                        if (d == 0 && derived.Contains(t[j].T) && t[j + 1].T == "." && alias.Contains(Name(t[j + 2]))) t.RemoveRange(j, 2);
+                    }
             var o = new List<Tok>();
             for (int i = 0; i < t.Count; i++)
             {
