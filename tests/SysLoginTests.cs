@@ -37,7 +37,9 @@ namespace ObneBex.Tests
             string lastLog = SiteDb.Sql("select ifnull(max(LogID),0) from U_Logs;");
             site.SysLogin();
             Assert.NotEqual("0", SiteDb.Sql("select count(*) from U_Logs where LogID>" + lastLog + " and LogIntro like '%用户admin登录成功%';"));
-            Assert.Contains("Menu.aspx", site.Get("/sys/Home/Index.aspx").Body);
+            string index = site.Get("/sys/Home/Index.aspx").Body;
+            Assert.Contains("Menu.aspx", index);
+            Assert.Contains("document.cookie = 'ShopID=1;path=/'", index);
             Assert.Contains("欢迎，admin", site.Get("/sys/Home/Main.aspx").Body);
             Assert.Contains("/sys/User/List.aspx", site.Get("/sys/Home/Menu.aspx").Body);
         }
