@@ -13,7 +13,7 @@ namespace ObneBex.Tests
     /// </summary>
     public class Site
     {
-        public static string Root = Environment.GetEnvironmentVariable("SITE_ROOT") ?? "http://localhost:8080";
+        public const string Root = "http://localhost:8080";
         public readonly CookieContainer Cookies = new CookieContainer();
         readonly HttpClient client;
 

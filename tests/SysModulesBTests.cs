@@ -36,12 +36,13 @@ namespace ObneBex.Tests
         /// <summary>分站或Tag保存会改写 Web.config，网站重启；等到前台显示出新的缓存</summary>
         static void WaitFor(Func<bool> ready)
         {
-            for (int i = 0; i < 180; i++)
+            var until = DateTime.Now.AddMinutes(6);
+            while (DateTime.Now < until)
             {
                 try { if (ready()) return; } catch (Exception) { }
                 Thread.Sleep(1000);
             }
-            Assert.True(false, "网站重启后未见到新的数据");
+            Assert.Fail("网站重启后未见到新的数据");
         }
 
         [Fact]
@@ -250,18 +251,18 @@ namespace ObneBex.Tests
             var site = Login();
             string py = L(), name = "标签" + py;
             Func<string> h1 = () => Regex.Match(site.Get("/xianlu/" + py + "/1").Body, "<h1>(.*?)</h1>").Groups[1].Value;
-            Assert.Equal("True", site.Post("/sys/Tag/Show.aspx?a=save", "TagID", "0", "TagName", name, "PinYin", py, "EName", "", "ABCIndex", "bq", "TopTagID", "718", "OrderID", "0", "Depth", "1", "TFID", "1", "subTagID", "").Body);
+            Assert.Equal("True", site.Post("/sys/Tag/Show.aspx?a=save", "TagID", "0", "TagName", name, "PinYin", py, "EName", "", "ABCIndex", "bq", "TopTagID", "434", "OrderID", "0", "Depth", "1", "TFID", "1", "subTagID", "").Body);
             string id = Q("select TagID from D_Tag where PinYin='" + py + "';");
             WaitFor(() => h1() == name + "旅游");
-            Assert.Contains(">" + name + "</td>", site.Get("/sys/Tag/List.aspx?TopTagID=718").Body);
+            Assert.Contains(">" + name + "</td>", site.Get("/sys/Tag/List.aspx?TopTagID=434").Body);
             Assert.Contains("value=\"" + py + "\"", site.Get("/sys/Tag/Show.aspx?a=show&TagID=" + id).Body);
             Assert.Contains(">" + name + "</td>", site.Get("/sys/Tag/Select.aspx?a=listselect&keyword=" + py).Body);
             Assert.Equal("True", site.Post("/sys/Tag/Show.aspx?a=updateorderid", "TagID", id, "OrderID", "9").Body);
             Assert.Equal("True", site.Post("/sys/Tag/Show.aspx?a=updatedepth", "TagID", id, "Depth", "4").Body);
             Assert.Equal("9|4", Q("select OrderID||'|'||Depth from D_Tag where TagID=" + id + ";"));
-            Assert.Contains("name=\"Depth\" value=\"4\"", site.Get("/sys/Tag/List.aspx?TopTagID=718").Body);
+            Assert.Contains("name=\"Depth\" value=\"4\"", site.Get("/sys/Tag/List.aspx?TopTagID=434").Body);
             Assert.Equal("True", site.Get("/sys/Tag/Show.aspx?a=del&TagID=" + id).Body);
-            WaitFor(() => h1() == "旅游");
+            WaitFor(() => site.Get("/xianlu/" + py + "/1").Status == 404);
             Assert.Equal(4, Logs("D_Tag.TagID" + id));
         }
 
@@ -305,11 +306,14 @@ namespace ObneBex.Tests
             string id = "0", py = L();
             Func<string, string, string, string> save = (pinYin, top, tfID) => bll.Save(ref id, new NameValueCollection { { "TagID", "0" }, { "PinYin", pinYin }, { "TagName", pinYin },
                 { "TopTagID", top }, { "OrderID", "0" }, { "Depth", "0" }, { "TFID", tfID }, { "ABCIndex", "x" } });
-            new ObneBex.SYS.DAL.Tag.TagDAL().Insert(new NameValueCollection { { "PinYin", py }, { "TagName", py }, { "TopTagID", "38" }, { "OrderID", "0" }, { "Depth", "0" }, { "TFID", "12" }, { "ABCIndex", "x" } });
+            var dal = new ObneBex.SYS.DAL.Tag.TagDAL();
+            foreach (var t in new[] { new[] { "a", "432", "1" }, new[] { "z", "38", "12" } })
+                dal.Insert(new NameValueCollection { { "PinYin", t[0] + py }, { "TagName", t[0] + py }, { "TopTagID", t[1] }, { "OrderID", "0" }, { "Depth", "0" }, { "TFID", t[2] }, { "ABCIndex", "x" } });
             Assert.Equal("TagID/PinYin/TagName/TopTagID/OrderID/Depth/ABCIndex参数不能为空", bll.Save(ref id, new NameValueCollection { { "TagID", "0" }, { "PinYin", py } }));
-            Assert.Equal("父tag不存在 ID=987654", save(py + "x", "987654", "1"));
-            Assert.Equal("全拼重覆,请在拼音后加数字,以消除重覆", save(py, "432", "1"));
-            Assert.Equal("全拼在同级重覆,请在拼音后加数字,以消除重覆", save(py, "38", "12"));
+            Assert.Equal("父tag不存在 ID=987654", save("b" + py, "987654", "1"));
+            Assert.Equal("全拼重覆,请在拼音后加数字,以消除重覆", save("a" + py, "2", "1"));
+            // 专题(TFID=12)的拼音只在同一上级下不能重复
+            Assert.Equal("全拼在同级重覆,请在拼音后加数字,以消除重覆", save("z" + py, "38", "12"));
         }
 
         [Fact]
