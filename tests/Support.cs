@@ -6,6 +6,8 @@ using System.Net;
 using System.Net.Http;
 using System.Text.RegularExpressions;
 
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace ObneBex.Tests
 {
     /// <summary>
