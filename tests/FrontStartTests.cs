@@ -85,10 +85,14 @@ namespace ObneBex.Tests
         }
 
         [Fact]
-        public void StartUpWritesSitemapAndRunsTheDailyTask()
+        public void StartUpWritesSitemapRunsTheDailyTaskAndLogsErrors()
         {
             Assert.True(File.Exists(Path.Combine(TestDb.WebRoot, "sitemap", "index.xml")));
             Assert.Equal("1", SiteDb.Sql("select count(*)>0 from D_TaskLog where TaskKey='SetAllLinePrice';"));
+            string page = "nosuch" + Guid.NewGuid().ToString("n").Substring(0, 8) + ".aspx";
+            Assert.Equal(404, new Site().Get("/" + page).Status);
+            string log = Path.Combine(TestDb.WebRoot, "App_Data", "logs", "NotFile", DateTime.Now.ToString("yyyy-MM-dd") + ".log");
+            Assert.Contains("当前地址：http://localhost:8080/" + page, File.ReadAllText(log));
         }
     }
 }
