@@ -248,8 +248,7 @@ namespace ObneBex.Tests
             Assert.Contains("没有权限", new Site().Get("/FilesManager.aspx").Body);
             var site = Sys();
             string dir = Path.Combine(TestDb.WebRoot, "App_Data", "config"), settings = Path.Combine(dir, "settings.config"), other = Path.Combine(dir, "other" + Uid() + ".txt");
-            Directory.CreateDirectory(dir);
-            File.WriteAllText(settings, "<settings a=\"1\" />");
+            string shipped = File.ReadAllText(settings);
             File.WriteAllText(other, "keep");
             try
             {
@@ -269,7 +268,7 @@ namespace ObneBex.Tests
             }
             finally
             {
-                File.Delete(settings);
+                File.WriteAllText(settings, shipped);
                 File.Delete(other);
             }
         }
@@ -277,7 +276,7 @@ namespace ObneBex.Tests
         [Fact]
         public void SetupPageWritesTheAppSettingsAndLeavesSetupMode()
         {
-            Assert.Contains("name=\"SiteTitleName\"", new Site().Get("/Config.aspx").Body);
+            Assert.Equal(404, new Site().Get("/Config.aspx").Status);
             string copy = Path.Combine(Path.GetTempPath(), "web-" + Uid() + ".config");
             File.WriteAllText(copy, File.ReadAllText(Path.Combine(TestDb.WebRoot, "Web.config")).Replace("<add key=\"Config\" value=\"false\" />", "<add key=\"Config\" value=\"true\" />"));
             ObneBex.Web.Extend.ConfigPage.Save(copy, new NameValueCollection { { "SiteTitleName", "新站名" }, { "Config", "true" } });

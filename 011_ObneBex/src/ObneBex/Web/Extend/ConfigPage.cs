@@ -6,11 +6,20 @@ using System.Xml;
 namespace ObneBex.Web.Extend
 {
     /// <summary>
-    /// 安装配置页 ~/Config.aspx：appSettings 的 Config 为 "true" 时所有请求都转到此页；
+    /// 安装配置页 ~/Config.aspx：appSettings 的 Config 为 "true" 时所有请求都转到此页，否则此页如同不存在（404）；
     /// 提交后把表单中的值写回 Web.config 的 appSettings，并把 Config 设回 false（Web.config 改动后网站重新启动）
     /// </summary>
     public class ConfigPage : Page
     {
+        public override void ProcessRequest(System.Web.HttpContext context)
+        {
+            if (ObneBex.SYS.Config.ConfigConst.Config != "true")
+            {
+                throw new System.Web.HttpException(404, "The resource cannot be found.");
+            }
+            base.ProcessRequest(context);
+        }
+
         protected void Page_Load(object sender, EventArgs e)
         {
             if (Request.HttpMethod == "POST")
