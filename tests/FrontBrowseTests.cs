@@ -207,6 +207,7 @@ namespace ObneBex.Tests
             Assert.Contains("<h1>" + t + "号</h1>", body);
             Assert.Contains("朝天门" + t, body);
             Assert.Contains("yacht/print/" + y, body);
+            Assert.Contains("href=\"/yuding/10_" + y + "\"", body);
             string json = Get200(site, "/yacht/" + y + "?action=dataprice&date=2030-5");
             Assert.Contains("2345", json);
             Assert.DoesNotContain("2345", Get200(site, "/yacht/" + y + "?action=dataprice&date=2030-6"));
@@ -243,12 +244,18 @@ namespace ObneBex.Tests
             Assert.Contains("hotel/zhoubian-s5", list);
             string all = Get200(site, "/hotel/all");
             Assert.Contains("全部酒店 共" + SiteDb.Sql("select count(*) from H_Hotel h,H_Star s where h.StarID=s.StarID and h.ShopID=1 and h.OrderID>=0;") + "家", all);
+            Assert.Contains("<form action=\"/hotel/\" method=\"get\"><input name=\"kw\" />", all);
+            string found = Get200(site, "/hotel/?kw=" + Uri.EscapeDataString(t + "五星"));
+            Assert.Contains("找到 1 家酒店", found);
+            Assert.Contains("hotel/" + h5 + "\">" + t + "五星", found);
+            Assert.EndsWith("/hotel/zhoubian", site.Send(new HttpRequestMessage(HttpMethod.Get, Site.Root + "/hotel/?kw=" + Uri.EscapeDataString("周边"))).Headers.Location.ToString());
             string part = Get200(site, "/hotel/listpart/zhoubian-s5/1");
             Assert.Contains(t + "五星", part);
             Assert.DoesNotContain(t + "三星", part);
             string show = Get200(site, "/hotel/" + h5);
             Assert.Contains("<h1>" + t + "五星", show);
             Assert.Contains("五星级", show);
+            Assert.Contains("href=\"/yuding/9_" + h5 + "\"", show);
             Is404(site, "/hotel/99999" + h5);
             Is404(site, "/hotel/" + L());
         }
@@ -278,6 +285,7 @@ namespace ObneBex.Tests
             string show = Get200(site, "/visa/" + visa);
             Assert.Contains("<h1>签" + t + "</h1>", show);
             Assert.Contains("90天", show);
+            Assert.Contains("href=\"/yuding/25_" + visa + "\"", show);
             Assert.Contains("国" + t, Get200(site, "/visa/getjson?action=visalist&AreaID=" + area));
             Assert.Contains("签" + t, Get200(site, "/visa/getjson?action=search&kw=" + Uri.EscapeDataString("签" + t)));
             Is404(site, "/visa/99999" + visa);
@@ -302,6 +310,7 @@ namespace ObneBex.Tests
             string show = Get200(site, "/cruise/" + cruise);
             Assert.Contains("<h1>轮" + t, show);
             Assert.Contains("cruise/brand/" + brand, show);
+            Assert.Contains("href=\"/yuding/33_" + cruise + "\"", show);
             string route = Get200(site, "/cruise/route/" + cruise);
             Assert.Contains("<h2>他线" + t + "</h2>", route);
             Assert.Contains("港" + t, route);

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Net.Http;
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace ObneBex.Tests
@@ -20,6 +21,9 @@ namespace ObneBex.Tests
             var seller = site.Get("/seller");
             Assert.Equal(200, seller.Status);
             Assert.Contains("旅游网 seller", seller.Body);
+            var zhoubian = site.Get(Regex.Match(home.Body, "href=\"http://localhost(/[^\"]*)\">周边游").Groups[1].Value);
+            Assert.Equal(200, zhoubian.Status);
+            Assert.Contains("xianlu/zhoubian\">周边线路", zhoubian.Body);
         }
 
         [Fact]

@@ -110,6 +110,9 @@ namespace ObneBex.Tests
             Assert.Contains("name=\"loginName\"", site.Get("/member/login").Body);
             var m = Member(site);
             Assert.Equal("pw1", (string)OA()["clients"].Single(c => (string)c["ClientID"] == m.ClientID)["MemberPW"]);
+            // 首页的“会员中心”与 GetMenberInfo 的链接，大小写与视图文件名不同
+            Assert.Contains("<h1>会员中心</h1>", site.Get(Regex.Match(site.Get("/").Body, "href=\"http://localhost(/[^\"]*)\">会员中心").Groups[1].Value).Body);
+            Assert.Contains("<h1>我的订单</h1>", site.Get(Regex.Match(site.Get("/Inc/GetMenberInfo.ashx").Body, "http://localhost(/Member/orderlist)").Groups[1].Value).Body);
             Assert.Equal("True", site.Post("/member/Myinfo", "name", "赵六", "sex", "2", "CardID", "2", "CardTxt", "E123", "Email", "z@example.com").Body);
             Assert.Contains("value=\"赵六\"", site.Get("/member/Myinfo").Body);
             Assert.Equal("旧密码错误！", site.Post("/member/SetPassword", "oldPW", "nope", "MemberPW", "pw2").Body);
@@ -117,6 +120,7 @@ namespace ObneBex.Tests
             Assert.Equal("True", site.Get("/member/GetPw?a=GetPw&mobile=" + m.Mobile).Body);
             Assert.Contains("您的密码是pw2", (string)OA()["sms"].Last(s => (string)s["Mobile"] == m.Mobile)["Content"]);
             site.Get("/member/login?a=loginOut");
+            Assert.Contains("<h1>会员注册</h1>", site.Get(Regex.Match(site.Get("/Inc/GetMenberInfo.ashx").Body, "http://localhost(/Member/reg\\?a=ref)").Groups[1].Value).Body);
             var list = site.Get("/member/orderList");
             Assert.Equal(302, list.Status);
             Assert.Equal("False", WithCaptcha(site, "/member/Reg?a=checkcode", 14, "ccerr", cc => site.Post("/member/login", "loginName", m.Mobile, "loginPW", "pw1", "CC", cc).Body).Body);
@@ -136,6 +140,14 @@ namespace ObneBex.Tests
             Assert.Contains(OA()["sms"], s => (string)s["Mobile"] == phone && (string)s["TemplateID"] == "12");
             Assert.Contains("订单号 " + bsnID, site.Get("/yuding/Success?bsnID=" + bsnID).Body);
             Assert.Contains("联系人不能为空", site.Post("/yuding/6_" + lineID + "?a=save", "CPhone", phone).Body);
+            // 酒店页的预订链接；表单经 /js/order.js 提交，答 16 位订单号时转到预订成功页
+            string hotel = SiteDb.Sql("insert into H_Hotel(HotelName,TagID,StarID,ShopID,OrderID,Price) values('订房酒店',458,3,1,0,300); select last_insert_rowid();");
+            string form = site.Get(Regex.Match(site.Get("/hotel/" + hotel).Body, "href=\"(/yuding/9_" + hotel + ")\"").Groups[1].Value).Body;
+            Assert.Contains("?a=save\" onsubmit=\"return submitOrder(this)\"", form);
+            Assert.Contains("\"/yuding/Success?bsnID=\" + text", site.Get("/js/order.js").Body);
+            string hotelBsnID = site.Post("/yuding/9_" + hotel + "?a=save", "CName", "王五", "CPhone", phone, "StartOff", "2030-5-1", "Amount", "300").Body;
+            Assert.Matches(@"^\d{16}$", hotelBsnID);
+            Assert.Contains("订单号 " + hotelBsnID + " 订房酒店", site.Get("/yuding/Success?bsnID=" + hotelBsnID).Body);
         }
 
         [Fact]
@@ -203,6 +215,8 @@ namespace ObneBex.Tests
             Assert.Equal("", site.Get("/member/Signed?a=AgreeContract&bsnID=1234567890123456a").Body);
             Assert.Equal("", site.Get("/member/OrderView?bsnID=abc").Body);
             Assert.Contains("alert('支付完成！')", site.Get("/Pay/Succeed?bsnID=123").Body);
+            Assert.Contains("location='/Member/orderlist'", site.Get("/Pay/Succeed?bsnID=1999010100000001").Body);
+            Assert.Contains("<h1>我的订单</h1>", site.Get("/Member/orderlist").Body);
             Assert.DoesNotContain("value=\"123\"", site.Get("/Card/Pay.aspx?bsnID=123&Amount=5").Body);
             Assert.Contains("取消失败：订单不存在", site.Get("/member/orderList?a=cancel&bsnID=1999010100000001").Body);
         }
@@ -249,7 +263,22 @@ namespace ObneBex.Tests
         public void GuestBookPostIsSavedPushedSentToOAAndMailed()
         {
             string token = "gb" + Guid.NewGuid().ToString("n").Substring(0, 10);
-            Assert.Equal("True", new Site().Post("/liuyan/0", "Name", "钱七", "Moble", NewMobile(), "Mail", "q@example.com", "TagID", "0", "Content", token).Body);
+            var site = new Site();
+            // 留言列表页链到留言表单 Inc/index.aspx，表单里的上传页把图片存进 upfiles/GuestBookImg，回传本站的地址
+            string form = site.Get(Regex.Match(site.Get("/liuyan/p1").Body, "href=\"(/Inc/index.aspx)\"").Groups[1].Value).Body;
+            Assert.Contains("<form method=\"post\" action=\"/liuyan/0\">", form);
+            Assert.Equal(5, Regex.Matches(form, "name=\"(Name|Moble|Mail|TagID|Content)\"").Count);
+            Assert.Contains("name=\"Filedata\"", site.Get(Regex.Match(form, "<iframe src=\"([^\"]*)\"").Groups[1].Value).Body);
+            byte[] gif = Convert.FromBase64String("R0lGODlhAQABAIAAAAAAAP///yH5BAEAAAAALAAAAAABAAEAAAIBRAA7");
+            var up = new MultipartFormDataContent { { new ByteArrayContent(gif), "Filedata", token + ".gif" } };
+            string answer = site.Send(new HttpRequestMessage(HttpMethod.Post, Site.Root + "/guestbook/getjson?action=upfile") { Content = up }).Content.ReadAsStringAsync().Result;
+            string url = Regex.Match(answer, @"CallBack\('(" + Site.Root + @"/upfiles/GuestBookImg/\d+\.gif)','" + token + @"\.gif'\)").Groups[1].Value;
+            Assert.Equal(gif, new HttpClient().GetByteArrayAsync(url).Result);
+            var image = new ByteArrayContent(gif);
+            image.Headers.ContentType = new System.Net.Http.Headers.MediaTypeHeaderValue("image/gif");
+            answer = site.Send(new HttpRequestMessage(HttpMethod.Post, Site.Root + "/guestbook/getjson?action=ckeditorupload&CKEditorFuncNum=7") { Content = new MultipartFormDataContent { { image, "upload", "b.gif" } } }).Content.ReadAsStringAsync().Result;
+            Assert.Equal(gif, new HttpClient().GetByteArrayAsync(Regex.Match(answer, @"callFunction\(7,'(" + Site.Root + @"/upfiles/GuestBookImg/\d+\.gif)'").Groups[1].Value).Result);
+            Assert.Equal("True", site.Post("/liuyan/0", "Name", "钱七", "Moble", NewMobile(), "Mail", "q@example.com", "TagID", "0", "Content", token).Body);
             Assert.Equal("1", SiteDb.Sql("select count(*) from G_GuestBook where Content='" + token + "';"));
             Assert.Contains(OA()["weixin"], w => ((string)w["Msg"]).Contains(token) && (string)w["GroupIDs"] == "1");
             string run = Path.Combine(TestDb.WebRoot, "..", ".run", "mailpush");

@@ -70,6 +70,19 @@ namespace ObneBex.Tests
             Assert.Contains("已付清", Body(Get(site, location)));
         }
 
+        /// <summary>订单付款页上去往某付款页面的地址：链接，或网银的银行表单（选第一家银行）</summary>
+        static string PayLink(Site site, string bsnID, string page)
+        {
+            string pay = site.Get("/pay/pay?bsnID=" + bsnID).Body;
+            var link = Regex.Match(pay, "href=\"(/" + page + "\\?[^\"]*)\"");
+            if (link.Success) return HttpUtility.HtmlDecode(link.Groups[1].Value);
+            string form = Regex.Match(pay, "<form method=\"get\" action=\"/" + page + "\">.*?</form>", RegexOptions.Singleline).Value;
+            Assert.NotEqual("", form);
+            var fields = Regex.Matches(form, "name=\"(\\w+)\" value=\"([^\"]*)\"|<select name=\"(\\w+)\"><option value=\"(\\w+)\"").Cast<Match>()
+                .Select(m => m.Groups[1].Success ? m.Groups[1].Value + "=" + Uri.EscapeDataString(HttpUtility.HtmlDecode(m.Groups[2].Value)) : m.Groups[3].Value + "=" + m.Groups[4].Value);
+            return "/" + page + "?" + string.Join("&", fields);
+        }
+
         static void AssertPaidSms(string mobile, string text)
         {
             Assert.Contains(OA()["sms"], s => (string)s["Mobile"] == mobile && (string)s["TemplateID"] == "12" && ((string)s["Content"]).Contains(text));
@@ -77,15 +90,17 @@ namespace ObneBex.Tests
 
         [Theory]
         [InlineData("alipay", "")]
-        [InlineData("AliPayCyberBank", "&bank=ICBCB2C")]
+        [InlineData("AliPayCyberBank", "ICBCB2C")]
         public void AlipayPagesSendTheOrderToTheGatewayAndRecordThePaidNotice(string dir, string bank)
         {
             var site = new Site();
             var o = Order(site, 200);
-            string page = Body(Get(site, "/" + dir + "/default.aspx?bsnID=" + o.BsnID + "&name=" + Uri.EscapeDataString("付款线路") + "&total=200.00" + bank, "/Pay/Pay?bsnID=" + o.BsnID));
+            string url = PayLink(site, o.BsnID, dir + "/default.aspx");
+            Assert.Equal(bank, HttpUtility.ParseQueryString(url.Substring(url.IndexOf('?'))).Get("bank") ?? "");
+            string page = Body(Get(site, url, "/Pay/Pay?bsnID=" + o.BsnID));
             var fields = Regex.Matches(page, "<input type=\"hidden\" name=\"(?!__)([^\"]*)\" value=\"([^\"]*)\"").Cast<Match>()
                 .ToDictionary(m => m.Groups[1].Value, m => HttpUtility.HtmlDecode(m.Groups[2].Value));
-            Assert.Equal("200.00", fields["total_fee"]);
+            Assert.Equal("200", fields["total_fee"]);
             Assert.Matches("^" + o.BsnID + @"_\d+$", fields["out_trade_no"]);
             Assert.Equal(Site.Root + "/" + dir + "/notify_url.aspx", fields["notify_url"]);
             string gate = Body(Get(site, Gateway + "/alipay/gateway.do?" + string.Join("&", fields.Select(f => f.Key + "=" + Uri.EscapeDataString(f.Value)))));
@@ -98,7 +113,7 @@ namespace ObneBex.Tests
             var pay = Assert.Single(Payments(o.BsnID));
             Assert.Equal(200m, (decimal)pay["Amount"]);
             Assert.Equal(4, (int)pay["PayType"]);
-            if (bank != "") AssertPaidSms(o.Mobile, "您的订单" + o.BsnID + "完成一笔支付，金额￥200.00元");
+            if (bank != "") AssertPaidSms(o.Mobile, "您的订单" + o.BsnID + "完成一笔支付，金额￥200元");
             var back = Get(site, paid.Headers.Location.OriginalString);
             AssertSucceedPage(site, back.Headers.Location.OriginalString, o.BsnID);
             Assert.Single(Payments(o.BsnID));
@@ -110,7 +125,7 @@ namespace ObneBex.Tests
             var site = new Site();
             var o = Order(site, 100);
             Assert.Equal("/tenpay/Input.aspx?name=&total=100&bank=", Get(site, "/tenpay/Index.aspx?total=100").Headers.Location.OriginalString);
-            string url = Get(site, "/tenpay/Index.aspx?bsnID=" + o.BsnID + "&name=" + Uri.EscapeDataString("付款线路") + "&total=100", "/Pay/Pay?bsnID=" + o.BsnID).Headers.Location.OriginalString;
+            string url = Get(site, PayLink(site, o.BsnID, "tenpay/Index.aspx"), "/Pay/Pay?bsnID=" + o.BsnID).Headers.Location.OriginalString;
             Assert.StartsWith(Gateway + "/tenpay/pay.cgi?", url);
             var q = HttpUtility.ParseQueryString(new Uri(url).Query);
             Assert.Equal("10000", q["total_fee"]);
@@ -130,7 +145,7 @@ namespace ObneBex.Tests
         {
             var site = new Site();
             var o = Order(site, 100);
-            string url = Get(site, "/tenpaywap/payRequest.aspx?bsnID=" + o.BsnID + "&name=" + Uri.EscapeDataString("付款线路") + "&total=100", "/Pay/Pay?bsnID=" + o.BsnID).Headers.Location.OriginalString;
+            string url = Get(site, PayLink(site, o.BsnID, "tenpaywap/payRequest.aspx"), "/Pay/Pay?bsnID=" + o.BsnID).Headers.Location.OriginalString;
             Assert.Matches("^" + Gateway + "/tenpaywap/wappay_gate.cgi\\?token_id=\\w+&bank_type=0$", url);
             string gate = Body(Get(site, url));
             Assert.Contains("签名正确", gate);

@@ -7,6 +7,6 @@
 <h1><%= Model.Data["CruiseName"] %> <%= Model.Data["EName"] %></h1>
 <p><%= Model.Data["Tonnage"] %> <%= Model.Data["Capacity"] %> <%= Model.Data["Decks"] %> <%= Model.Data["FirstDate"] %></p>
 <div><%= Model.Data["Description"] %></div>
-<p><a href="<%= Model.ShopUrl.CruiseRouteShow(ViewData["cruiseID"].ToString()) %>">航线</a></p>
+<p><a href="<%= Model.ShopUrl.CruiseRouteShow(ViewData["cruiseID"].ToString()) %>">航线</a> <a href="/yuding/33_<%= ViewData["cruiseID"] %>">预订</a></p>
 </body>
 </html>

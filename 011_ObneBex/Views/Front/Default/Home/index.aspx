@@ -12,6 +12,8 @@
 <li><a href="<%= Model.ShopUrl.VisaIndex() %>">签证</a></li>
 <li><a href="<%= Model.ShopUrl.CruiseBrandIndex() %>">邮轮</a></li>
 <li><a href="<%= Model.ShopUrl.YatchIndex() %>">游艇</a></li>
+<li><a href="<%= Model.ShopUrl.HotelList("", "") %>">酒店</a></li>
+<li><a href="<%= Model.ShopUrl.GuestBookList(1) %>">留言</a></li>
 <li><a href="<%= Model.ShopUrl.Member() %>">会员中心</a></li>
 </ul>
 <form action="/xianlu" method="get"><input name="kw" /><input type="submit" value="搜索线路" /></form>

@@ -6,5 +6,6 @@
 <h1><%= Model.Data["HotelName"] %> <%= Model.Data["EName"] %></h1>
 <p><%= Model.Data["StarName"] %> <%= Model.Data["Price"] %> <%= Model.Data["Address"] %></p>
 <div><%= Model.Data["Content"] %></div>
+<p><a href="/yuding/9_<%= Model.Data["HotelID"] %>">预订</a></p>
 </body>
 </html>

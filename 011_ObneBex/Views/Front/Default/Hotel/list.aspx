@@ -3,6 +3,7 @@
 <html>
 <head><meta charset="utf-8" /><title>酒店_<%= Model.ShopEntity.TitleName %></title></head>
 <body>
+<form action="/hotel/" method="get"><input name="kw" /><input type="submit" value="搜索酒店" /></form>
 <% var te = ViewData["TagEntity"] as TagEntity; %>
 <h1><%= te == null ? "全部" : te.TagName %>酒店 共<%= ViewData["TotalRecord"] %>家</h1>
 <p><a href="<%= Model.ShopUrl.HotelList((string)ViewData["tagPinYin"], "") %>">不限</a>

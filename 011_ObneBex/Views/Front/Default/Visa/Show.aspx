@@ -8,5 +8,6 @@
 <p><%= Model.Data["TypeName"] %> <%= Model.Data["Price"] %> 有效期：<%= Model.Data["Validity"] %> 停留：<%= Model.Data["Stay"] %> 办理：<%= Model.Data["ProcessTime"] %></p>
 <div><%= Model.Data["BasicDocument"] %></div>
 <div><%= Model.Data["Remind"] %></div>
+<p><a href="/yuding/25_<%= Model.Data["VisaID"] %>">预订</a></p>
 </body>
 </html>

@@ -305,6 +305,14 @@ namespace ObneBex.Front.Web
                 FrontNameSpaces
             );
 
+            routes.MapRoute(
+                "HotelSearch",
+                "hotel",
+                new { controller = "Hotel", action = "Search" },
+                null,
+                FrontNameSpaces
+            );
+
 
             //汽车
             routes.MapRoute(

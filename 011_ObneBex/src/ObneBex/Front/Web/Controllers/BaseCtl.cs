@@ -277,10 +277,18 @@ namespace ObneBex.Front.Web.Controllers
                 return View404("站点无模板");
             }
 
-            if (System.IO.File.Exists(Server.MapPath(viewPath)))
+            // 视图文件名不区分大小写（链接里的大小写与文件名不必一致）：逐级找出实际的目录与文件名
+            string physical = Server.MapPath("~"), found = "~";
+            foreach (string part in viewPath.Substring(2).Split('/'))
+            {
+                physical = Directory.Exists(physical) ? Directory.GetFileSystemEntries(physical).FirstOrDefault(f => string.Equals(Path.GetFileName(f), part, StringComparison.OrdinalIgnoreCase)) : null;
+                if (physical == null) break;
+                found += "/" + Path.GetFileName(physical);
+            }
+            if (physical != null && System.IO.File.Exists(physical))
             {
 
-                return base.View(viewPath, model);
+                return base.View(found, model);
             }
             else
             {

@@ -234,7 +234,7 @@ namespace ObneBex.Front.Web.Controllers
                         string serverPath = path + filename;
                         file.SaveAs(serverPath);
                         // 图片路径
-                        string url = "http://www.shop.example"
+                        string url = WebConfig.SiteUrl.TrimEnd('/')
                             + "/upfiles/GuestBookImg/" + filename;
                         Response.Write("<script type=\"text/javascript\">");
                         Response.Write("window.parent.CKEDITOR.tools.callFunction("
@@ -313,7 +313,7 @@ namespace ObneBex.Front.Web.Controllers
                                     + "</script>");
                                 return;
                             }
-                            filename = filename.Replace("http://www.shop.example", "");
+                            filename = filename.Replace(WebConfig.SiteUrl.TrimEnd('/').ToLower(), "");
                             string oldFilePath = Server.MapPath(filename);
                             if (!IsInGuestBookImg(oldFilePath))
                             {
@@ -339,7 +339,7 @@ namespace ObneBex.Front.Web.Controllers
                                 + "</script>");
                             return;
                         }
-                        folder = serverFilePath.Substring(0, serverFilePath.LastIndexOf('\\') + 1);
+                        folder = serverFilePath.Substring(0, serverFilePath.LastIndexOf(Path.DirectorySeparatorChar) + 1);
                         if (!System.IO.Directory.Exists(folder)) //根据点击上传控件不同，附件保存不同文件夹 
                         {
                             System.IO.Directory.CreateDirectory(folder);
@@ -347,7 +347,7 @@ namespace ObneBex.Front.Web.Controllers
                         //文件真实路径 
                         file.SaveAs(serverFilePath);
                         Response.Write("<script language=\"javascript\">"
-                            + "parent.upfile.CallBack('http://www.shop.example"
+                            + "parent.upfile.CallBack('" + WebConfig.SiteUrl.TrimEnd('/')
                             + savePath.Substring(1)
                             + "','" + fileInfo + "');</script>");
                     }

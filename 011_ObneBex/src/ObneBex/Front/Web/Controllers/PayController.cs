@@ -82,13 +82,13 @@ namespace ObneBex.Front.Web.Controllers
                 }
                 else
                 {
-                    Response.Write(WebUI.JsOutPrint("alert('支付完成，订单不存在！');location='/Member/orderlist.aspx'"));
+                    Response.Write(WebUI.JsOutPrint("alert('支付完成，订单不存在！');location='/Member/orderlist'"));
                     return null;
                 }
             }
             catch (Exception)
             {
-                Response.Write(WebUI.JsOutPrint("alert('支付完成，请联系我公司手动查询！');location='/Member/orderlist.aspx'"));
+                Response.Write(WebUI.JsOutPrint("alert('支付完成，请联系我公司手动查询！');location='/Member/orderlist'"));
                 return null;
             }
         }
