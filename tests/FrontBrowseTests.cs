@@ -13,7 +13,7 @@ namespace ObneBex.Tests
     public class FrontBrowseTests
     {
         /// <summary>只含字母的唯一名（路由要求拼音为字母）</summary>
-        static string L() { return new string(Guid.NewGuid().ToString("n").Substring(0, 10).Select(c => (char)('a' + Convert.ToInt32(c.ToString(), 16))).ToArray()); }
+        internal static string L() { return new string(Guid.NewGuid().ToString("n").Substring(0, 10).Select(c => (char)('a' + Convert.ToInt32(c.ToString(), 16))).ToArray()); }
 
         static string Id(string insert) { return SiteDb.Sql(insert + ";select last_insert_rowid();"); }
 

@@ -15,9 +15,28 @@ namespace ObneBex.Tests
         public void HomeAndTemplatePages()
         {
             var site = new Site();
+            var admin = new Site();
+            admin.SysLogin();
+            admin.Cookies.Add(new Uri(Site.Root), new System.Net.Cookie("ShopID", "1"));
+            string t = FrontBrowseTests.L();
+            admin.Post("/sys/Article/ClassShow.aspx?a=save", "ClassID", "0", "CName", "栏目" + t, "PinYin", "lm" + t, "TopClassID", "0", "OrderID", "0");
+            string cid = SiteDb.Sql("select ClassID from A_Class where PinYin='lm" + t + "';");
+            Assert.Equal("True", admin.Post("/sys/Article/Show.aspx?a=save", "ArticleID", "0", "ClassID", cid, "ATitle", "文章" + t, "Content", "正文" + t, "StateID", "1", "TagID", "0", "OrderID", "100", "AddTime", DateTime.Now.AddMinutes(-1).ToString("yyyy-MM-dd HH:mm:ss")).Body);
             var home = site.Get("/");
             Assert.Equal(200, home.Status);
             Assert.Contains("<h1>旅游网</h1>", home.Body);
+            foreach (Match link in Regex.Matches(home.Body, "href=\"http://localhost(?::8080)?(/[^\"]*)\""))
+            {
+                var page = site.Send(new HttpRequestMessage(HttpMethod.Get, Site.Root + link.Groups[1].Value));
+                if (page.StatusCode == System.Net.HttpStatusCode.Redirect) page = site.Send(new HttpRequestMessage(HttpMethod.Get, new Uri(new Uri(Site.Root), page.Headers.Location)));
+                Assert.True(page.StatusCode == System.Net.HttpStatusCode.OK, link.Value + " " + page.StatusCode);
+            }
+            var article = site.Get(Regex.Match(home.Body, "href=\"http://localhost(?::8080)?(/[^\"]*)\">文章" + t).Groups[1].Value);
+            Assert.Contains("正文" + t, article.Body);
+            Assert.Contains("<h1>栏目" + t, site.Get(Regex.Match(article.Body, "href=\"http://localhost(/[^\"]*)\">栏目" + t).Groups[1].Value).Body);
+            var yacht = site.Get(Regex.Match(home.Body, "href=\"http://localhost(/[^\"]*)\">游艇").Groups[1].Value).Body;
+            Assert.Equal(200, site.Get(Regex.Match(yacht, "href=\"http://localhost(/[^\"]*)\">全部游艇").Groups[1].Value).Status);
+            Assert.Equal(200, site.Get(Regex.Match(yacht, "href=\"http://localhost(/[^\"]*)\">游艇时刻表").Groups[1].Value).Status);
             var seller = site.Get("/seller");
             Assert.Equal(200, seller.Status);
             Assert.Contains("旅游网 seller", seller.Body);

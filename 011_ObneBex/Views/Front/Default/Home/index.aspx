@@ -14,7 +14,14 @@
 <li><a href="<%= Model.ShopUrl.YatchIndex() %>">游艇</a></li>
 <li><a href="<%= Model.ShopUrl.HotelList("", "") %>">酒店</a></li>
 <li><a href="<%= Model.ShopUrl.GuestBookList(1) %>">留言</a></li>
+<li><a href="<%= Model.ShopUrl.CarSearch() %>">租车</a></li>
+<li><a href="<%= Model.ShopUrl.Navigation("", "") %>">旅游导航</a></li>
 <li><a href="<%= Model.ShopUrl.Member() %>">会员中心</a></li>
+</ul>
+<ul>
+<% foreach (System.Data.DataRow dr in Model.serviceBLL.ArticleBLL.ListTop("", "10").Rows) { %>
+<li><a href="<%= Model.ShopUrl.ArticleShow(dr["shopID"], dr["UrlTypeID"], dr["ArticleID"]) %>"><%= dr["ATitle"] %></a></li>
+<% } %>
 </ul>
 <form action="/xianlu" method="get"><input name="kw" /><input type="submit" value="搜索线路" /></form>
 <p><%= Model.ShopEntity.FullName %> <%= Model.ShopEntity.DefaultPhone %> <%= Model.ShopEntity.Address %></p>
