@@ -29,44 +29,7 @@ namespace ObneBex.SYS.BLL.Cruise
         /// <returns></returns>
         public string GetPriceMonth(string lineID, string month)
         {
-            if (string.IsNullOrEmpty(lineID))
-            {
-                return "lineID参数为空";
-            }
-            if (!StringOP.ExecuteRegIsMatch(month, @"^\d{4}\-\d{1,2}$"))
-            {
-                return "month格式错误，月分格式应如：2010-12";
-            }
-            DateTime dtBegin = Convert.ToDateTime(month + "-1");
-            DateTime dtEnd = dtBegin.AddMonths(1);
-            string strNow = DateTime.Now.ToString("yyyy-M-d");
-
-            StringBuilder sb = new StringBuilder();
-            int week = Convert.ToInt32(dtBegin.DayOfWeek);
-            for (int i = 0; i < week; i++)
-            {
-                sb.Append("<li></li>");
-            }
-            DataTable dtPrice = priceDAL.ReadPriceMonth(lineID, month);
-            string tempLiStr = "<li class=\"{0}\" date=\"{1}\" data=\"{2}\">{3}</li>";
-            for (DateTime dt = dtBegin; dt < dtEnd; dt = dt.AddDays(1))
-            {
-                string date = dt.ToString("yyyy-M-d");
-                string styleStr = "selectitem";
-                if (date == strNow)
-                {
-                    styleStr += " today";
-                }
-                DataRow[] drs = dtPrice.Select(string.Format("GoOffDate='{0}'", date));
-                string jsonStr = string.Empty;
-                if (drs.Length > 0)
-                {
-                    styleStr += " have";
-                    jsonStr = GetOneDayJsonStr(drs);
-                }
-                sb.AppendFormat(tempLiStr, styleStr, date, jsonStr, dt.Day);
-            }
-            return sb.ToString();
+            return ObneBex.SYS.BLL.Line.LineBLL.GetPriceMonth(lineID, month, priceDAL.ReadPriceMonth, GetOneDayJsonStr);
         }
 
         /// <summary>

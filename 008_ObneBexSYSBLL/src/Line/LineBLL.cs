@@ -533,6 +533,15 @@ namespace ObneBex.SYS.BLL.Line
         /// <returns></returns>
         public string GetPriceMonth(string lineID, string month)
         {
+            return GetPriceMonth(lineID, month, lineDAL.Price.ReadPriceMonth, GetOneDayJsonStr);
+        }
+        /// <summary>
+        /// 按月取价格（游轮航线同用）
+        /// </summary>
+        /// <param name="readPriceMonth">读某月价格，行以 GoOffDate 列分日</param>
+        /// <param name="oneDayJson">拼接一天的价格json</param>
+        internal static string GetPriceMonth(string lineID, string month, Func<string, string, DataTable> readPriceMonth, Func<DataRow[], string> oneDayJson)
+        {
             if (string.IsNullOrEmpty(lineID))
             {
                 return "lineID参数为空";
@@ -552,7 +561,7 @@ namespace ObneBex.SYS.BLL.Line
             {
                 sb.Append("<li></li>");
             }
-            DataTable dtPrice = lineDAL.Price.ReadPriceMonth(lineID, month);
+            DataTable dtPrice = readPriceMonth(lineID, month);
             string tempLiStr = "<li class=\"{0}\" date=\"{1}\" data=\"{2}\">{3}</li>";
             for (DateTime dt = dtBegin; dt < dtEnd; dt = dt.AddDays(1))
             {
@@ -567,7 +576,7 @@ namespace ObneBex.SYS.BLL.Line
                 if (drs.Length > 0)
                 {
                     styleStr += " have";
-                    jsonStr = GetOneDayJsonStr(drs);
+                    jsonStr = oneDayJson(drs);
                 }
                 sb.AppendFormat(tempLiStr, styleStr, date, jsonStr, dt.Day);
             }
