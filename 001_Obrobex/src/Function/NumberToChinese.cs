@@ -39,9 +39,14 @@ namespace Obrobex.Function
                 {
                     rs = s[li_intDigit] + t[li_intCursor] + rs;  //汉字数字rs累加了t[li_intCursor] 十、百、千、万、亿
                 }
+                else if (li_intNumBegin == 4 && (nl_intMod / 10) % 1000 > 0)
+                {
+                    // A zero in the ten-thousands place still adds 万 when higher digits of that group are non-zero.
+                    rs = t[4] + rs;
+                }
                 else
                 {
-                    // A zero digit adds 零 with no unit, so units never follow zeros.
+                    // Other zero digits add 零 with no unit.
                     rs = s[li_intDigit] + rs;
                 }
                 li_intCursor++;  //下一位的单位
@@ -50,6 +55,7 @@ namespace Obrobex.Function
             }
             // Runs of 零 collapse to one. A trailing 零, as in 10 giving 一十零, is kept.
             rs = Regex.Replace(rs, "零零*零*", "零"); //将所有多个连在一起的0替换成一个
+            rs = Regex.Replace(rs, "零万", "万");
             return rs;
         }
 
@@ -118,47 +124,47 @@ namespace Obrobex.Function
                     if (_NotDig1AreNum == false)    //是数字，那么就可以分区间加分，角等等
                     {
                         _NumValue = _NumValue / (double)10;
-                        if (_NumValue > 0.001 && _NumValue < 0.009999999999)
+                        if (_NumValue >= 0.001 && _NumValue < 0.009999999999)
                         {
                             rs += "分";
                         }
-                        else if (_NumValue > 0.01 && _NumValue < 0.099999999999)
+                        else if (_NumValue >= 0.01 && _NumValue < 0.099999999999)
                         {
                             rs += "角";
                         }
-                        else if (_NumValue > 0.1 && _NumValue < 0.999999999999)
+                        else if (_NumValue >= 0.1 && _NumValue < 0.999999999999)
                         {
                             rs += "元";
                         }
-                        else if (_NumValue > 1 && _NumValue < 9.999999999999)
+                        else if (_NumValue >= 1 && _NumValue < 9.999999999999)
                         {
                             rs += "拾";
                         }
-                        else if (_NumValue > 10 && _NumValue < 99.999999999999)
+                        else if (_NumValue >= 10 && _NumValue < 99.999999999999)
                         {
                             rs += "佰";
                         }
-                        else if (_NumValue > 100 && _NumValue < 999.999999999999)
+                        else if (_NumValue >= 100 && _NumValue < 999.999999999999)
                         {
                             rs += "仟";
                         }
-                        else if (_NumValue > 1000 && _NumValue < 9999.999999999998)
+                        else if (_NumValue >= 1000 && _NumValue < 9999.999999999998)
                         {
                             rs += "万";
                         }
-                        else if (_NumValue > 10000 && _NumValue < 100000)
+                        else if (_NumValue >= 10000 && _NumValue < 100000)
                         {
                             rs += "拾";
                         }
-                        else if (_NumValue > 100000 && _NumValue < 1000000)
+                        else if (_NumValue >= 100000 && _NumValue < 1000000)
                         {
                             rs += "佰";
                         }
-                        else if (_NumValue > 1000000 && _NumValue < 10000000)
+                        else if (_NumValue >= 1000000 && _NumValue < 10000000)
                         {
                             rs += "仟";
                         }
-                        else if (_NumValue > 10000000 && _NumValue < 100000000)
+                        else if (_NumValue >= 10000000 && _NumValue < 100000000)
                         {
                             rs += "亿";
                         }
