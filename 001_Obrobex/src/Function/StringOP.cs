@@ -147,17 +147,22 @@ namespace Obrobex.Function
             string[] invalidCharList = new string[] { "'|\"| or |*|select|insert|delete|count(|drop table|update|truncate|asc(|mid(|char(|xp_cmdshell|exec master|net localgroup administrators| and |net user", "|", "|" }[index].Split("|".ToCharArray());
             try
             {
-                for (int i = 0; i < invalidCharList.Length; i++)
+                string previous;
+                do
                 {
-                    // The characters *, (, ) and . are escaped so each entry is matched literally
-                    // rather than as regex syntax.
-                    invalidCharList[i] = invalidCharList[i].Replace("*", "\\*");
-                    invalidCharList[i] = invalidCharList[i].Replace("(", "\\(");
-                    invalidCharList[i] = invalidCharList[i].Replace(")", "\\)");
-                    invalidCharList[i] = invalidCharList[i].Replace(".", "\\.");
-                    Regex re = new Regex(invalidCharList[i], RegexOptions.IgnoreCase);
-                    input = re.Replace(input, "");
-                }
+                    previous = input;
+                    for (int i = 0; i < invalidCharList.Length; i++)
+                    {
+                        // The characters *, (, ) and . are escaped so each entry is matched literally
+                        // rather than as regex syntax.
+                        string pattern = invalidCharList[i].Replace("*", "\\*");
+                        pattern = pattern.Replace("(", "\\(");
+                        pattern = pattern.Replace(")", "\\)");
+                        pattern = pattern.Replace(".", "\\.");
+                        Regex re = new Regex(pattern, RegexOptions.IgnoreCase);
+                        input = re.Replace(input, "");
+                    }
+                } while (input != previous);
             }
             catch
             {
