@@ -42,8 +42,8 @@ namespace Obrobex.ReplaceKeywords
         /// </summary>
         public void BuildKWList(string keywords)
         {
-            kwList = new List<string[]>();
-            kwRegList = new List<Regex>();
+            var newKwList = new List<string[]>();
+            var newKwRegList = new List<Regex>();
 
             if (!string.IsNullOrEmpty(keywords))
             {
@@ -62,13 +62,18 @@ namespace Obrobex.ReplaceKeywords
                         //把关键词变成一个链接 aTemplate
                         sp[1] = string.Format(aTemplate, sp[0], sp[1]);
 
-                        kwList.Add(sp);
+                        newKwList.Add(sp);
                         //建立关键字的正则规则
                         var reg = new Regex(@"\b" + Regex.Escape(sp[0]).Replace("\\ ", "(\\s|&nbsp;)+") + @"\b");
-                        kwRegList.Add(reg);
+                        newKwRegList.Add(reg);
 
                     }
                 }
+            }
+            lock (this)
+            {
+                kwList = newKwList;
+                kwRegList = newKwRegList;
             }
             IsBuild = true;
         }
@@ -81,8 +86,11 @@ namespace Obrobex.ReplaceKeywords
             // A new ReplaceKeywords is made per call because it keeps per-call state. The lists
             // are shared and not copied.
             var rhk = new ReplaceKeywords();
-            rhk.kwList = this.kwList;
-            rhk.kwRegList = this.kwRegList;
+            lock (this)
+            {
+                rhk.kwList = this.kwList;
+                rhk.kwRegList = this.kwRegList;
+            }
             rhk.reg = this.htmlReg;
             rhk.replaceNum = this.replaceNum;
             return rhk.Replace(input);
