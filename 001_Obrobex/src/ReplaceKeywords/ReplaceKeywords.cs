@@ -59,8 +59,9 @@ namespace Obrobex.ReplaceKeywords
                 input = kwRegList[i].Replace(input, new MatchEvaluator(kwCapText));
             }
 
-            // Any literal braces left in the text would break string.Format, so the tag regex must
-            // capture {n} tokens.
+            // Literal braces that are not part of a {n} token are doubled so string.Format keeps
+            // them as text.
+            input = Regex.Replace(input, @"\{(?!\d+\})|(?<!\{\d+)\}", m => m.Value + m.Value);
             return string.Format(input, values.ToArray());
         }
 
