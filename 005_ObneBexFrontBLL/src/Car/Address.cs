@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.Concurrent;
 using System.Text;
 using ObneBex.Front.BLL.HttpUtil;
 using System.Net.Json;
@@ -19,9 +20,9 @@ namespace ObneBex.Front.BLL.Car
 
         /// <summary>
         /// Key is the trimmed, lower-cased country followed by the area, e.g. "AU","BNE" gives
-        /// "aubne". The plain Dictionary is shared by all requests.
+        /// "aubne". The concurrent dictionary is shared by all requests.
         /// </summary>
-        private static IDictionary<String, Address> AddressDictionary = new Dictionary<string, Address>();
+        private static IDictionary<String, Address> AddressDictionary = new ConcurrentDictionary<string, Address>();
 
         private static object objectlock = new object();
 
@@ -47,11 +48,12 @@ namespace ObneBex.Front.BLL.Car
             }
             String dataKey = country.Trim().ToLower() + area.Trim().ToLower();
 
-            // This check runs outside the lock while other threads may write the Dictionary, which
-            // it does not support.
-            if (AddressDictionary.ContainsKey(dataKey) && DateTime.Now < AddressDictionary[dataKey].outDateTime)
+            // This check runs outside the lock while other threads may write the dictionary, which
+            // the concurrent dictionary supports.
+            Address cached;
+            if (AddressDictionary.TryGetValue(dataKey, out cached) && DateTime.Now < cached.outDateTime)
             {
-                return AddressDictionary[dataKey].json;
+                return cached.json;
             }
             else
             {
