@@ -327,12 +327,13 @@ namespace ObneBex.Front.BLL.Car
         /// </summary>
         public string GetOrderRefNum(string json, string name)
         {
-            JsonTextParser jsonParser = new JsonTextParser();
-            JsonObjectCollection jsonContainer = (JsonObjectCollection)jsonParser.Parse(json);
-
-            string status = jsonContainer["status"].String();
+            string status = "";
             try
             {
+                JsonTextParser jsonParser = new JsonTextParser();
+                JsonObjectCollection jsonContainer = (JsonObjectCollection)jsonParser.Parse(json);
+
+                status = jsonContainer["status"].String();
                 if (status == "1")
                 {
                     JsonObjectCollection valContainer = (jsonContainer["val"] as JsonObjectCollection);
