@@ -53,9 +53,8 @@ namespace ObneBex.Front.BLL.Car
                     JsonObjectCollection val = JSON["val"] as JsonObjectCollection;
                     if (val != null)
                     {
-                        // If the named key is missing or is not an array, list becomes null, and
-                        // callers looping over it will throw.
-                        list = val[name] as JsonArrayCollection;
+                        // If the named key is missing or is not an array, the empty list is kept.
+                        list = (val[name] as JsonArrayCollection) ?? list;
                     }
                 }
                 else
