@@ -145,9 +145,12 @@ namespace ObneBex.Front.BLL.Tag
                                     // --如果满了
                                     if (curr == num)
                                     {
-                                        // With num 1, startIndex 0 is not less than Length - 1, so
-                                        // this throws and the outer catch ends the walk.
-                                        tagIDs = MoveSomeElementsToTheEnd(tagIDs, 0, 1);
+                                        // With num 1 the single slot is simply replaced, since the
+                                        // shift helper needs at least two elements.
+                                        if (num > 1)
+                                        {
+                                            tagIDs = MoveSomeElementsToTheEnd(tagIDs, 0, 1);
+                                        }
                                         tagIDs[num - 1] = tagIDtemp;
                                         break;
                                     }
