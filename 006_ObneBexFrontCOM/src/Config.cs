@@ -104,7 +104,7 @@ namespace ObneBex.Front.COM
                 }
 
                 // For each first-level destination under tag 432, collects the grandchildren and
-                // marks them as sights. A tag with no children yields an empty IN list.
+                // marks them as sights. A tag with no children yields an empty array.
                 DataRow[] tagArray = TagDT.Select("TopTagID=432");//找到一级目的地ID
                 foreach (DataRow dataRow in tagArray)
                 {
