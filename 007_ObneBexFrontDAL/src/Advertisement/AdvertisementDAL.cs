@@ -118,7 +118,7 @@ namespace ObneBex.Front.DAL.Advertisement
             StringBuilder sb = new StringBuilder();
             // Single quotes are doubled because these values go into the where clause as text. A
             // null becomes an empty string.
-            sb.AppendFormat("(a.shopID='" + (shopID ?? "").Replace("'", "''") + "') and a.tagID=d.tagID ");
+            sb.AppendFormat("(a.shopID='" + (shopID ?? "").Replace("'", "''") + "') and a.tagID=d.tagID and a.IsLock=0 ");
             sb.AppendFormat(" and a.PlaceID='" + (placeID ?? "").Replace("'", "''") + "'");
             if (tagID != "" && tagID != null)
             {
