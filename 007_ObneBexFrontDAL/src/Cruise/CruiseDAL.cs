@@ -147,8 +147,9 @@ namespace ObneBex.Front.DAL.Cruise
             // A topNum that does not parse gives top 0 and no rows.
             int.TryParse(topNum, out top);
             List<System.Data.Common.DbParameter> dbp = new List<System.Data.Common.DbParameter>();
-            // This query has no shop filter, so cruises from every site are included.
-            string sql = "select top " + top + " c.*,cb.BrandName,cb.LogoUrl ,cb.minLogoUrl from C_Cruise c,C_Brand cb where c.BrandID=cb.BrandID and c.orderid>=0 ";
+            // The site filter is applied to the brand's ShopID, so only this site's cruises are included.
+            string sql = "select top " + top + " c.*,cb.BrandName,cb.LogoUrl ,cb.minLogoUrl from C_Cruise c,C_Brand cb where c.BrandID=cb.BrandID and cb.ShopID=@ShopID and c.orderid>=0 ";
+            dbp.Add(DA.CreateParameter("@ShopID", "", shopID ?? ""));
             
             if (!string.IsNullOrWhiteSpace(brandID))
             {
