@@ -148,6 +148,8 @@ namespace ObneBex.Tests
             string hotelBsnID = site.Post("/yuding/9_" + hotel + "?a=save", "CName", "王五", "CPhone", phone, "StartOff", "2030-5-1", "Amount", "300").Body;
             Assert.Matches(@"^\d{16}$", hotelBsnID);
             Assert.Contains("订单号 " + hotelBsnID + " 订房酒店", site.Get("/yuding/Success?bsnID=" + hotelBsnID).Body);
+            // 同一会话的购物单改记酒店页
+            Assert.Contains("/hotel/" + hotel, SiteDb.Sql("select ProductUrl from S_Book where CPhone='" + phone + "';"));
         }
 
         [Fact]

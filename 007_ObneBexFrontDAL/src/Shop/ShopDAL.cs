@@ -52,7 +52,7 @@ namespace ObneBex.Front.DAL.Shop
             }
             else
             {
-                strSql = "UPDATE S_Book SET BookDate = getdate(),Product = @Product,CName = @CName,CPhone =@CPhone,Number = @Number,StartOff = @StartOff,PriceCount = @PriceCount,BsnID = @BsnID,IP=@IP WHERE SessionID=@SessionID";
+                strSql = "UPDATE S_Book SET BookDate = getdate(),Product = @Product,ProductUrl = @ProductUrl,CName = @CName,CPhone =@CPhone,Number = @Number,StartOff = @StartOff,PriceCount = @PriceCount,BsnID = @BsnID,IP=@IP WHERE SessionID=@SessionID";
             }
             DbParameter[] param = new DbParameter[12];
             param[0] = DA.CreateParameter("@sessionID", "", bookNV["sessionID"]);
