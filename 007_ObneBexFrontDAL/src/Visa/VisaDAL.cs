@@ -193,7 +193,8 @@ namespace ObneBex.Front.DAL.Visa
         /// <returns></returns>
         public DataTable List(string topNum, string CountryID, string TypeID, string tagID = null, string areaID = null, string stateID = null)
         {
-            string sql = "select top " + Checked(topNum, NumberPattern) + " v.VisaID,v.VisaName,v.CountryID,v.TypeID,v.ProcessTime,v.Range,v.Validity,v.Stay,v.Frequency,v.AuditionID,v.Price,v.OrderID,v.ModelPicUrl,vc.CountryName,v.StateID,vc.AreaID,vc.PinYin,vc.Depth,vc.PicUrl,vc.OrderID VCOrderID,vt.TypeName,vt.PinYin VTPinYin  ";
+            string top = Checked(topNum, NumberPattern).Trim();
+            string sql = "select " + (top.TrimStart('0').Length == 0 ? "" : "top " + top) + " v.VisaID,v.VisaName,v.CountryID,v.TypeID,v.ProcessTime,v.Range,v.Validity,v.Stay,v.Frequency,v.AuditionID,v.Price,v.OrderID,v.ModelPicUrl,vc.CountryName,v.StateID,vc.AreaID,vc.PinYin,vc.Depth,vc.PicUrl,vc.OrderID VCOrderID,vt.TypeName,vt.PinYin VTPinYin  ";
             sql += " from V_Visa v,V_Country vc,V_Type vt,V_State vs ";
             sql += " where v.CountryID=vc.CountryID and v.TypeID=vt.TypeID and  vs.StateID=v.StateID  ";
 
