@@ -41,7 +41,7 @@ namespace ObneBex.SYS.BLL.Cruise {
                 nvc["ShopID"] = this.ShopID;
                 // A brandID of "0" means a new record; any other value updates the existing one.
                 if (nvc["brandID"] == "0") {
-                    brandDAL.Insert(nvc);
+                    brandID = brandDAL.Insert(nvc);
                 }
                 else {
                     brandDAL.Update(nvc);
