@@ -201,7 +201,7 @@ namespace ObneBex.SYS.BLL.Line
                 else
                 {
                     sbWhere.AppendFormat(" and (l.[LTitle] like '%{0}%' or l.[title] like '%{0}%' or l.[keywords] like '%{0}%' or l.[description] like '%{0}%' or l.[Subhead] like '%{0}%' or l.[UserName] like '%{0}%'  or l.[MyRemark] like '%{0}%' or l.[Subhead2] like '%{0}%' or l.[Subhead] like '%{0}%' or l.[UserName] like '%{0}%' or l.[UpDateUserName] like '%{0}%')", keyWord);
-                    sbH1.AppendFormat(" 关键字：{0}", keyWord);
+                    sbH1.AppendFormat(" 关键字：{0}", System.Net.WebUtility.HtmlEncode(keyWord));
                 }
             }
             if (!string.IsNullOrEmpty(tagID))
