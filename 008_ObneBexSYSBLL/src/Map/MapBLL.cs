@@ -37,7 +37,7 @@ namespace ObneBex.SYS.BLL.Map
             if (!string.IsNullOrEmpty(keyWord))
             {
                 keyWord = keyWord.Replace("'", "").Trim();
-                if (StringOP.ExecuteRegIsMatch(tagID, @"^\d+$"))
+                if (StringOP.ExecuteRegIsMatch(keyWord, @"^\d+$"))
                 {
                     strWhere.AppendFormat(" and (m.[TagID] ='{0}')", keyWord);
                 }
