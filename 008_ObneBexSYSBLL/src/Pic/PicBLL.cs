@@ -155,6 +155,7 @@ namespace ObneBex.SYS.BLL.Pic
                     System.Drawing.Image img = System.Drawing.Image.FromFile(picname);
                     float oldw = img.Width;
                     int oldh = img.Height;
+                    img.Dispose();
                     if ((oldh / oldw) > 0.75)
                     {
                         mode = "H";
@@ -270,6 +271,7 @@ namespace ObneBex.SYS.BLL.Pic
                 Image curImage = Image.FromFile(Context.Server.MapPath(nameValues["Url"]));
                 nameValues["PicWidth"] = curImage.Width.ToString();
                 nameValues["PicHeight"] = curImage.Height.ToString();
+                curImage.Dispose();
             }
             catch (Exception ex)
             {
@@ -303,7 +305,10 @@ namespace ObneBex.SYS.BLL.Pic
                     if (System.IO.File.Exists(phyDir))
                     {
                         img = Image.FromFile(phyDir);
-                        this.UpdatePicWidthHeight(ReadTableField.GetString(dr["PicID"]), img.Width.ToString(), img.Height.ToString());
+                        using (img)
+                        {
+                            this.UpdatePicWidthHeight(ReadTableField.GetString(dr["PicID"]), img.Width.ToString(), img.Height.ToString());
+                        }
                     }
                     else
                     {
@@ -467,6 +472,7 @@ namespace ObneBex.SYS.BLL.Pic
                     //文件名
                     picName += fileName + fileType;
                     string saveName = Context.Server.MapPath(picName);
+                    Directory.CreateDirectory(Path.GetDirectoryName(saveName));
                     WebClient client = new WebClient();
 
                     byte[] imgBytes = client.DownloadData(url.Trim());
