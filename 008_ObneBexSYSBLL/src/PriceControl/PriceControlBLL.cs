@@ -63,7 +63,10 @@ namespace ObneBex.SYS.BLL.PriceControl
             if (productType == 1)
             {
 
-                UpdateLinePriceControl(wProductID, ds.Tables["PL_Degree"], ds.Tables["PL_DatePrice"], profit, percentage, productID, updateDate);
+                if (UpdateLinePriceControl(wProductID, ds.Tables["PL_Degree"], ds.Tables["PL_DatePrice"], profit, percentage, productID, updateDate) != Boolean.TrueString)
+                {
+                    return;
+                }
             }
             else if (productType == 2)
             {
