@@ -2,6 +2,7 @@ using System;
 using System.Text;
 using System.Data;
 using System.Collections.Specialized;
+using System.Net;
 using Obrobex.DBUtility;
 using ReadTableField = Obrobex.DBUtility.ReadTableField;
 using Obrobex.Function;
@@ -288,12 +289,12 @@ namespace ObneBex.SYS.BLL.Tag
                 {
                     //被选择的
                     strB.AppendFormat("<option value=\"{0}\" selected>{1}</option>",
-                        dr["tagID"], dr["tagName"]);
+                        dr["tagID"], WebUtility.HtmlEncode(Convert.ToString(dr["tagName"])));
                 }
                 else
                 {
                     strB.AppendFormat("<option value=\"{0}\" >{1}</option>",
-                        dr["tagID"], dr["tagName"]);
+                        dr["tagID"], WebUtility.HtmlEncode(Convert.ToString(dr["tagName"])));
                 }
 
                 DataTable dtChild = ListChild(ReadTableField.GetString(dr["tagID"]));
@@ -303,12 +304,12 @@ namespace ObneBex.SYS.BLL.Tag
                     {
                         //被选择的
                         strB.AppendFormat("<option value=\"{0}\" selected>　{1}</option>",
-                            child["tagID"], child["tagName"]);
+                            child["tagID"], WebUtility.HtmlEncode(Convert.ToString(child["tagName"])));
                     }
                     else
                     {
                         strB.AppendFormat("<option value=\"{0}\" >　{1}</option>",
-                         child["tagID"], child["tagName"]);
+                         child["tagID"], WebUtility.HtmlEncode(Convert.ToString(child["tagName"])));
                     }
                 }
             }
