@@ -186,7 +186,7 @@ namespace ObneBex.SYS.BLL.Weather
                     }
 
 
-                    if (!string.IsNullOrEmpty(contentTianQi) && !string.IsNullOrEmpty(contentZhongYang))
+                    if (!string.IsNullOrEmpty(contentTianQi) && (string.IsNullOrEmpty(iDz) || !string.IsNullOrEmpty(contentZhongYang)))
                     {
                         weatherDAL.UpdateWeather(dt.Rows[0]["WeatherID"].ToString(), contentTianQi, contentZhongYang);
                         dt = weatherDAL.ReadByTagID(tagID);
