@@ -69,6 +69,7 @@ namespace ObneBex.SYS.BLL.YouZan {
         /// </summary>
         /// <param name="obj"></param>
         private void YouZanCogradientRun(Object obj) {
+            try {
             CogradientParam cogradientParam=obj as CogradientParam;
             string num_iid = GetCommodityNum_iid(cogradientParam.lineID);
             //由于有赞无法编辑，所以先删除
@@ -80,6 +81,7 @@ namespace ObneBex.SYS.BLL.YouZan {
             if (!IsYouZanCogradient(cogradientParam.lineID)) return;
             switch (cogradientParam.cogradientType) {
                 case CogradientType.save:
+                case CogradientType.update:
                     SaveCommodity(cogradientParam.lineID);
                     break;
                 case CogradientType.delete:
@@ -91,6 +93,9 @@ namespace ObneBex.SYS.BLL.YouZan {
                     break;
                 default:
                     break;
+            }
+            } catch (Exception ex) {
+                FilesOP.WriteErrLog(ex.ToString(), YouZanLogsDir, true, true);
             }
         }
 
