@@ -955,7 +955,7 @@ namespace ObneBex.SYS.DAL.Article
             sql += "(select count(ac.IsPraise) from A_Comment ac,A_Article aa where ac.ArticleID=aa.ArticleID and aa.Editor in (select Editor from A_Article group by Editor) and ac.IsPraise=1 and aa.Editor=art.Editor) as Zan,";
             sql += "(select count(ac.IsPraise) from A_Comment ac,A_Article aa where ac.ArticleID=aa.ArticleID and aa.Editor in (select Editor from A_Article group by Editor) and ac.IsPraise=-1 and aa.Editor=art.Editor) as Cai,";
             sql += "(select count(ac.IsPraise) from A_Comment ac,A_Article aa where ac.ArticleID=aa.ArticleID and aa.Editor in (select Editor from A_Article group by Editor) and ac.remark is not null and aa.Editor=art.Editor) as PingLun";
-            sql += " from (select a.Editor as Editor, count(a.Editor) as ArticleNum from A_Article a group by a.Editor) art order by  art.ArticleNum desc,art.CommentNum desc,art.Zan desc";
+            sql += " from (select a.Editor as Editor, count(a.Editor) as ArticleNum from A_Article a group by a.Editor) art order by  art.ArticleNum desc,CommentNum desc,Zan desc";
             paginationModel.PrimaryKeyField = "";
             paginationModel.ReturnFieldLists = "tab.[Editor],tab.[ArticleNum],tab.[CommentNum],tab.[Zan],tab.[Cai],tab.[PingLun]";
             paginationModel.SortFieldLists = "tab.[ArticleNum] desc,tab.[Zan] desc,tab.[CommentNum] desc";
