@@ -39,7 +39,7 @@ namespace ObneBex.SYS.DAL.Item
         }
         public DataTable Read(string tbName, string pk, string id)
         {
-            return DA.GetDataTable(string.Format("select top 1 * from [{0}] where [{1}]={2}", tbName, pk, id));
+            return DA.GetDataTable(string.Format("select top 1 * from [{0}] where [{1}]=@ID", tbName, pk), new System.Data.Common.DbParameter[] { DA.CreateParameter("@ID", "", id) });
         }
         public void ClearStaticTable(string tbName)
         {
