@@ -749,11 +749,12 @@ namespace ObneBex.SYS.DAL.Line
                 {
                     string cmdText = "delete from [L_Journey] where LineID={0}";
                     cmdText = string.Format(cmdText, SqlID(lineID));
-                    // Old days are deleted outside any transaction; if a later day fails to
-                    // insert, the days already written stay and the rest are lost.
+                    // Old days are deleted outside any transaction; if a day fails to insert,
+                    // that day is lost while the other days are still written.
                     DA.ExecuteCommand(cmdText);
 
                     string result = string.Empty;
+                    string firstResult = "True";
                     for (int i = 0; i < summary.Length; i++)
                     {
                         // Days are numbered from 1 in the order given, replacing whatever
@@ -769,12 +770,12 @@ namespace ObneBex.SYS.DAL.Line
                         {
                             FilesOP.WriteErrLog(jpe.ToString(), ConfigConst.logsDir);
                         }
-                        if ("True" != result)
+                        if ("True" != result && "True" == firstResult)
                         {
-                            return result;
+                            firstResult = result;
                         }
                     }
-                    return "True";
+                    return firstResult;
                 }
                 return "行程数据丢失";
             }
@@ -1567,7 +1568,7 @@ namespace ObneBex.SYS.DAL.Line
             cmdText += "(select count(lc.IsPraise) from L_Comment lc,L_Line ll where lc.LineID=ll.LineID and ll.UserName in (select UserName from L_Line group by UserName) and lc.remark is not null and ll.UserName=art.UserName) as PingLun";
             // The paging model is filled but never used; the whole result comes from this query,
             // which sorts by line count and ignores pageSize, pageIndex and keyWord.
-            cmdText += " from (select l.UserName as UserName, count(l.UserName) as LineNum from L_Line l group by l.UserName) art order by  art.LineNum desc,art.CommentNum desc,art.Zan desc";
+            cmdText += " from (select l.UserName as UserName, count(l.UserName) as LineNum from L_Line l group by l.UserName) art order by  LineNum desc,CommentNum desc,Zan desc";
             Pagination.PrimaryKeyField = "";
             Pagination.ReturnFieldLists = "tab.[UserName],tab.[LineNum],tab.[CommentNum],tab.[Zan],tab.[Cai],tab.[PingLun]";
             Pagination.SortFieldLists = "tab.[Zan] desc,tab.[CommentNum] desc";
