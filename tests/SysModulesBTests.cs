@@ -135,9 +135,13 @@ namespace ObneBex.Tests
             Assert.Contains("value=\"丙" + name + "\"", site.Get("/sys/Pic/Show.aspx?a=editpic&picID=" + pics[1].Trim()).Body);
             Assert.Equal(pics[1].Trim(), site.Post("/sys/Pic/Show.aspx?a=savepic", "picID", pics[1].Trim(), "GPID", gp, "OrderID", "3", "PName", "丁" + name, "Pdescription", "d", "Url", "/upfiles/b.jpg", "PicWidth", "0", "PicHeight", "0").Body);
             Assert.Equal("丁" + name, Q("select PName from P_Pic where PicID=" + pics[1].Trim() + ";"));
+            // 新图片的 PicID 为空
+            Assert.Equal("True", site.Post("/sys/Pic/Show.aspx?a=save", "gpID", gp, "GPName", name, "StateID", "2", "TagID", "434",
+                "PicID", "", "PName", "戊" + name, "Url", "/upfiles/c.jpg", "Pdescription", "c").Body);
+            Assert.Equal("戊" + name, Q("select PName from P_Pic where GPID=" + gp + ";"));
             Assert.Equal("True", site.Get("/sys/Pic/Show.aspx?a=del&gpID=" + gp).Body);
             Assert.Equal("0", Q("select count(*) from P_Pic where GPID=" + gp + ";"));
-            Assert.Equal(3, Logs("P_GPic.GPID" + gp));
+            Assert.Equal(4, Logs("P_GPic.GPID" + gp));
         }
 
         [Fact]

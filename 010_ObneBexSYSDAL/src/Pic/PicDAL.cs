@@ -363,7 +363,11 @@ namespace ObneBex.SYS.DAL.Pic
             {
                 return "大图片信息传递不完整";
             }
-            string picIDList = values["PicID"].Trim(new char[] { ',' });
+            string picIDList = string.Join(",", Array.FindAll(PicID, id => !string.IsNullOrWhiteSpace(id)));
+            if (picIDList.Length == 0)
+            {
+                picIDList = "0";
+            }
             if (!IsInteger(gpID) || !IsIntegerList(picIDList))
             {
                 return "大图片信息传递不完整";
