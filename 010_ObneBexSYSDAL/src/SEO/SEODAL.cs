@@ -34,7 +34,7 @@ namespace ObneBex.SYS.DAL.SEO
             pspm.IsTotalPage = "";
 
             StringBuilder strWhere = new StringBuilder();
-            strWhere.Append("(shopID=" + ToSqlLiteral(shopID) + ") and s.TypeID=st.TypeID");
+            strWhere.Append(string.IsNullOrEmpty(shopID) ? "s.TypeID=st.TypeID" : "(shopID=" + ToSqlLiteral(shopID) + ") and s.TypeID=st.TypeID");
 
             if (!string.IsNullOrEmpty(keyWord))
             {
