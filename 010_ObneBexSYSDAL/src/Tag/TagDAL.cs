@@ -302,20 +302,21 @@ namespace ObneBex.SYS.DAL.Tag
         public System.Data.DataTable ListChild(string TopTagID, string keyword)
         {
             string strSql = "select tagID,tagName,PinYin,EName,childcount,orderID from [D_Tag] where 1=1 ";
+            string orderBy = "";
             List<DbParameter> parms = new List<DbParameter>();
             if (!string.IsNullOrEmpty(TopTagID))
             {
                 strSql += " and TopTagID=@TopTagID";
-                strSql += " order by orderID desc,pinyin,tagid";
+                orderBy = " order by orderID desc,pinyin,tagid";
                 parms.Add(DA.CreateParameter("@TopTagID", "", TopTagID));
             }
             if (!string.IsNullOrEmpty(keyword))
             {
                 strSql += " and (PinYin like '%'+@keyword+'%' or TagName like '%'+@keyword+'%' or ABCIndex like '%'+@keyword+'%') and TFID<>12";
-                strSql += " order by  pinyin,tagid";
+                orderBy = " order by  pinyin,tagid";
                 parms.Add(DA.CreateParameter("@keyword", "", keyword));
             }
-            return DA.GetDataTable(strSql, parms.ToArray());
+            return DA.GetDataTable(strSql + orderBy, parms.ToArray());
         }
         public System.Data.DataTable ListSubChild(string tagID)
         {
