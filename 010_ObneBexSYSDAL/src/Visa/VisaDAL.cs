@@ -121,7 +121,8 @@ namespace ObneBex.SYS.DAL.Visa
                     arrPropertyDocument = values["PropertyDocument"].Split(','),
                     arrOtherDocument = values["OtherDocument"].Split(',');
 
-                if (arrIdentityName.Length == arrIdentityDocument.Length)
+                if (arrIdentityName.Length == arrIdentityDocument.Length && arrIdentityName.Length == arrBasicDocument.Length
+                    && arrIdentityName.Length == arrPropertyDocument.Length && arrIdentityName.Length == arrOtherDocument.Length)
                 {
                     string strSql = "delete from [V_Identity] where VisaID=@VisaID";
                     DbParameter[] ParamTable ={
