@@ -93,7 +93,7 @@ namespace ObneBex.SYS.DAL.Yacht
             string comText = "select distinct YDate from Y_Price where yachtID=@yachtID and IsDown=@IsDown and YDate>getdate() order by YDate ";
             DbParameter[] cmdParms ={
                                        DA.CreateParameter("@yachtID","", yachtID),
-                                       DA.CreateParameter("@IsDown","", num)
+                                       DA.CreateParameter("@IsDown","", isDown)
                                 };
             return DA.GetDataTable(comText, cmdParms);
         }
