@@ -19,10 +19,10 @@ namespace Com.AliPayCyberBank
             //支付类型
             string payment_type = "1"; //必填，不能修改
             //服务器异步通知页面路径
-            string notify_url = "http://" + Request.UrlReferrer.Authority + "/AliPayCyberBank/notify_url.aspx"; //需http://格式的完整路径，不能加?id=123这类自定义参数
+            string notify_url = "http://" + Request.Url.Authority + "/AliPayCyberBank/notify_url.aspx"; //需http://格式的完整路径，不能加?id=123这类自定义参数
 
             //页面跳转同步通知页面路径
-            string return_url = "http://" + Request.UrlReferrer.Authority + "/AliPayCyberBank/return_url.aspx"; //需http://格式的完整路径，不能加?id=123这类自定义参数，不能写成http://localhost/
+            string return_url = "http://" + Request.Url.Authority + "/AliPayCyberBank/return_url.aspx"; //需http://格式的完整路径，不能加?id=123这类自定义参数，不能写成http://localhost/
 
             //商户订单号
             string out_trade_no = string.IsNullOrWhiteSpace(Request.QueryString["bsnID"]) ? "AliPayCyberBank" + DateTime.Now.ToString("yyyyMMddHHmmssyyy") : Request.QueryString["bsnID"].Trim() + "_" + DateTime.Now.ToString("yyyyMMddHHmmssyyy");
