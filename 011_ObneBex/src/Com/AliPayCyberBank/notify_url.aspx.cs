@@ -19,7 +19,7 @@ namespace Com.AliPayCyberBank
     {
         /// <summary>
         /// Asynchronous Alipay notice. Only a verified TRADE_FINISHED records the payment. Every
-        /// verified notice is answered "success".
+        /// verified notice is answered "success" unless recording the payment fails.
         /// </summary>
         protected void Page_Load(object sender, EventArgs e)
         {
@@ -49,6 +49,7 @@ namespace Com.AliPayCyberBank
                     // This parse sits outside the try block. A missing or malformed total_fee
                     // throws here and no reply is written.
                     decimal total_fee = decimal.Parse(Request.Form["total_fee"]);
+                    bool recordFailed = false;
                     if (Request.Form["trade_status"] == "TRADE_FINISHED")
                     {
                         //注意：
@@ -88,6 +89,7 @@ namespace Com.AliPayCyberBank
                             }
                             else
                             {
+                                recordFailed = true;
                                 Obrobex.Function.FilesOP.WriteErrLog(
                                              returnValue + "\r\n Url:" + Request.Url.AbsoluteUri,
                                              Server.MapPath("~/App_Data/logs/"), true, true
@@ -97,6 +99,7 @@ namespace Com.AliPayCyberBank
                         }
                         catch (Exception ex)
                         {
+                            recordFailed = true;
                             Obrobex.Function.FilesOP.WriteErrLog(
                                           ex.ToString(),
                                           Server.MapPath("~/App_Data/logs/"), true, true
@@ -104,9 +107,9 @@ namespace Com.AliPayCyberBank
                         }
                     }
 
-                    // Written even when recording failed or threw, since those cases are only
-                    // logged.
-                    Response.Write("success");	//请不要修改或删除
+                    // Answered "fail" when recording failed or threw, so the notice is sent
+                    // again.
+                    Response.Write(recordFailed ? "fail" : "success");	//请不要修改或删除
                 }
                 else//验证失败
                 {
