@@ -67,7 +67,7 @@ namespace Mvc57023.Web.TenPay
             // return_url.aspx 更换为用户自定义页面
             string currentUrl;
             if ((this.Request.UrlReferrer != null))
-                currentUrl = "http://" + Request.UrlReferrer.Authority;
+                currentUrl = "http://" + Request.Url.Authority;
             else
             {
                 Response.Write("来源地址为空");

@@ -84,10 +84,10 @@ namespace ObneBex.Front.Web.TenPayWap
                 reqHandler.setParameter("fee_type", "1");
 
                 //返回通知URL
-                reqHandler.setParameter("notify_url", "http://" + Request.UrlReferrer.Authority + "/tenpaywap/payNotifyUrl.aspx");
+                reqHandler.setParameter("notify_url", "http://" + Request.Url.Authority + "/tenpaywap/payNotifyUrl.aspx");
 
                 //返回跳转URL(交易成功页面)
-                reqHandler.setParameter("callback_url", "http://" + Request.UrlReferrer.Authority + "/tenpaywap/payCallbackUrl.aspx");
+                reqHandler.setParameter("callback_url", "http://" + Request.Url.Authority + "/tenpaywap/payCallbackUrl.aspx");
 
                 //附加数据(长度限制127字节)
                 reqHandler.setParameter("attach", "attach");
