@@ -277,7 +277,7 @@ namespace ObneBex.Front.Web.Controllers
 
                 string gotoUrl = ReadTableField.GetStringT1Row(dt, "GoToUrl").ToLower();
                 //,转向该地址
-                if (gotoUrl.Contains("http://"))
+                if (gotoUrl.Contains("http://") || gotoUrl.Contains("https://"))
                 {
                     Response.Redirect(ReadTableField.GetStringT1Row(dt, "GoToUrl"));
                 }
