@@ -209,13 +209,15 @@ namespace ObneBex.Front.Web.Controllers
                     HttpPostedFileBase file = files[i];
                     string filename = Path.GetFileName(file.FileName);
                     string contentType = file.ContentType.ToString();
-                    if (contentType == "image/bmp"
+                    if ((contentType == "image/bmp"
                         || contentType == "image/gif"
                         || contentType == "image/png"
                         || contentType == "image/x-png"
                         || contentType == "image/jpeg"
                         || contentType == "image/pjpeg"
                         )
+                        && Array.IndexOf(new[] { ".bmp", ".gif", ".png", ".jpg", ".jpeg" },
+                            Path.GetExtension(file.FileName).ToLower()) >= 0)
                     {
                         if (file.ContentLength > 1024 * 1024) // 1048576
                         {
@@ -238,7 +240,7 @@ namespace ObneBex.Front.Web.Controllers
                             + "/upfiles/GuestBookImg/" + filename;
                         Response.Write("<script type=\"text/javascript\">");
                         Response.Write("window.parent.CKEDITOR.tools.callFunction("
-                            + callback
+                            + ReadTableField.GetInt(callback)
                             + ",'"
                             + url
                             + "','')"
@@ -349,7 +351,7 @@ namespace ObneBex.Front.Web.Controllers
                         Response.Write("<script language=\"javascript\">"
                             + "parent.upfile.CallBack('" + WebConfig.SiteUrl.TrimEnd('/')
                             + savePath.Substring(1)
-                            + "','" + fileInfo + "');</script>");
+                            + "','" + HttpUtility.JavaScriptStringEncode(fileInfo) + "');</script>");
                     }
                     else
                     {
@@ -370,7 +372,7 @@ namespace ObneBex.Front.Web.Controllers
             catch (Exception ex)
             {
                 Response.Write("<script language=\"javascript\">"
-                            + "alert('上传文件出错！" + filename + " "
+                            + "alert('上传文件出错！" + HttpUtility.JavaScriptStringEncode(filename) + " "
                             + ex.Message.Replace("'", "").Replace("\"", "")
                             + "');parent.upfile.Normal();history.back()</script>");
             }
