@@ -413,10 +413,10 @@ namespace ObneBex.Front.Web.Controllers.Help
             DateTime lmDate = ReadTableField.GetDateTime(lastmod);
             if (lmDate > lastUpdateTime) lastUpdateTime = lmDate;
             var xmlStr = "<url><loc><![CDATA[{0}]]></loc><lastmod>{1}</lastmod><changefreq>always</changefreq><priority>1.0</priority><data><display><title>{2}</title><link><![CDATA[{3}]]></link><status>已解决</status><content>{4}</content><questioner><accountName>{5}</accountName></questioner><post_time>{6}</post_time><has_reply><content>{7}</content><status>最佳答案</status><replier><accountName>{8}</accountName></replier><reply_time>{9}</reply_time></has_reply></display></data></url>";
-            sb.AppendFormat(xmlStr, guestbookUrl, ReadTableField.GetDateTimeAsString(dr["ReBookDate"], "yyyy-MM-ddTHH:mm:ss"), ReadTableField.GetString(dr["Content"]).Replace("<", "").Replace(">", ""),
-                            guestbookUrl, ReadTableField.GetString(dr["Content"]).Replace("<", "").Replace(">", ""),
+            sb.AppendFormat(xmlStr, guestbookUrl, ReadTableField.GetDateTimeAsString(dr["ReBookDate"], "yyyy-MM-ddTHH:mm:ss"), ReadTableField.GetString(dr["Content"]).Replace("<", "").Replace(">", "").Replace("&", "&amp;"),
+                            guestbookUrl, ReadTableField.GetString(dr["Content"]).Replace("<", "").Replace(">", "").Replace("&", "&amp;"),
                             "askuser01", ReadTableField.GetDateTimeAsString(dr["BookDate"], "yyyy-MM-ddTHH:mm:ss"),
-                            ReadTableField.GetString(dr["ReContent"]).Replace("<", "").Replace(">", ""),
+                            ReadTableField.GetString(dr["ReContent"]).Replace("<", "").Replace(">", "").Replace("&", "&amp;"),
                             "客服小组", ReadTableField.GetDateTimeAsString(dr["ReBookDate"], "yyyy-MM-ddTHH:mm:ss"));
         }
 
