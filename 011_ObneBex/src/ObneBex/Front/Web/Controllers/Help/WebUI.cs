@@ -1417,7 +1417,7 @@ namespace ObneBex.Front.Web.Controllers.Help
                 string picUrl = WebUrl.PicUrl(Obrobex.DBUtility.ReadTableField.GetString(dr["PicUrl"]), 96, 60);
                 string goOffDateStr = GetGoOffDateStr(dr["GoOffDateStr"], 3, false, "...", '、');
                 string price = GetPrice(dr["defaultPrice"], "num");
-                html.AppendFormat(string.Format(retHtml, url, picUrl, tagName, Obrobex.DBUtility.ReadTableField.GetString(dr["LTitle"]), goOffDateStr, price));
+                html.AppendFormat(retHtml, url, picUrl, tagName, Obrobex.DBUtility.ReadTableField.GetString(dr["LTitle"]), goOffDateStr, price);
             }
             return html.ToString();
         }
