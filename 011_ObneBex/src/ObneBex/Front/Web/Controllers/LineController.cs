@@ -834,7 +834,7 @@ dayStr, "", "", startPrice, endPrice, "", goGoOffDate, toGoOffDate);
             {
                 DataSet ds = model.serviceBLL.LineBLL.ListPage("5", pageIndex, cityID, "", "", "",
                "", "", "", "", "", "", "", "");
-                DataTable dt = ds.Tables[0];
+                DataTable dt = ds.Tables[1];
                 Response.Write(Obrobex.Function.WebUI.ToJson(dt));
             }
             return null;
