@@ -165,7 +165,9 @@ namespace ObneBex.Tests
             string bsnID = Book(guest, lineID, NewMobile(), "100");
             Assert.NotEqual(m.ClientID, (string)Order(bsnID)["ClientID"]);
             var cc = WithCaptcha(guest, "/member/Reg?a=checkcode", 14, "ccerr", c => guest.Post("/member/login", "loginName", m.Mobile, "loginPW", "x", "CC", c).Body);
-            Assert.Equal("True", guest.Post("/member/login", "loginName", m.Mobile, "loginPW", "pw1", "CC", cc.Code).Body);
+            // 验证码只能用一次
+            Assert.Equal("ccerr", guest.Post("/member/login", "loginName", m.Mobile, "loginPW", "pw1", "CC", cc.Code).Body);
+            Assert.Equal("True", WithCaptcha(guest, "/member/Reg?a=checkcode", 14, "ccerr", c => guest.Post("/member/login", "loginName", m.Mobile, "loginPW", "pw1", "CC", c).Body).Body);
             Assert.Equal(m.ClientID, (string)Order(bsnID)["ClientID"]);
             Assert.Contains(bsnID, guest.Get("/member/orderList").Body);
         }

@@ -121,6 +121,7 @@ namespace ObneBex.Front.Web.Controllers
                 string code = RequestParameter.Form("CC");
                 if (Session[checkCodeName] != null && code.ToLower() == Session[checkCodeName].ToString().ToLower())
                 {
+                    Session.Remove(checkCodeName);
                     if (DoLogin(loginName, loginPW))
                     {
                         if (loginState == "1")
@@ -212,6 +213,14 @@ namespace ObneBex.Front.Web.Controllers
         /// </summary>
         public void LoginOut()
         {
+            HttpCookie oaCookie = HttpContext.Request.Cookies["OA" + cooCkieName];
+            if (oaCookie != null)
+            {
+                oaCookie.Values.Clear();
+                oaCookie.Expires = DateTime.MinValue;
+                oaCookie.Domain = WebConfig.CookieDomain;
+                HttpContext.Response.Cookies.Add(oaCookie);
+            }
             HttpCookie myCookie = HttpContext.Request.Cookies[cooCkieName];
             if (myCookie != null && myCookie["MemberID"] != null)
             {
@@ -276,8 +285,8 @@ namespace ObneBex.Front.Web.Controllers
                     }
                     else
                     {
-                        AddUser(mobile, PW);	//手机验证码关闭
-                        Response.Write("ok");
+                        string addRes = AddUser(mobile, PW);	//手机验证码关闭
+                        Response.Write(addRes == "True" ? "ok" : addRes);
                         return null;
                     }
                 }
@@ -422,6 +431,7 @@ namespace ObneBex.Front.Web.Controllers
             ViewModel model = GetModel();
             if (model.ShopEntity == null)
                 return null;
+            IsLogin();
 
             string bsnID = RequestParameter.QueryString("bsnID");
             if (!StringOP.ExecuteRegIsMatch(bsnID, @"^\d{16}$"))
@@ -643,7 +653,7 @@ namespace ObneBex.Front.Web.Controllers
                 string newMobile = Request.QueryString["newMobile"];
                 if (model.ClientService.ReadByMobile(newMobile).Rows.Count > 0)
                 {
-                    Response.Write("手机号 " + newMobile + " 已经被注册！");
+                    Response.Write("手机号 " + HttpUtility.HtmlEncode(newMobile) + " 已经被注册！");
                     return null;
                 }
                 if (SendValidate(newMobile, "", "", model.ShopEntity.TopShopEntity.BrandName, model.ShopEntity.TopShopEntity.TitleName))
@@ -848,7 +858,10 @@ namespace ObneBex.Front.Web.Controllers
             ViewModel model = GetModel();
             if (model.ShopEntity == null)
                 return null;
+            IsLogin();
             DataTable dt = model.BusinessService.ListContract(bsnID);
+            if (dt == null || dt.Rows.Count == 0)
+                return null;
             DataRow dr = dt.Rows[0];
             if (orderId >= 0 && dt.Rows.Count > orderId)
             {
