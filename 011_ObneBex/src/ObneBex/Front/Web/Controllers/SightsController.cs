@@ -30,7 +30,7 @@ namespace ObneBex.Front.Web.Controllers
             {
 
                 case "selectcity":
-                    var ds1 = _Model.serviceBLL.AdvertisementBLL.ReadList("68", tagid, "18", "1");
+                    var ds1 = _Model.serviceBLL.AdvertisementBLL.ReadList("68", tagid, "18", page.ToString());
                     //生成HMTL文档
                     string content = this.GetHtmlString(ds1.Tables[1]);
 
