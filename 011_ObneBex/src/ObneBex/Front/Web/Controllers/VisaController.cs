@@ -176,7 +176,7 @@ namespace ObneBex.Front.Web.Controllers
 
 
 
-            DataSet ds = viewData.serviceBLL.VisaBLL.ListPage("10", page, "", "", kw, "");
+            DataSet ds = viewData.serviceBLL.VisaBLL.ListPage(viewData.ShopEntity.LinePageSize.ToString(), page, "", "", kw, "");
             if (ds.Tables.Count >= 2)
             {
                 viewData.Data = ds.Tables[1];
@@ -188,7 +188,7 @@ namespace ObneBex.Front.Web.Controllers
 
             string Url = viewData.ShopUrl.VisaSearch(kw, "1");
             // The first page uses the plain URL and later pages add &page=N. The page size shown
-            // comes from LinePageSize, while the query always fetches 10 rows.
+            // comes from LinePageSize, as does the number of rows the query fetches.
             string pagestr = Help.WebUI.Pagination(Url + "&page={0}", Url, int.Parse(page), viewData.ShopEntity.LinePageSize, totalrecord);
             ViewData["pagestr"] = pagestr;
 
