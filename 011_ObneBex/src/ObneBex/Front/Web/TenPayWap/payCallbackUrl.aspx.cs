@@ -46,9 +46,14 @@ namespace ObneBex.Front.Web.TenPayWap
 					if (insertRV == "True")
 					{
 						string recordStr = string.Format("财富通在线支付成功。交易单号：{0}，金额：{1}元。", transaction_id, totalPrice);
+						resHandler.doShow("http://" + Request.Url.Authority + "/Pay/Succeed?bsnID=" + out_trade_no + "&paytotal=" + totalPrice + "&payname=财付通");
+						Response.Write("支付成功,sp_billno=" + out_trade_no);
 					}
-					resHandler.doShow("http://" + Request.Url.Authority + "/Pay/Succeed?bsnID=" + out_trade_no + "&paytotal=" + totalPrice + "&payname=财付通");
-					Response.Write("支付成功,sp_billno=" + out_trade_no);
+					else
+					{
+						Response.Write("支付失败");
+						resHandler.doShow("http://" + Request.Url.Authority + "/tenpaywap/Error.aspx");
+					}
 				}
 				else
 				{
