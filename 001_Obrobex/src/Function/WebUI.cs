@@ -78,6 +78,14 @@ namespace Obrobex.Function
         }
 
         /// <summary>
+        /// 转义为可放入 javascript: 链接中单引号字符串的参数
+        /// </summary>
+        public static string JsArg(string value)
+        {
+            return System.Web.HttpUtility.JavaScriptStringEncode(value).Replace("\\\"", "\\u0022").Replace("%", "\\u0025");
+        }
+
+        /// <summary>
         /// 分页链接。url 中的 {0} 换成页码，如 "javascript:shop.List('{0}')"；showNum 为显示的页码个数
         /// </summary>
         public static string ShowPage_ReURL(string url, int pageIndex, int pageSize, int total, int showNum)

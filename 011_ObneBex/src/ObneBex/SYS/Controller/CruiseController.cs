@@ -105,7 +105,7 @@ namespace ObneBex.SYS.Controller
                 viewModel.Data1 = ds.Tables[1];
             }
 
-            string url = string.Format("javascript:cruise.List('{0}','{1}')", "{0}", brandID);
+            string url = string.Format("javascript:cruise.List('{0}','{1}')", "{0}", WebUI.JsArg(brandID));
             int total = Convert.ToInt32(ds.Tables[0].Rows[0][1]);
             ViewData["showpage"] = WebUI.ShowPage_ReURL(url, Convert.ToInt32(page), Convert.ToInt32(recordCounter), total, 5);
 
