@@ -31,7 +31,7 @@ namespace ObneBex.SYS.Controller
             {
                 vm.Data1 = ds.Tables[1];
             }
-            string reURL = string.Format("javascript:guestbook.List('{0}','{1}','{2}','{3}')", "{0}", stateID, keyWord, tagID);
+            string reURL = string.Format("javascript:guestbook.List('{0}','{1}','{2}','{3}')", "{0}", Obrobex.Function.WebUI.JsArg(stateID), Obrobex.Function.WebUI.JsArg(keyWord), Obrobex.Function.WebUI.JsArg(tagID));
             int ResNum = Convert.ToInt32(ds.Tables[0].Rows[0][1]);
             ViewData["showpage"] = Obrobex.Function.WebUI.ShowPage_ReURL(reURL, Convert.ToInt32(p), Convert.ToInt32(s), ResNum, 5);
             return View(vm);
