@@ -208,7 +208,7 @@ namespace ObneBex.SYS.Controller
             vM.Data2 = vM.ItemBLL.TbStructure(table);
             if (vM.Data2.Rows.Count == 0)
             {
-                Response.Write("数据表" + table + "不存在");
+                Response.Write("数据表" + HttpUtility.HtmlEncode(table) + "不存在");
                 return null;
             }
             if (vM.Data2.Select("pk=1").Length > 0)
@@ -295,7 +295,7 @@ namespace ObneBex.SYS.Controller
             {
                 vM.Data1 = ds.Tables[1];
             }
-            string url = string.Format("javascript:index.LogsList({0},'{1}','{2}','{3}')", "{0}", contentid, classid, pagesize);
+            string url = string.Format("javascript:index.LogsList({0},'{1}','{2}','{3}')", "{0}", WebUI.JsArg(contentid), WebUI.JsArg(classid), WebUI.JsArg(pagesize));
             //记录总数
             int AllRecord = Convert.ToInt32(ds.Tables[0].Rows[0][1]);
             ViewData["showpage"] = WebUI.ShowPage_ReURL(url, Convert.ToInt32(pageindex), Convert.ToInt32(pagesize), AllRecord, 5);
@@ -336,6 +336,10 @@ namespace ObneBex.SYS.Controller
         public ActionResult UpFile()
         {
             ViewModel.ViewOpModel vM = new ViewModel.ViewOpModel();
+            if (!vM.WebSafe.UserIsLogin())
+            {
+                return View("NoPurview");
+            }
             string fileFolder = Request["folder"];
             string newfilename = Request["filename"];
             if (Request.RequestType == "POST")
@@ -403,7 +407,7 @@ namespace ObneBex.SYS.Controller
                             {
                                 vM.PicBLL.SaveAddPic(postFile.FileName.Substring(0, postFile.FileName.LastIndexOf('.')), newfilepath.Substring(1));
                             }
-                            Response.Write("<script language=\"javascript\">parent.upfile.CallBack('" + newfilepath.Substring(1) + "','" + newfielname + "');</script>");
+                            Response.Write("<script language=\"javascript\">parent.upfile.CallBack('" + HttpUtility.JavaScriptStringEncode(newfilepath.Substring(1)) + "','" + HttpUtility.JavaScriptStringEncode(newfielname) + "');</script>");
                         }
                     }
                     else
@@ -413,7 +417,7 @@ namespace ObneBex.SYS.Controller
                 }
                 catch (Exception ex)
                 {
-                    Response.Write("<script language=\"javascript\">alert('上传文件出错！" + newfilename + " " + ex.Message.Replace("'", "").Replace("\"", "") + "');parent.upfile.Normal();history.back()</script>");
+                    Response.Write("<script language=\"javascript\">alert('上传文件出错！" + HttpUtility.JavaScriptStringEncode(newfilename) + " " + ex.Message.Replace("'", "").Replace("\"", "") + "');parent.upfile.Normal();history.back()</script>");
                 }
             }
             return View();
