@@ -74,7 +74,7 @@ namespace ObneBex.SYS.Controller
             model.Data2 = model.ItemBLL.TbStructure(tbName);
             if (model.Data2.Rows.Count == 0)
             {
-                Response.Write("数据库中，可能不存在表:" + tbName);
+                Response.Write("数据库中，可能不存在表:" + HttpUtility.HtmlEncode(tbName));
                 return null;
             }
             string pk = model.ItemBLL.GetPK(model.Data2);
