@@ -64,7 +64,7 @@ namespace ObneBex.SYS.Controller
                 }
             }
 
-            string urlStr = string.Format("javascript:pic.List('{0}','{1}','{2}','{3}')", "{0}", stateID, keyWord, tagID);
+            string urlStr = string.Format("javascript:pic.List('{0}','{1}','{2}','{3}')", "{0}", Obrobex.Function.WebUI.JsArg(stateID), Obrobex.Function.WebUI.JsArg(keyWord), Obrobex.Function.WebUI.JsArg(tagID));
 
             int Count = Convert.ToInt32(ds.Tables[0].Rows[0][1]);
             ViewData["showpage"] = Obrobex.Function.WebUI.ShowPage_ReURL(urlStr, Convert.ToInt32(pageIndex), Convert.ToInt32(pageSize), Count, 5);
@@ -256,7 +256,7 @@ namespace ObneBex.SYS.Controller
                 case "selectpicshow":
                     DataSet ds = model.PicBLL.SelectPicPage(pageSize, pageIndex, keyWord, picSize);
 
-                    string url = string.Format("javascript:pic.SelectPicSearch('{0}','{1}','{2}')", "{0}", keyWord, picSize);
+                    string url = string.Format("javascript:pic.SelectPicSearch('{0}','{1}','{2}')", "{0}", Obrobex.Function.WebUI.JsArg(keyWord), Obrobex.Function.WebUI.JsArg(picSize));
 
                     int Count = Convert.ToInt32(ds.Tables[0].Rows[0][1]);
                     ViewData["showpage"] = Obrobex.Function.WebUI.ShowPage_ReURL(url, Convert.ToInt32(pageIndex), Convert.ToInt32(pageSize), Count, 5);
@@ -636,7 +636,10 @@ namespace ObneBex.SYS.Controller
             using (System.IO.MemoryStream ms = new System.IO.MemoryStream(imageBytes))
             {
                 ms.Position = 0;
-                image = System.Drawing.Image.FromStream(ms);
+                using (System.Drawing.Image srcImg = System.Drawing.Image.FromStream(ms))
+                {
+                    image = new System.Drawing.Bitmap(srcImg);
+                }
 
                 ms.Close();
                 ms.Dispose();
