@@ -53,7 +53,7 @@ namespace ObneBex.SYS.Controller
                     break;
 
             }
-            string url = String.Format("javascript:tag.List('{0}','{1}','{2}','{3}','{4}','{5}','{6}')", TopTagID, "{0}", action, contentid, tfID, keyWord, Order);
+            string url = String.Format("javascript:tag.List('{0}','{1}','{2}','{3}','{4}','{5}','{6}')", WebUI.JsArg(TopTagID), "{0}", WebUI.JsArg(action), WebUI.JsArg(contentid), WebUI.JsArg(tfID), WebUI.JsArg(keyWord), WebUI.JsArg(Order));
             int totalRecord = Convert.ToInt32(ds.Tables[0].Rows[0][1]);
             ViewData["showpage"] = WebUI.ShowPage_ReURL(url, Convert.ToInt32(Page), Convert.ToInt32(Size), totalRecord, 5);
             return View(viewName, model);
