@@ -36,7 +36,7 @@ namespace ObneBex.SYS.Controller
             {
                 model.Data1 = ds.Tables[1];
             }
-            string url = string.Format("javascript:Visa.List('{0}','{1}','{2}')", "{0}", CountryID, keyWord);
+            string url = string.Format("javascript:Visa.List('{0}','{1}','{2}')", "{0}", WebUI.JsArg(CountryID), WebUI.JsArg(keyWord));
 
             int total = Convert.ToInt32(ds.Tables[0].Rows[0][1]);
             ViewData["showpage"] = WebUI.ShowPage_ReURL(url, Convert.ToInt32(p), Convert.ToInt32(s), total, 5);
@@ -167,6 +167,7 @@ namespace ObneBex.SYS.Controller
             string action = RequestParameter.QueryString("a");
             if (action == "copysave")
             {
+                if (!model.WebSafe.UserIsLogin()) { return View("NoPurview"); }
                 string SelectID = RequestParameter.Form("VisaID").Trim();
 
                 NameValueCollection form = new NameValueCollection();
