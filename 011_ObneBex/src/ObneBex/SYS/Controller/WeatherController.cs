@@ -35,7 +35,7 @@ namespace ObneBex.SYS.Controller
 			{
 				viewPageModel.Data1 = dataSet.Tables[1];
 			}
-			string reUrlFormat = string.Format("javascript:weather.List('{0}','{1}','{2}')", "{0}", text, id);
+			string reUrlFormat = string.Format("javascript:weather.List('{0}','{1}','{2}')", "{0}", WebUI.JsArg(text), WebUI.JsArg(id));
 			int total = Convert.ToInt32(dataSet.Tables[0].Rows[0][1]);
 			base.ViewData["showpage"] = WebUI.ShowPage_ReURL(reUrlFormat, Convert.ToInt32(value), Convert.ToInt32(value2), total, 5);
 			return base.View(viewPageModel);
