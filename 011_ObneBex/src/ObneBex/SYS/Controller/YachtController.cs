@@ -89,7 +89,7 @@ namespace ObneBex.SYS.Controller
 			{
 				viewPageModel.Data1 = dataSet.Tables[1];
 			}
-			string reUrlFormat = string.Format("javascript:yacht.List('{0}','{1}')", "{0}", text);
+			string reUrlFormat = string.Format("javascript:yacht.List('{0}','{1}')", "{0}", WebUI.JsArg(text));
 			int total = Convert.ToInt32(dataSet.Tables[0].Rows[0][1]);
 			base.ViewData["showpage"] = WebUI.ShowPage_ReURL(reUrlFormat, Convert.ToInt32(value), Convert.ToInt32(value2), total, 5);
 			return base.View(viewPageModel);
