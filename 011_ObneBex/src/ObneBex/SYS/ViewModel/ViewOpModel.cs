@@ -5,6 +5,9 @@ namespace ObneBex.SYS.ViewModel
 {
     public class ViewOpModel : ServiceBLL
     {
+        private static readonly object newIdLock = new object();
+        private static long lastNewId;
+
         /// <summary>
         /// 获取新数据ID
         /// </summary>
@@ -12,7 +15,13 @@ namespace ObneBex.SYS.ViewModel
         public string GetNewID()
         {
             var epoch = new DateTime(2016, 1, 1);
-            return ((int)(DateTime.Now- epoch).TotalSeconds).ToString();
+            lock (newIdLock)
+            {
+                long id = (long)(DateTime.Now - epoch).TotalSeconds;
+                if (id <= lastNewId) id = lastNewId + 1;
+                lastNewId = id;
+                return id.ToString();
+            }
         }
     }
 }
