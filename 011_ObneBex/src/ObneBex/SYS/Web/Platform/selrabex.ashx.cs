@@ -116,7 +116,7 @@ namespace ObneBex.SYS.Web.Platform
             {
                 ListSuppliersSB.AppendFormat("<tr><td colspan=\"10\" style='color:red;line-height:25px;' align=\"center\">{0}</td></tr>", myRemark);
             }
-            ListSuppliersSB.AppendFormat("<tr><td colspan=\"10\" style='font-weight:bold;height:25px;' align=\"center\"><a href=\"http://" + context.Request.Url.Host + "/Platform/ConvertTobject.ashx?lineid={0}\" target=\"_blank\">供应商编号转化</a></td></tr>", lineID);
+            ListSuppliersSB.AppendFormat("<tr><td colspan=\"10\" style='font-weight:bold;height:25px;' align=\"center\"><a href=\"http://" + context.Request.Url.Host + "/Platform/ConvertTobject.ashx?lineid={0}\" target=\"_blank\">供应商编号转化</a></td></tr>", Uri.EscapeDataString(lineID));
             ListSuppliersSB.Append("<tr><td colspan=\"10\" align=\"center\"   bgcolor=\"#ffffff\"><iframe scrolling='auto'   width='890' height='570' frameborder='0' src='http://" + context.Request.Url.Authority + "/Platform/" + fileName + "'></iframe>");
             ListSuppliersSB.Append("</td></tr>");
             ListSuppliersSB.Append("</table>");
