@@ -89,7 +89,7 @@ namespace ObneBex.Web.Extend
 
                     if (type == "JPG" || type == "GIF" || type == "PNG" || type == "BMP" || type == "SWF" || type == "ICO")
                     {
-                        Response.Write(WebUI.JsOutPrint("window.open('" + installDir + Path + "', '','toolbar=no,location=yes,width=700,height=500,scrollbars=yes,resizable=yes');history.back();"));
+                        Response.Write(WebUI.JsOutPrint("window.open('" + HttpUtility.JavaScriptStringEncode(installDir + Path) + "', '','toolbar=no,location=yes,width=700,height=500,scrollbars=yes,resizable=yes');history.back();"));
                         Response.Flush();
                         Response.End();
                         return;
@@ -200,11 +200,11 @@ namespace ObneBex.Web.Extend
                     df++;
                     url = Path.Substring(df, Path.Length - df);
 
-                    path = path + "/" + url;
+                    path = path + "/" + HttpUtility.HtmlEncode(url);
                 }
                 else
                 {
-                    path = path + "/" + Path;
+                    path = path + "/" + HttpUtility.HtmlEncode(Path);
                 }
             }
             return path;
@@ -229,7 +229,7 @@ namespace ObneBex.Web.Extend
                     for (int j = 0; j <= i; j++)
                         choccerDir += dirs[j] + "/";
                     url = string.Format(thisUrl, "dir", HttpUtility.UrlEncode(choccerDir));
-                    dirList = "/<a href=\"" + url + "\" style=\"text-decoration:underline;\">" + dirs[i] + "</a>" + dirList;
+                    dirList = "/<a href=\"" + url + "\" style=\"text-decoration:underline;\">" + HttpUtility.HtmlEncode(dirs[i]) + "</a>" + dirList;
                     if (i == dirs.Length - 3)
                         parentPath = url;
                 }
@@ -237,7 +237,7 @@ namespace ObneBex.Web.Extend
             else
             {
                 url = string.Format(thisUrl, "dir", HttpUtility.UrlEncode(dir + "/"));
-                dirList = "/<a href=\"" + url + "\" style=\"text-decoration:underline;\">" + dir + "</a>";
+                dirList = "/<a href=\"" + url + "\" style=\"text-decoration:underline;\">" + HttpUtility.HtmlEncode(dir) + "</a>";
             }
 
             return dirList;
