@@ -19,7 +19,7 @@ namespace ObneBex.Web.Extend
 
         public static Encoding GetEncoding(string fileName, Encoding defaultEncoding)
         {
-            FileStream fs = new FileStream(fileName, FileMode.Open);
+            FileStream fs = new FileStream(fileName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
             Encoding targetEncoding = GetEncoding(fs, defaultEncoding);
             fs.Close();
             return targetEncoding;
