@@ -16,10 +16,10 @@ public partial class _Default : System.Web.UI.Page
         //支付类型
         string payment_type = "1"; //必填，不能修改
         //服务器异步通知页面路径
-        string notify_url = "http://" + Request.UrlReferrer.Authority + "/alipay/notify_url.aspx"; //需http://格式的完整路径，不能加?id=123这类自定义参数
+        string notify_url = "http://" + Request.Url.Authority + "/alipay/notify_url.aspx"; //需http://格式的完整路径，不能加?id=123这类自定义参数
 
         //页面跳转同步通知页面路径
-        string return_url = "http://" + Request.UrlReferrer.Authority + "/alipay/return_url.aspx"; //需http://格式的完整路径，不能加?id=123这类自定义参数，不能写成http://localhost/
+        string return_url = "http://" + Request.Url.Authority + "/alipay/return_url.aspx"; //需http://格式的完整路径，不能加?id=123这类自定义参数，不能写成http://localhost/
 
         //卖家支付宝账户
         string seller_email = Com.Alipay.Config.Email;
