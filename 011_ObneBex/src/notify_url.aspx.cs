@@ -58,11 +58,15 @@ public class notify_url : System.Web.UI.Page
                         else
                         {
                             FilesOP.WriteErrLog(insertRV + "\r\n Url:" + Request.Url.AbsoluteUri, Server.MapPath("~/App_Data/logs/"), true, true);
+                            Response.Write("fail");
+                            return;
                         }
                     }
                     catch (Exception ex)
                     {
                         FilesOP.WriteErrLog(ex.ToString(), Server.MapPath("~/App_Data/logs/"), true, true);
+                        Response.Write("fail");
+                        return;
                     }
                 }
                 else if (Request.Form["trade_status"] == "TRADE_SUCCESS")
