@@ -33,24 +33,26 @@ namespace ObneBex.Front.Web.Inc
                     {
 
                         StringBuilder builder = new StringBuilder();
+                        string tagText = HttpUtility.JavaScriptStringEncode(HttpUtility.HtmlEncode(tag.TagName));
                         builder.Append("<div class=\"mores\"><div class=\"title\">");
-                        builder.AppendFormat("<span class=\"h2\">{0}酒店预订</span>", HttpUtility.JavaScriptStringEncode(HttpUtility.HtmlEncode(tag.TagName)));
-                        builder.AppendFormat("<span class=\"more\"><a href=\"{0}\" target=\"_blank\" title=\"更多{1}酒店\">更多&gt;&gt;</a></span>", vModel.ShopUrl.Index(null) + "?t=" + tag.TagID.ToString(), HttpUtility.JavaScriptStringEncode(HttpUtility.HtmlEncode(tag.TagName)));
+                        builder.AppendFormat("<span class=\"h2\">{0}酒店预订</span>", tagText);
+                        builder.AppendFormat("<span class=\"more\"><a href=\"{0}\" target=\"_blank\" title=\"更多{1}酒店\">更多&gt;&gt;</a></span>", vModel.ShopUrl.Index(null) + "?t=" + tag.TagID.ToString(), tagText);
                         builder.Append("</div><div class=\"border_side hotel\"><ul>");
                         int index = 0;
                         foreach (DataRow row in dt.Rows)
                         {
                             index++;
+                            string hotelName = HttpUtility.JavaScriptStringEncode(HttpUtility.HtmlEncode(ReadTableField.GetString(row["hotelName"])));
 
                             builder.AppendFormat(" <li>");
                             if (index <= 2)
                             {
                                 builder.AppendFormat("<div><a href=\"{0}\"  target=\"_blank\" rel=\"nofollow\"><img src=\"{2}\" alt=\"{1}\" /></a></div>",
-                                                          vModel.ShopUrl.HotelShow(ReadTableField.GetString(row["hotelID"])), HttpUtility.JavaScriptStringEncode(HttpUtility.HtmlEncode(ReadTableField.GetString(row["hotelName"])))
+                                                          vModel.ShopUrl.HotelShow(ReadTableField.GetString(row["hotelID"])), hotelName
                                                           , WebUrl.PicUrl(row["picUrl"], 200, 150));
                             }
                             builder.AppendFormat("<div><a href=\"{0}\"  target=\"_blank\">{1}</a> <span class=\"price\">{2}元</span>起</div>",
-                                                vModel.ShopUrl.HotelShow(ReadTableField.GetString(row["hotelID"])), HttpUtility.JavaScriptStringEncode(HttpUtility.HtmlEncode(ReadTableField.GetString(row["hotelName"]))), ReadTableField.GetString(row["price"])
+                                                vModel.ShopUrl.HotelShow(ReadTableField.GetString(row["hotelID"])), hotelName, ReadTableField.GetString(row["price"])
                                                 );
 
                             builder.AppendFormat(" </li>");
