@@ -127,6 +127,18 @@ namespace ObneBex.Tests
         }
 
         [Fact]
+        public void SmsCodeIsVoidAfterFiveWrongTries()
+        {
+            var site = new Site();
+            string mobile = NewMobile();
+            Assert.Equal("True", WithCaptcha(site, "/member/Reg?a=checkcode", 14, "ccerr", cc => site.Post("/member/Reg?a=checkregmobile", "mobile", mobile, "PW", "pw1", "CC", cc).Body).Body);
+            string code = Regex.Match((string)OA()["sms"].Last(s => (string)s["Mobile"] == mobile)["Content"], @"激活码是(\d{6})").Groups[1].Value;
+            for (int i = 0; i < 5; i++)
+                Assert.Equal("验证码错误，请重新输入！", site.Get("/member/Reg2?a=CheckValidate&Validate=x" + i).Body);
+            Assert.Equal("Null", site.Get("/member/Reg2?a=CheckValidate&Validate=" + code).Body);
+        }
+
+        [Fact]
         public void BookingSendsTheOrderToOAAndAnswersThePayUrl()
         {
             var site = new Site();
@@ -199,13 +211,24 @@ namespace ObneBex.Tests
             var site = new Site();
             var m = Member(site);
             string line = NewLine(), bsnID = Book(site, line, m.Mobile, "100"), other = Book(site, line, m.Mobile, "0");
-            Assert.Contains("王五", site.Get("/member/OrderView?bsnID=" + bsnID).Body);
+            string view = site.Get("/member/OrderView?bsnID=" + bsnID).Body;
+            Assert.Contains("王五", view);
+            // 订单页的游客名单链接（会员较早的订单）
+            Assert.Contains("name=\"Name\"", site.Get(WebUtility.HtmlDecode(Regex.Match(view, "href=\"(/Inc/VisitorsList.aspx[^\"]+)\"").Groups[1].Value)).Body);
             Assert.Contains("旅游合同", site.Get("/member/HtView?bsnID=" + bsnID).Body);
             Assert.Equal("True", site.Get("/member/Signed?a=AgreeContract&bsnID=" + bsnID).Body);
             Assert.Equal(1, (int)OA()["contracts"].Single(c => (string)c["BsnID"] == bsnID)["IsAgree"]);
             Assert.Equal("nopay", site.Get("/member/Signed?a=AgreeContract&bsnID=" + other).Body);
             Assert.DoesNotContain(other, site.Get("/member/orderList?a=cancel&bsnID=" + other).Body);
             Assert.Equal(1, (int)Order(other)["IsDelete"]);
+            // 别人的订单看不到、取消不了、签不了
+            string stranger = Book(new Site(), line, NewMobile(), "100");
+            Assert.Equal("", site.Get("/member/OrderView?bsnID=" + stranger).Body);
+            Assert.Equal("", site.Get("/member/HtView?bsnID=" + stranger).Body);
+            Assert.Equal("订单不存在", site.Get("/member/Signed?a=AgreeContract&bsnID=" + stranger).Body);
+            Assert.Contains("取消失败：订单不存在", site.Get("/member/orderList?a=cancel&bsnID=" + stranger).Body);
+            Assert.Equal(0, (int)Order(stranger)["IsDelete"]);
+            Assert.Equal(0, (int)OA()["contracts"].Single(c => (string)c["BsnID"] == stranger)["IsAgree"]);
             Assert.Contains("储值卡", site.Get("/member/PrepaidCard").Body);
             Assert.Equal(200, site.Get("/member/ZiXun").Status);
         }
@@ -307,6 +330,11 @@ namespace ObneBex.Tests
             Assert.Contains("李四 女 B2", list);
             Assert.Equal("True", site.Post(page + "&a=saveremark", "remark", "靠窗").Body);
             Assert.Equal("靠窗", (string)Order(bsnID)["ClientRemark"]);
+            // 别的访客既看不到也改不了这张订单的名单
+            var other = new Site();
+            Assert.Equal("False", other.Get(page + "&a=list").Body);
+            Assert.Equal("False", other.Post(page + "&a=save", "Name", "王五", "Sex", "1", "CardID", "1", "CardTxt", "C3", "Mobile", "").Body);
+            Assert.Contains("张三 男 A1", site.Get(page + "&a=list").Body);
         }
 
         [Fact]

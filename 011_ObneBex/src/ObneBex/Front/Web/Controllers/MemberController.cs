@@ -321,7 +321,7 @@ namespace ObneBex.Front.Web.Controllers
                     if (dt.Rows.Count == 0 || string.IsNullOrEmpty(ReadTableField.GetStringT1Row(dt, "MemberPW")))
                     {
                         string memberID = ReadTableField.GetStringT1Row(dt, "ClientID");
-                        if (nvc["Validate"] == validate)
+                        if (CheckValidate(nvc, validate))
                         {
                             DataTable userDt = new DataTable("newUser");
                             userDt.Columns.Add("ClientID");
@@ -387,7 +387,7 @@ namespace ObneBex.Front.Web.Controllers
             {
                 if (!StringOP.ExecuteRegIsMatch(CID, @"^\d{16}$"))
                     return null;
-                string delAct = model.BusinessService.SetBusinessDelete(CID);
+                string delAct = IsOwnOrder(model.BusinessService.Read(CID)) ? model.BusinessService.SetBusinessDelete(CID) : "订单不存在";
                 if (delAct != "True")
                 {
                     Response.Write("<script>alert('取消失败：" + delAct + "');history.back()</script>");
@@ -412,7 +412,7 @@ namespace ObneBex.Front.Web.Controllers
                 return null;
             IsLogin();
             string bsnID = RequestParameter.QueryString("bsnID");
-            if (!StringOP.ExecuteRegIsMatch(bsnID, @"^\d{16}$"))
+            if (!StringOP.ExecuteRegIsMatch(bsnID, @"^\d{16}$") || !IsOwnOrder(model.BusinessService.Read(bsnID)))
                 return null;
             ViewData["bsnID"] = bsnID;
             ViewData["toolsmenu"] = "member";
@@ -446,7 +446,7 @@ namespace ObneBex.Front.Web.Controllers
                 DataTable dt = model.BusinessService.Read(bsnID);
                 string ip = HttpContext.Request.UserHostAddress.Trim();
                 string agent = Request.UserAgent;
-                string res = model.BusinessService.AgreeContract(bsnID, "IP:" + ip + " ; UserAgent:" + agent);
+                string res = IsOwnOrder(dt) ? model.BusinessService.AgreeContract(bsnID, "IP:" + ip + " ; UserAgent:" + agent) : "订单不存在";
                 if (ReadTableField.GetDecimalT1Row(dt, "ShouldPay") == 0)
                 {
                     Response.Write("nopay");
@@ -533,6 +533,20 @@ namespace ObneBex.Front.Web.Controllers
 
             return WebUI.SendSmsTemplate(mobile, "欢迎注册" + TitleName + "会员，您的激活码是" + validate, "7", ShortName);
         }
+
+        /// <summary>
+        /// 核对短信验证码，核对成功或输错5次后验证码作废
+        /// </summary>
+        private bool CheckValidate(NameValueCollection nvc, string validate)
+        {
+            nvc["Tries"] = (ReadTableField.GetInt(nvc["Tries"], 0) + 1).ToString();
+            bool ok = nvc["Validate"] == validate;
+            if (ok || nvc["Tries"] == "5")
+            {
+                Session["regInfo"] = null;
+            }
+            return ok;
+        }
         #endregion
 
         #region SetIdentifier / GetIdentifier 设置/返回唯一标识
@@ -570,6 +584,15 @@ namespace ObneBex.Front.Web.Controllers
                 }
             }
             return clientID;
+        }
+
+        /// <summary>
+        /// 订单是否是当前会员的
+        /// </summary>
+        public bool IsOwnOrder(DataTable orderDt)
+        {
+            string clientID = GetIdentifier();
+            return clientID != "" && ReadTableField.GetStringT1Row(orderDt, "ClientID") == clientID;
         }
         #endregion
 
@@ -674,7 +697,7 @@ namespace ObneBex.Front.Web.Controllers
                     NameValueCollection nvc = (NameValueCollection)Session["regInfo"];
                     if (model.ClientService.ReadByMobile(nvc["Mobile"]).Rows.Count == 0)
                     {
-                        if (nvc["Validate"] == validate)
+                        if (CheckValidate(nvc, validate))
                         {
                             DataTable UserInfo = new DataTable("UserInfo");
                             UserInfo.Columns.Add("ClientID");
@@ -859,6 +882,8 @@ namespace ObneBex.Front.Web.Controllers
             if (model.ShopEntity == null)
                 return null;
             IsLogin();
+            if (!IsOwnOrder(model.BusinessService.Read(bsnID)))
+                return null;
             DataTable dt = model.BusinessService.ListContract(bsnID);
             if (dt == null || dt.Rows.Count == 0)
                 return null;

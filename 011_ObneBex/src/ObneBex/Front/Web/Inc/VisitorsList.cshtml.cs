@@ -33,6 +33,12 @@ namespace ObneBex.Front.Web.Inc
             totalPeople = Convert.ToInt32(RequestParameter.QueryString("totalPeople", "2"));
             action = RequestParameter.QueryString("a").ToLower();
             bsnID = RequestParameter.QueryString("bsnid");
+            //只能查看、修改本人的订单：会员自己的订单或本次会话刚下的订单
+            if (!bsnID.Equals(Session["bsnID"]) && !new Controllers.MemberController { ControllerContext = new System.Web.Mvc.ControllerContext { HttpContext = new System.Web.HttpContextWrapper(Context) } }.IsOwnOrder(businessService.Read(bsnID)))
+            {
+                Response.Write("False");
+                Response.End();
+            }
 
             switch (action)
             {
