@@ -215,11 +215,12 @@ namespace ObneBex.Tests
             Is404(site, "/yacht/99999" + y);
 
             string to = t + "@friend.example";
-            var req = new HttpRequestMessage(HttpMethod.Get, Site.Root + "/yacht/" + y + "?action=SendMain&title=" + t + "&email=" + to);
-            req.Headers.Referrer = new Uri(Site.Root + "/yacht/" + y);
-            Assert.Equal("True", site.Send(req).Content.ReadAsStringAsync().Result);
+            // 浏览器不带 Referer 也能发；邮件里是本页地址与游轮名称
+            Assert.Equal("True", Get200(site, "/yacht/" + y + "?action=SendMain&title=x&email=" + to));
             string mailDir = Path.Combine(TestDb.WebRoot, "..", ".run", "mailpush", "mail");
-            Assert.Contains(Directory.GetFiles(mailDir, "*.eml"), f => File.ReadAllText(f).Contains(to));
+            string mail = Directory.GetFiles(mailDir, "*.eml").Select(File.ReadAllText).Single(m => m.Contains(to));
+            string text = System.Text.Encoding.UTF8.GetString(Convert.FromBase64String(Regex.Replace(Regex.Split(mail, "\r?\n\r?\n")[1], "\\s", "")));
+            Assert.Contains("<a href=\"" + Site.Root + "/yacht/" + y + "\"  target=\"_blank\">" + t + "号<a>", text);
         }
 
         static string Hotel(string name, int tagID, int star)

@@ -171,7 +171,8 @@ namespace ObneBex.Tests
             string to = "friend" + t + "@example.com";
             Assert.Equal("True", Get200(site, "/xianlu/" + id + "?action=SendMain&title=Trip" + t + "&email=" + to));
             string mail = Directory.GetFiles(Path.Combine(TestDb.WebRoot, "..", ".run", "mailpush", "mail"), "*.eml").Select(File.ReadAllText).Single(m => m.Contains("To: " + to));
-            Assert.Contains("Subject: Trip" + t, mail);
+            // 标题是线路名称，不是请求里的 title
+            Assert.Contains("Subject: =?utf-8?Q?" + string.Concat(Encoding.UTF8.GetBytes("寄").Select(b => "=" + b.ToString("X2"))) + t + "?=", mail);
             string body = Encoding.UTF8.GetString(Convert.FromBase64String(Regex.Replace(Regex.Split(mail, "\r?\n\r?\n")[1], "\\s", "")));
             Assert.Contains("<h1>寄" + t + "</h1>", body);
             Assert.DoesNotContain("<body>", body);

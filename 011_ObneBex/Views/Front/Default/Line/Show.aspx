@@ -16,7 +16,7 @@
 <p><a href="/yuding/<%= mainTagID > 0 && TagEntity.ISChuJing(TagEntity.Get(mainTagID)) ? 18 : 6 %>_<%= id %>?StartOff=<%= ViewData["GoOffDate"] %>">预订</a>
 <a href="<%= Model.ShopUrl.LinePrint(l["UrlTypeID"], id) %>">打印行程</a>
 <a href="?action=dataprice&amp;month=<%= ViewData["GoOffDate"].ToString().Substring(0, ViewData["GoOffDate"].ToString().LastIndexOf('-')) %>">班期价格</a></p>
-<form action="" method="get"><input type="hidden" name="action" value="SendMain" />标题<input name="title" />邮箱<input name="email" /><input type="submit" value="发送给朋友" /></form>
+<form action="" method="get"><input type="hidden" name="action" value="SendMain" />邮箱<input name="email" /><input type="submit" value="发送给朋友" /></form>
 <form action="/xianlu/getjson?action=comment&amp;LineID=<%= id %>&amp;IsPraise=1" method="post"><input name="remark" /><input type="submit" value="点赞评论" /></form>
 </body>
 </html>

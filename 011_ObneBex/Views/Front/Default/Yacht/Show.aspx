@@ -9,6 +9,6 @@
 <p>下水：<%= ViewData["DownPortName"] %> 上水：<%= ViewData["UpPortName"] %></p>
 <div><%= dr["description"] %></div>
 <p><a href="?action=dataprice&amp;date=<%= DateTime.Now.ToString("yyyy-M") %>">价格</a> <a href="<%= Model.ShopUrl.YachtPrint(dr["YachtID"]) %>">打印</a> <a href="/yuding/10_<%= dr["YachtID"] %>">预订</a></p>
-<form method="get"><input type="hidden" name="action" value="SendMain" /><input type="hidden" name="title" value="<%= Html.Encode(dr["YachtName"]) %>" /><input name="email" /><input type="submit" value="发送给朋友" /></form>
+<form method="get"><input type="hidden" name="action" value="SendMain" /><input name="email" /><input type="submit" value="发送给朋友" /></form>
 </body>
 </html>

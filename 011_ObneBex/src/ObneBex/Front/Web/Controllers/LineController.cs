@@ -556,7 +556,9 @@ namespace ObneBex.Front.Web.Controllers
                 }
                 html = StringOP.ExecuteRegReplace(html, "\r|\n|\t", "");
                 html = StringOP.GetRegValue(@"<!--printbegine-->(.+?)<!--printend-->", html, "1");
-                Response.Write(ObneBex.Front.Web.Controllers.Help.MailSend.SendMail(HttpContext.Request.QueryString["title"].Trim(), html, HttpContext.Request.QueryString["email"], true));
+                //邮件标题用线路名称
+                string title = ReadTableField.GetStringT1Row(model.serviceBLL.LineBLL.Read(lineID.ToString()), "LTitle");
+                Response.Write(ObneBex.Front.Web.Controllers.Help.MailSend.SendMail(title, html, HttpContext.Request.QueryString["email"], true));
                 return null;
             }
             /*------------*/

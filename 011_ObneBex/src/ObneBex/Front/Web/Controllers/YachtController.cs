@@ -403,8 +403,10 @@ namespace ObneBex.Front.Web.Controllers
                 Response.ContentType = "text/html";
                 Response.Charset = "utf-8";
 
-                string pageUrl = System.Web.HttpUtility.HtmlEncode(Request.UrlReferrer.AbsoluteUri);
-                string pageTitle = System.Web.HttpUtility.HtmlEncode(Request.QueryString["title"].Trim());
+                //邮件只带本站的游轮名称与本页地址
+                string title = ReadTableField.GetStringT1Row(model.serviceBLL.YachtBLL.Read(yachtID), "YachtName");
+                string pageUrl = System.Web.HttpUtility.HtmlEncode(Request.Url.GetLeftPart(UriPartial.Path));
+                string pageTitle = System.Web.HttpUtility.HtmlEncode(title);
                 string siteHost = System.Web.HttpUtility.HtmlEncode(Request.Url.Authority);
 
                 string body = "";
@@ -412,7 +414,7 @@ namespace ObneBex.Front.Web.Controllers
                 body += "<a href=\"" + pageUrl + "\"  target=\"_blank\">" + pageUrl + "<a><br />";
                 body += "<a href=\"http://" + siteHost + "\"  target=\"_blank\">http://" + siteHost + "<a></p>";
 
-                Response.Write(Help.MailSend.SendMail(Request.QueryString["title"].Trim(),body,Request.QueryString["email"], true));
+                Response.Write(Help.MailSend.SendMail(title,body,Request.QueryString["email"], true));
 
                 return null;
             }
