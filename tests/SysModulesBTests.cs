@@ -244,6 +244,11 @@ namespace ObneBex.Tests
                 Assert.Equal("True", site.Post("/sys/Shop/FileShow.aspx?a=save", "filePath", file, "Content", "<p>" + u + "</p>").Body);
                 Assert.Contains(u + ".txt", site.Get("/sys/Shop/FileList.aspx").Body);
                 Assert.Contains("&lt;p&gt;" + u + "&lt;/p&gt;</textarea>", site.Get("/sys/Shop/FileShow.aspx?filePath=" + E(file)).Body);
+                // 模板目录以外的文件既不能改也不能看
+                string outside = Path.Combine(TestDb.WebRoot, "Views", "Front" + u + ".txt");
+                Assert.Equal("False", site.Post("/sys/Shop/FileShow.aspx?a=save", "filePath", outside, "Content", "x").Body);
+                Assert.False(File.Exists(outside));
+                Assert.Equal("False", site.Get("/sys/Shop/FileShow.aspx?filePath=" + E(Path.Combine(TestDb.WebRoot, "Web.config"))).Body);
             }
             finally { File.Delete(file); }
             Assert.Contains("<h1>备份</h1>", site.Get("/sys/Shop/Backup.aspx").Body);

@@ -106,9 +106,15 @@ namespace ObneBex.SYS.Controller
 			    return base.View("NoPurview");
 			}
 			string text = RequestParameter.QueryString("a", "").Trim().ToLower();
+			string filePath = RequestParameter.QueryStringForm("filePath");
+			//只能查看、修改模板目录内的文件
+			if (filePath != "" && !Path.GetFullPath(filePath).StartsWith(base.Server.MapPath("~/Views/Front/")))
+			{
+				base.Response.Write("False");
+				return null;
+			}
 			if (text == "save")
 			{
-				string filePath = RequestParameter.Form("filePath");
 				string contents = RequestParameter.Form("Content");
 				System.IO.File.WriteAllText(filePath, contents, Encoding.UTF8);
 				base.Response.Write("True");
