@@ -254,8 +254,11 @@ namespace ObneBex.Tests
                 ids[i] = SiteDb.Sql("select max(" + p[1] + ") from " + p[3] + " where CruiseID=" + id + ";");
                 Assert.Contains(p[0] + t, site.Get("/sys/Cruise/" + p[0] + ".aspx?a=list&cruiseID=" + id).Body);
             }
-            Assert.Equal("True", site.Post("/sys/Cruise/Route.aspx?a=save", "lineID", ids[1], "Days", "1,2", "RouteName", "上海,福冈" + t, "Arrive", ",8:00", "Sail", "17:00,18:00", "tagID", "0,0", "Description", "a,b").Body);
+            // 表单每天一组同名输入；说明里的逗号不拆开
+            Assert.Equal("True", site.Post("/sys/Cruise/Route.aspx?a=save", "lineID", ids[1], "Days", "1", "Days", "2", "RouteName", "上海", "RouteName", "福冈" + t, "Arrive", "", "Arrive", "8:00",
+                "Sail", "17:00", "Sail", "18:00", "tagID", "0", "tagID", "0", "Description", "a,b", "Description", "c").Body);
             Assert.Contains("value=\"福冈" + t + "\"", site.Get("/sys/Cruise/Route.aspx?a=list&lineID=" + ids[1]).Body);
+            Assert.Equal("a,b", SiteDb.Sql("select Description from C_Route where LineID=" + ids[1] + " and Days=1;"));
             Assert.Contains("name=\"Price_" + ids[0] + "\"", site.Get("/sys/Cruise/Price.aspx?a=listprice&cruiseID=" + id + "&lineID=" + ids[1]).Body);
             for (int i = parts.Length - 1; i >= 0; i--)
                 Assert.Equal("True", site.Get("/sys/Cruise/" + parts[i][0] + ".aspx?a=del&" + parts[i][1] + "=" + ids[i]).Body);

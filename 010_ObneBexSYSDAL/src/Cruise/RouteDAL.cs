@@ -19,12 +19,12 @@ namespace ObneBex.SYS.DAL.Cruise
         }
         public string Save(string lineID, NameValueCollection values)
         {
-            string[] days = values["Days"].Replace("'", "''").Split(',');
-            string[] RouteNames = values["RouteName"].Replace("'", "''").Split(',');
-            string[] Arrives = values["Arrive"].Replace("'", "''").Split(',');
-            string[] Sails = values["Sail"].Replace("'", "''").Split(',');
-            string[] TagIDs = values["tagID"].Replace("'", "''").Split(',');
-            string[] Descriptions = values["Description"].Replace("'", "''").Split(',');
+            string[] days = Array.ConvertAll(values.GetValues("Days"), v => v.Replace("'", "''"));
+            string[] RouteNames = Array.ConvertAll(values.GetValues("RouteName"), v => v.Replace("'", "''"));
+            string[] Arrives = Array.ConvertAll(values.GetValues("Arrive"), v => v.Replace("'", "''"));
+            string[] Sails = Array.ConvertAll(values.GetValues("Sail"), v => v.Replace("'", "''"));
+            string[] TagIDs = Array.ConvertAll(values.GetValues("tagID"), v => v.Replace("'", "''"));
+            string[] Descriptions = Array.ConvertAll(values.GetValues("Description"), v => v.Replace("'", "''"));
             if (days.Length == RouteNames.Length && days.Length == Arrives.Length && days.Length == Sails.Length && days.Length == Descriptions.Length && days.Length == TagIDs.Length)
             {
                 string safeLineID = (lineID ?? string.Empty).Replace("'", "''");
@@ -34,8 +34,7 @@ namespace ObneBex.SYS.DAL.Cruise
                 {
                     sqlLists.Add(string.Format("INSERT INTO [C_Route](RouteName,TagID,LineID,Days,Arrive,Sail,Description,OrderID)VALUES('{0}','{1}','{2}','{3}','{4}','{5}','{6}','{7}')", RouteNames[i], TagIDs[i], safeLineID, days[i], Arrives[i], Sails[i], Descriptions[i], i));
                 }
-                DA.ExecuteCommand(sqlLists);
-                return "True";
+                return DA.ExecuteCommand(sqlLists) ? "True" : "保存失败";
             }
 
             return "行程数据丢失";

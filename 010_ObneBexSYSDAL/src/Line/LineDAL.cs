@@ -739,12 +739,11 @@ namespace ObneBex.SYS.DAL.Line
             }
             try
             {
-                string[] summary = values["Summary"].Split(',');
-                string[] dinner = values["Dinner"].Split(',');
-                string[] hotel = values["Hotel"].Split(',');
-                string[] content = values["Content"].Split(',');
-                // The four day fields are split on commas and must give the same count; a comma
-                // inside any day's text changes that count and the save is refused.
+                string[] summary = values.GetValues("Summary");
+                string[] dinner = values.GetValues("Dinner");
+                string[] hotel = values.GetValues("Hotel");
+                string[] content = values.GetValues("Content");
+                // The four day fields come one value per day and must give the same count.
                 if (summary.Length == dinner.Length && dinner.Length == hotel.Length && hotel.Length == content.Length)
                 {
                     string cmdText = "delete from [L_Journey] where LineID={0}";
