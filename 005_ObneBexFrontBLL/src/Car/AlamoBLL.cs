@@ -28,9 +28,9 @@ namespace ObneBex.Front.BLL.Car
         }
         private static readonly string Domain = System.Configuration.ConfigurationManager.AppSettings["AlamoDomain"] ?? "http://www.chinaholidaytours.com";
 
-        private const string account = "api-user@mail.example";
+        private static readonly string account = System.Configuration.ConfigurationManager.AppSettings["AlamoAccount"];
 
-        private const string password = "YOUR_PASSWORD";
+        private static readonly string password = System.Configuration.ConfigurationManager.AppSettings["AlamoPassword"];
 
         private static string Token = "YOUR_TOKEN";//login.htm
 
@@ -52,7 +52,7 @@ namespace ObneBex.Front.BLL.Car
             HttpHelper http = new HttpHelper();
             HttpParameter parameter = new HttpParameter();
 
-            parameter.Method = "GET";
+            parameter.Method = "POST";
             parameter.URL = GetDomain() + "/mob/user/login.htm";
             IDictionary<string, string> GetPostParameter = new Dictionary<string, string>();
             GetPostParameter.Add("account", account);
