@@ -99,6 +99,8 @@ namespace ObneBex.Tests
                 again.Headers.TryAddWithoutValidation("If-Modified-Since", resp.Content.Headers.LastModified.Value.ToLocalTime().ToString("r"));
                 Assert.Equal(304, (int)site.Send(again).StatusCode);
                 Assert.Equal(404, site.Get("/" + a + ".css,/nofile.css.aspx").Status);
+                // 末尾带版本号的 .aspx 文件名
+                Assert.EndsWith("p{margin:0}\r\n", site.Get("/" + a + ".css.aspx?/" + b + ".css.aspx&v=2").Body);
             }
             finally
             {

@@ -395,7 +395,7 @@ namespace Obrobex.Extension
         {
             string[] ret = null;
             //去掉 ".css.aspx" | ".js.aspx" 中的.aspx
-            url = Obrobex.Function.StringOP.ExecuteRegReplace(url, @"\.(css|js)\.aspx(,|$|\?)", ".$1$2");
+            url = Obrobex.Function.StringOP.ExecuteRegReplace(url, @"\.(css|js)\.aspx(,|$|\?|&)", ".$1$2");
             //去掉最后一个&及其之后的附加参数
             int pos = url.LastIndexOf('&');
             // Everything from the last '&' onward is dropped, such as a version tag like "&v=2".

@@ -16,12 +16,12 @@ namespace Obrobex.Function
         /// <param name="fromBig5">true:传入的是Big5字 false:传入的是GB2312字</param>
         private byte[] GetGBCode(string char1,bool fromBig5)
         {
-            // Code page 950 is the system default here, so Big5 input converts directly and GB2312
-            // input needs the GB18030 encoder to get GB bytes.
+            // Code page 950 is the system default here, so its bytes are Big5: Big5 input takes the
+            // GB18030 encoder and GB2312 input the GB2312 encoder to get GB bytes.
             if (Encoding.Default == Encoding.GetEncoding(950))
             {
                 if (fromBig5) return Encoding.GetEncoding(54936).GetBytes(char1);
-                return Encoding.Default.GetBytes(char1);
+                return Encoding.GetEncoding(936).GetBytes(char1);
             }
 
             // On any other default code page, Big5 text is encoded with the default and then

@@ -172,16 +172,20 @@ namespace Obrobex.Function
         }
 
         /// <summary>
+        /// 查询Id的序号
+        /// </summary>
+        private static int querySeq = 0;
+
+        /// <summary>
         /// 创建查询唯一Id
         /// </summary>
         /// <returns></returns>
         public static string CreateQueryID()
         {
-            // The id is 14 digits of local time plus two digits from 10 to 99, so ids made in the
-            // same second can repeat.
+            // The id is 14 digits of local time plus two digits from 10 to 99 taken in turn, so ids
+            // made in the same second repeat only past 90 of them.
             string id = System.DateTime.Now.ToString("yyyyMMddHHmmss");
-            Random ran = new Random();
-            id = id + ran.Next(10, 100).ToString();
+            id = id + ((uint)System.Threading.Interlocked.Increment(ref querySeq) % 90 + 10).ToString();
             return id;
         }
 
