@@ -1,5 +1,5 @@
 <%@ Page Language="C#" Inherits="System.Web.Mvc.ViewPage<ViewModel>" %>
-<% string bsnID = (string)ViewData["bsnID"]; DataTable dt = Model.BusinessService.Read(bsnID); %>
+<% string bsnID = (string)ViewData["bsnID"]; DataTable dt = (DataTable)ViewData["orderDt"]; %>
 <!DOCTYPE html>
 <html>
 <head><meta charset="utf-8" /><title>订单 <%= bsnID %>_<%= Model.ShopEntity.TitleName %></title></head>

@@ -412,8 +412,12 @@ namespace ObneBex.Front.Web.Controllers
                 return null;
             IsLogin();
             string bsnID = RequestParameter.QueryString("bsnID");
-            if (!StringOP.ExecuteRegIsMatch(bsnID, @"^\d{16}$") || !IsOwnOrder(model.BusinessService.Read(bsnID)))
+            if (!StringOP.ExecuteRegIsMatch(bsnID, @"^\d{16}$"))
                 return null;
+            DataTable orderDt = model.BusinessService.Read(bsnID);
+            if (!IsOwnOrder(orderDt))
+                return null;
+            ViewData["orderDt"] = orderDt;
             ViewData["bsnID"] = bsnID;
             ViewData["toolsmenu"] = "member";
             ViewData["menu"] = "orderlist";
